@@ -1,0 +1,13 @@
+namespace DevExpress.XtraScheduler.Native { 
+	/// <summary>
+	/// Names of the XML element and attributes used for a reminder; changing them breaks existing
+	/// stored data.
+	/// </summary>
+	public sealed class ReminderSR {
+		#region i18n
+		public const string XmlElementName = "Reminder";
+		public const string AlertTime = "AlertTime";
+		public const string TimeBeforeStart = "TimeBeforeStart";
+		#endregion
+	}
+}

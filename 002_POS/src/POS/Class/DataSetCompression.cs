@@ -1,0 +1,54 @@
+using System.Data;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using System.IO.Compression;
+
+namespace POS.Class
+{
+    class DataSetCompression
+    {
+        private DataSetCompression()
+        {
+        }
+
+
+        /// 压缩 Dataset 对象
+        /// Dataset 对象
+        /// 压缩后的byte[]
+        public static byte[] CompressionDataSet(DataSet dsOriginal)
+        {
+            dsOriginal.RemotingFormat = SerializationFormat.Binary;
+            // 创建格式化器
+            BinaryFormatter bf = new BinaryFormatter();
+            MemoryStream oStream = new MemoryStream();
+            // 先序列化
+            bf.Serialize(oStream, dsOriginal);
+            // 转换到byte[]
+            byte[] oData = oStream.ToArray();
+            MemoryStream oCompStream = new MemoryStream();
+            // 进行压缩
+            DeflateStream oDeflateStream = new DeflateStream(oCompStream, CompressionMode.Compress);
+            oDeflateStream.Write(oData, 0, oData.Length);
+            oDeflateStream.Flush();
+            oDeflateStream.Close();
+            // 返回压缩后的 byte[]
+            return oCompStream.ToArray();
+        }
+
+        /// 解压缩 byte[]
+        /// 压缩后的byte[]
+        /// 解压缩后的 Dataset 对象
+        public static DataSet DecompressionDataSet(byte[] bytes)
+        {
+            MemoryStream oDecompStram = new MemoryStream(bytes);
+            oDecompStram.Seek(0, SeekOrigin.Begin);
+            DeflateStream oDeflateStream = new DeflateStream(oDecompStram, CompressionMode.Decompress, true);
+            DataSet dsResult=new DataSet();
+            dsResult.RemotingFormat=SerializationFormat.Binary;
+            BinaryFormatter bfOhter = new BinaryFormatter();
+            dsResult = (DataSet)bfOhter.Deserialize(oDeflateStream);
+            return dsResult;
+        }
+
+    }
+}
