@@ -1,0 +1,49 @@
+// Stand-in for the base library's graphics cache: it wraps a Graphics and keeps the brushes
+// and pens it hands out, so that a painter can ask for them by colour and they are disposed once.
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace DevExpress.Utils.Drawing {
+	public class GraphicsCache : IDisposable {
+		Graphics graphics;
+		Hashtable solidBrushes = new Hashtable(), pens = new Hashtable();
+		ArrayList others = new ArrayList();
+		public GraphicsCache(Graphics graphics) { this.graphics = graphics; }
+		public GraphicsCache(System.Windows.Forms.PaintEventArgs e) : this(e.Graphics) { }
+		public Graphics Graphics { get { return graphics; } }
+		public Brush GetSolidBrush(Color color) {
+			Brush brush = (Brush)solidBrushes[color];
+			if(brush == null) solidBrushes[color] = brush = new SolidBrush(color);
+			return brush;
+		}
+		public Pen GetPen(Color color) { return GetPen(color, 1); }
+		public Pen GetPen(Color color, int width) {
+			object key = color.ToArgb().ToString() + ":" + width;
+			Pen pen = (Pen)pens[key];
+			if(pen == null) pens[key] = pen = new Pen(color, width);
+			return pen;
+		}
+		public Brush GetGradientBrush(Rectangle bounds, Color color1, Color color2, LinearGradientMode mode) {
+			if(bounds.Width <= 0 || bounds.Height <= 0) return GetSolidBrush(color1);
+			Brush brush = new LinearGradientBrush(bounds, color1, color2, mode);
+			others.Add(brush);
+			return brush;
+		}
+		public void FillRectangle(Brush brush, Rectangle bounds) { graphics.FillRectangle(brush, bounds); }
+		public void FillRectangle(Color color, Rectangle bounds) { graphics.FillRectangle(GetSolidBrush(color), bounds); }
+		public void DrawRectangle(Pen pen, Rectangle bounds) { graphics.DrawRectangle(pen, bounds); }
+		public void DrawString(string text, Font font, Brush brush, Rectangle bounds, StringFormat format) {
+			graphics.DrawString(text ?? string.Empty, font, brush, bounds, format);
+		}
+		public virtual void Dispose() {
+			foreach(IDisposable d in solidBrushes.Values) d.Dispose();
+			foreach(IDisposable d in pens.Values) d.Dispose();
+			foreach(IDisposable d in others) d.Dispose();
+			solidBrushes.Clear();
+			pens.Clear();
+			others.Clear();
+		}
+	}
+}

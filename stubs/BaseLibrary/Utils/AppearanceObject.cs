@@ -1,0 +1,112 @@
+// Stand-in for the base library's appearance: it holds the colours, the font and the text
+// options of a visual element, raises Changed when one of them is set, and makes the brushes,
+// pens and string format that a painter draws with.
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using DevExpress.Utils.Drawing;
+
+namespace DevExpress.Utils {
+	public enum HorzAlignment { Default, Near, Center, Far }
+	public enum VertAlignment { Default, Top, Center, Bottom }
+
+	public class TextOptions {
+		HorzAlignment hAlignment;
+		VertAlignment vAlignment;
+		bool wordWrap;
+		internal event EventHandler Changed;
+		public HorzAlignment HAlignment { get { return hAlignment; } set { if(hAlignment == value) return; hAlignment = value; OnChanged(); } }
+		public VertAlignment VAlignment { get { return vAlignment; } set { if(vAlignment == value) return; vAlignment = value; OnChanged(); } }
+		public bool WordWrap { get { return wordWrap; } set { if(wordWrap == value) return; wordWrap = value; OnChanged(); } }
+		public void Assign(TextOptions options) {
+			hAlignment = options.hAlignment;
+			vAlignment = options.vAlignment;
+			wordWrap = options.wordWrap;
+			OnChanged();
+		}
+		void OnChanged() { if(Changed != null) Changed(this, EventArgs.Empty); }
+	}
+
+	public class AppearanceObject : IDisposable, ICloneable {
+		Color backColor = Color.Empty, backColor2 = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
+		LinearGradientMode gradientMode = LinearGradientMode.Horizontal;
+		Font font;
+		string name = string.Empty;
+		TextOptions textOptions = new TextOptions();
+		int lockUpdate;
+		public event EventHandler Changed;
+		public AppearanceObject() { textOptions.Changed += delegate { OnChanged(); }; }
+		public AppearanceObject(string name) : this() { this.name = name; }
+		public AppearanceObject(AppearanceObject source) : this() { if(source != null) Assign(source); }
+		public string Name { get { return name; } }
+		public Color BackColor { get { return backColor; } set { if(backColor == value) return; backColor = value; OnChanged(); } }
+		public Color BackColor2 { get { return backColor2; } set { if(backColor2 == value) return; backColor2 = value; OnChanged(); } }
+		public Color ForeColor { get { return foreColor; } set { if(foreColor == value) return; foreColor = value; OnChanged(); } }
+		public Color BorderColor { get { return borderColor; } set { if(borderColor == value) return; borderColor = value; OnChanged(); } }
+		public LinearGradientMode GradientMode { get { return gradientMode; } set { if(gradientMode == value) return; gradientMode = value; OnChanged(); } }
+		public Font Font { get { return font ?? System.Windows.Forms.Control.DefaultFont; } set { if(font == value) return; font = value; OnChanged(); } }
+		public TextOptions TextOptions { get { return textOptions; } }
+		public HorzAlignment HAlignment { get { return textOptions.HAlignment; } }
+		public bool IsFontAssigned { get { return font != null; } }
+		public void BeginUpdate() { lockUpdate++; }
+		public void EndUpdate() { if(--lockUpdate == 0) OnChanged(); }
+		protected virtual void OnChanged() {
+			if(lockUpdate == 0 && Changed != null) Changed(this, EventArgs.Empty);
+		}
+		public virtual void Assign(AppearanceObject source) {
+			BeginUpdate();
+			try {
+				backColor = source.backColor;
+				backColor2 = source.backColor2;
+				foreColor = source.foreColor;
+				borderColor = source.borderColor;
+				gradientMode = source.gradientMode;
+				font = source.font;
+				textOptions.Assign(source.textOptions);
+			}
+			finally {
+				EndUpdate();
+			}
+		}
+		public virtual void Reset() {
+			BeginUpdate();
+			backColor = backColor2 = foreColor = borderColor = Color.Empty;
+			gradientMode = LinearGradientMode.Horizontal;
+			font = null;
+			textOptions.Assign(new TextOptions());
+			EndUpdate();
+		}
+		public virtual object Clone() { return new AppearanceObject(this); }
+		public virtual void Dispose() { Changed = null; }
+		public Font GetFont() { return Font; }
+		public Color GetForeColor() { return foreColor.IsEmpty ? SystemColors.ControlText : foreColor; }
+		public Color GetBackColor() { return backColor.IsEmpty ? SystemColors.Window : backColor; }
+		public Color GetBorderColor() { return borderColor.IsEmpty ? SystemColors.ControlDark : borderColor; }
+		public Brush GetBackBrush(GraphicsCache cache) { return cache.GetSolidBrush(GetBackColor()); }
+		public Brush GetBackBrush(GraphicsCache cache, Rectangle bounds) {
+			if(backColor2.IsEmpty || bounds.Width <= 0 || bounds.Height <= 0) return GetBackBrush(cache);
+			return cache.GetGradientBrush(bounds, GetBackColor(), backColor2, gradientMode);
+		}
+		public Brush GetForeBrush(GraphicsCache cache) { return cache.GetSolidBrush(GetForeColor()); }
+		public Pen GetForePen(GraphicsCache cache) { return cache.GetPen(GetForeColor()); }
+		public Pen GetBorderPen(GraphicsCache cache) { return cache.GetPen(GetBorderColor()); }
+		public StringFormat GetStringFormat() {
+			StringFormat format = new StringFormat(StringFormatFlags.NoClip);
+			if(!textOptions.WordWrap) format.FormatFlags |= StringFormatFlags.NoWrap;
+			format.Trimming = StringTrimming.EllipsisCharacter;
+			format.Alignment = ToStringAlignment(textOptions.HAlignment == HorzAlignment.Center ? 1 : textOptions.HAlignment == HorzAlignment.Far ? 2 : 0);
+			format.LineAlignment = ToStringAlignment(textOptions.VAlignment == VertAlignment.Top ? 0 : textOptions.VAlignment == VertAlignment.Bottom ? 2 : 1);
+			return format;
+		}
+		static StringAlignment ToStringAlignment(int index) { return index == 1 ? StringAlignment.Center : index == 2 ? StringAlignment.Far : StringAlignment.Near; }
+		public SizeF CalcTextSize(Graphics g, string text, int width) {
+			return g.MeasureString(text ?? string.Empty, GetFont(), width <= 0 ? int.MaxValue : width, GetStringFormat());
+		}
+		public void FillRectangle(GraphicsCache cache, Rectangle bounds) {
+			cache.FillRectangle(GetBackBrush(cache, bounds), bounds);
+		}
+		public void DrawString(GraphicsCache cache, string text, Rectangle bounds) {
+			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), GetForeBrush(cache), bounds, GetStringFormat());
+		}
+	}
+}
