@@ -79,6 +79,8 @@ namespace DevExpress.XtraScheduler {
 		public DateTime End { 
 			get { return interval.End; } 
 			set {
+				if(interval.End == value)
+					return;
 				interval.End = value;
 				OnContentChanged();
 			} 

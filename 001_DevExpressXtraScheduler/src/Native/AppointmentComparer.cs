@@ -26,7 +26,7 @@ namespace DevExpress.XtraScheduler.Native {
 			return Comparer.Default.Compare(apt1.RowHandle, apt2.RowHandle);
 		}
 		private static int SeveralDaysAppointmentCore(Appointment apt) {
-			if (!apt.LongerThanADay)
+			if (!apt.SeveralDays)
 				return 0;
 			return 1;
 		}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Native;
+using Xunit;
+
+namespace XtraScheduler.Tests {
+	public class ReminderTests {
+		class TickingReminderEngine : ReminderEngineBase {
+			public void Tick() { OnTimerTick(this, EventArgs.Empty); }
+		}
+
+		[Fact]
+		public void EngineAlertsDueReminders() {
+			Appointment due = new Appointment(DateTime.Now.AddMinutes(10), TimeSpan.FromMinutes(30), "Call");
+			Appointment later = new Appointment(DateTime.Now.AddHours(3), TimeSpan.FromMinutes(30), "Lunch");
+			due.HasReminder = true;
+			later.HasReminder = true;
+			Assert.Equal(due.Start - TimeSpan.FromMinutes(15), due.Reminder.AlertTime);
+			Reminder reminder = due.Reminder;
+			TickingReminderEngine engine = new TickingReminderEngine();
+			engine.AddReminder(later.Reminder);
+			engine.AddReminder(reminder);
+			ArrayList alerted = new ArrayList();
+			bool handle = true;
+			engine.ReminderAlert += delegate(object sender, ReminderEventArgs e) {
+				for(int i = 0; i < e.AlertNotifications.Count; i++) {
+					alerted.Add(e.AlertNotifications[i].Reminder);
+					e.AlertNotifications[i].Handled = handle;
+				}
+			};
+			engine.Tick();
+			engine.Tick();
+			Assert.Equal(new object[] { reminder }, alerted.ToArray());
+			DateTime alertTime = reminder.AlertTime;
+			reminder.Snooze(TimeSpan.FromMinutes(2));
+			Assert.Equal(alertTime.AddMinutes(2), reminder.AlertTime);
+			Assert.Throws<ArgumentException>(() => reminder.Snooze(TimeSpan.FromMinutes(-1)));
+			handle = false;
+			engine.Tick();
+			Assert.Equal(2, alerted.Count);
+			Assert.False(due.HasReminder);
+			engine.Tick();
+			Assert.Equal(2, alerted.Count);
+			engine.Dispose();
+		}
+
+		[Fact]
+		public void PatternAlertsBeforeItsNextOccurrence() {
+			DateTime first = DateTime.Now.AddHours(2).AddDays(-3);
+			Appointment pattern = new Appointment(AppointmentType.Pattern, first, TimeSpan.FromHours(1));
+			pattern.RecurrenceInfo.Range = RecurrenceRange.OccurrenceCount;
+			pattern.RecurrenceInfo.OccurrenceCount = 6;
+			pattern.HasReminder = true;
+			Assert.Equal(first.AddDays(3).AddMinutes(-15), pattern.Reminder.AlertTime);
+			OccurrenceCalculator.CreateInstance(pattern.RecurrenceInfo).CalcOccurrences(new TimeInterval(first.AddDays(3), TimeSpan.FromHours(1)), pattern)[0].Delete();
+			pattern.Reminder.TimeBeforeStart = TimeSpan.FromMinutes(30);
+			Assert.Equal(first.AddDays(4).AddMinutes(-30), pattern.Reminder.AlertTime);
+			pattern.Reminder.Dismiss();
+			Assert.Equal(first.AddDays(5).AddMinutes(-30), pattern.Reminder.AlertTime);
+			pattern.Reminder.Dismiss();
+			Assert.Equal(DateTime.MaxValue, pattern.Reminder.AlertTime);
+			Assert.True(pattern.HasReminder);
+		}
+	}
+}
