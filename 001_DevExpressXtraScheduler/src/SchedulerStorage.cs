@@ -4,14 +4,18 @@ using System.ComponentModel;
 namespace DevExpress.XtraScheduler {
 	#region SchedulerStorage
 	/// <summary>
-	/// Holds the appointments that a scheduler shows and raises the events of its objects.
+	/// Holds the appointments and resources that a scheduler shows and raises the events of its
+	/// objects.
 	/// </summary>
 	public class SchedulerStorage : Component {
 		AppointmentStorage appointments;
+		ResourceStorage resources;
 		public SchedulerStorage() {
 			appointments = new AppointmentStorage(this);
+			resources = new ResourceStorage(this);
 		}
 		public AppointmentStorage Appointments { get { return appointments; } }
+		public ResourceStorage Resources { get { return resources; } }
 		public event PersistentObjectCancelEventHandler FilterAppointment;
 		public event EventHandler ResourceCollectionLoaded;
 		public event EventHandler ResourceCollectionCleared;
@@ -54,8 +58,10 @@ namespace DevExpress.XtraScheduler {
 				handler(this, e);
 		}
 		protected override void Dispose(bool disposing) {
-			if(disposing)
+			if(disposing) {
 				appointments.Dispose();
+				resources.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 	}

@@ -72,7 +72,7 @@ namespace DevExpress.XtraScheduler.Native {
 					result.Add(exceptions[i]);
 			return result;
 		}
-		static bool Intersects(TimeInterval occurrence, TimeInterval interval) {
+		internal static bool Intersects(TimeInterval occurrence, TimeInterval interval) {
 			return occurrence.IntersectsWithExcludingBounds(interval) || occurrence.Start == interval.Start;
 		}
 	}
