@@ -20,6 +20,7 @@ using DevExpress.XtraTreeList.Helpers;
 using DevExpress.XtraTreeList.Scrolling;
 using DevExpress.XtraTreeList.Blending;
 using DevExpress.XtraTreeList.Data;
+using DevExpress.XtraTreeList.Printing;
 using DevExpress.Utils.About;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.ViewInfo;

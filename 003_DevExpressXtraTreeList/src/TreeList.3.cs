@@ -21,6 +21,7 @@ using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraEditors.Container;
 using DevExpress.XtraEditors;
+using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Drawing;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils;
@@ -813,8 +814,6 @@ namespace DevExpress.XtraTreeList {
 		protected virtual void OnOptionsBehaviorChanged(object sender, DevExpress.Utils.Controls.BaseOptionChangedEventArgs e) {
 			if (e.Name == "DragNodes")
 				this.AllowDrop = OptionsBehavior.DragNodes;
-			if (e.Name == "MultiSelect")
-				Selection.Set(FocusedNode);
 			if (e.Name == "AutoNodeHeight")
 				LayoutChanged();
 			if (e.Name == "SmartMouseHover" && IsHandleCreated) 
@@ -829,6 +828,8 @@ namespace DevExpress.XtraTreeList {
 		}
 
 		protected virtual void OnOptionsSelectionChanged(object sender, DevExpress.Utils.Controls.BaseOptionChangedEventArgs e) {
+			if (e.Name == "MultiSelect")
+				Selection.Set(FocusedNode);
 			LayoutChanged();
 		}
 

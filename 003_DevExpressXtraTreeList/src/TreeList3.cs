@@ -53,7 +53,7 @@ using DevExpress.Utils.Internal;
 
 			int i = 0;
 			foreach (DevExpress.XtraTreeList.Columns.TreeListColumn col in this.Columns) {
-				if(col.SortOrder != DevExpress.Data.ColumnSortOrder.None) {
+				if(col.SortOrder != SortOrder.None) {
 					if(sortIndex == i) return col;
 					i++;
 				}

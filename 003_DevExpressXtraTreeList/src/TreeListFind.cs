@@ -85,7 +85,7 @@ namespace DevExpress.XtraTreeList {
 				try { NodesIterator.DoLocalOperation(op, nodes);  }
 				finally { CancelUpdate(); }
 			}
-			ResetRowCount();
+			ResetNodesCounters();
 			ClearAutoHeights();
 			NullTopVisibleNode();
 			// Focus is dropped only when the focused node was inside the cleared collection; both
@@ -151,7 +151,7 @@ namespace DevExpress.XtraTreeList {
 			lockReloadNodes --;
 			// The nodes reload only when the outermost lock is released, and never in unbound
 			// mode.
-			if(lockReloadNodes == 0 && !IsUnboundMode) ReloadNodes();
+			if(lockReloadNodes == 0 && !IsUnboundMode) LoadNodes();
 		}
 		private void NodeImageChanged(TreeListNode node) { 
 			RefreshRowsInfo();
@@ -428,7 +428,7 @@ namespace DevExpress.XtraTreeList {
 			}
 		}
 		internal void SynchronizeNodesID(int indexFrom, int step) {
-			TreeListOperationSynchronizeID op = new TreeListOperationSynchronizeNodesID(indexFrom, step);
+			TreeListOperationSynchronizeNodesID op = new TreeListOperationSynchronizeNodesID(indexFrom, step);
 			nodesIterator.DoOperation(op);
 			CloneInfoList.SynchronizeID(op);
 		}
@@ -478,8 +478,9 @@ namespace DevExpress.XtraTreeList {
 			if(FocusedNode != null) {
 				prevNode = FocusedNode;
 				res = MovePrevVisible();
-				// Focus did not move because it was already on the first row.
-				if(prevNode == res) return prevNode;
+				// Focus did not move because it was already on the first row, or it moved up to the
+				// parent, whose branch is open already.
+				if(prevNode == res || prevNode.ParentNode == res) return res;
 				int rowCount = RowCount;
 				// Going back lands on the deepest last descendant of the previous row, expanding
 				// branches on the way, and the focused index grows by the number of rows that this
@@ -487,7 +488,7 @@ namespace DevExpress.XtraTreeList {
 				prevNode = ExpandToLast(res.Nodes);
 				FocusedRowIndex += RowCount - rowCount;
 			}
-			return prevNode;
+			return FocusedNode;
 		}
 
 		public virtual TreeListNode MovePrevVisible() { 
@@ -607,7 +608,6 @@ namespace DevExpress.XtraTreeList {
 				lockExpandCollapse --;
 				EndUpdate();
 			}
-			if(newNode != oldNode) RaiseFocusedNodeChanged(oldNode, newNode);
 		}
 
 		[Browsable(false), Obsolete("You must use the node.ExpandAll method instead"), EditorBrowsable(EditorBrowsableState.Never)]

@@ -13,6 +13,7 @@ namespace DevExpress.Utils.Drawing {
 		public GraphicsCache(Graphics graphics) { this.graphics = graphics; }
 		public GraphicsCache(System.Windows.Forms.PaintEventArgs e) : this(e.Graphics) { }
 		public Graphics Graphics { get { return graphics; } }
+		public DevExpress.Utils.Paint.XPaint Paint { get; set; }
 		public Brush GetSolidBrush(Color color) {
 			Brush brush = (Brush)solidBrushes[color];
 			if(brush == null) solidBrushes[color] = brush = new SolidBrush(color);

@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Xunit;
+
+namespace XtraTreeList.Tests {
+	public class UnboundTests {
+		[Fact]
+		public void AppendingBuildsTheTreeAndFocusesTheFirstRoot() {
+			List<string> focus = new List<string>();
+			using(TreeList treeList = new TreeList()) {
+				treeList.Columns.Add().FieldName = "Name";
+				treeList.FocusedNodeChanged += delegate(object sender, FocusedNodeChangedEventArgs e) { focus.Add((string)e.Node["Name"]); };
+				treeList.BeginUnboundLoad();
+				TreeListNode a = treeList.AppendNode(new object[] { "A" }, null);
+				TreeListNode a1 = treeList.AppendNode(new object[] { "A1" }, a.Id);
+				TreeListNode b = treeList.AppendNode(new object[] { "B" }, -1, 1, 2, 3);
+				treeList.EndUnboundLoad();
+				Assert.True(treeList.IsUnboundMode);
+				Assert.Equal("A(A1) B", Trees.Text(treeList.Nodes));
+				Assert.True(a.HasChildren);
+				Assert.Equal(new[] { 1, 2, 3 }, new[] { b.ImageIndex, b.SelectImageIndex, b.StateImageIndex });
+				Assert.Same(a, treeList.FocusedNode);
+				Assert.Equal(new[] { "A" }, focus);
+				a1["Name"] = "A-one";
+				Assert.Equal("A-one", a1[treeList.Columns[0]]);
+			}
+		}
+
+		[Fact]
+		public void MovingAndCopyingTakeTheChildrenAlong() {
+			using(TreeList treeList = Trees.Unbound()) {
+				TreeListNode a = treeList.Nodes[0], a2 = a.Nodes[1], b = treeList.Nodes[1];
+				Assert.True(treeList.MoveNode(a2, b));
+				Assert.Equal("A(A1) B(A2(A21))", Trees.Text(treeList.Nodes));
+				Assert.False(treeList.MoveNode(b, a2));
+				Assert.True(b.HasChildren);
+
+				TreeListNode copy = treeList.CopyNode(b, a, true);
+				Assert.Equal("A(A1 B(A2(A21))) B(A2(A21))", Trees.Text(treeList.Nodes));
+				copy.Nodes[0]["Name"] = "Copy";
+				Assert.Equal("A2", a2["Name"]);
+				Assert.Equal(8, treeList.AllNodesCount);
+
+				treeList.SetNodeIndex(b, 0);
+				Assert.Equal(0, treeList.GetNodeIndex(b));
+				Assert.Equal(1, treeList.GetNodeIndex(a));
+			}
+		}
+
+		[Fact]
+		public void DeletingAndClearingDropNodesFocusAndRecords() {
+			using(TreeList treeList = Trees.Unbound()) {
+				TreeListNode a = treeList.Nodes[0], b = treeList.Nodes[1];
+				treeList.FocusedNode = a.Nodes[1];
+				treeList.DeleteNode(a.Nodes[1]);
+				Assert.Equal("A(A1) B", Trees.Text(treeList.Nodes));
+				Assert.Same(a.Nodes[0], treeList.FocusedNode);
+				Assert.Equal(3, treeList.AllNodesCount);
+				Assert.Equal("B", treeList.FindNodeByID(b.Id)["Name"]);
+				Assert.Equal(2, b.Id);
+
+				treeList.ClearNodes();
+				Assert.Equal(0, treeList.Nodes.Count);
+				Assert.Equal(0, treeList.AllNodesCount);
+				Assert.Null(treeList.FocusedNode);
+			}
+		}
+	}
+}
