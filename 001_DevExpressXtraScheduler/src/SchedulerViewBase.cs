@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
+using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler.Drawing;
+using DevExpress.XtraScheduler.Native;
 
 namespace DevExpress.XtraScheduler {
 	public enum SchedulerViewType { Week, Month }
@@ -12,44 +15,161 @@ namespace DevExpress.XtraScheduler {
 	/// </summary>
 	public abstract class SchedulerViewBase {
 		SchedulerControl control;
+		BaseViewAppearance appearance;
+		SchedulerViewInfoBase viewInfo;
+		ViewPainterBase painter;
+		ViewSelectionController selectionController;
+		TimeIntervalCollection visibleIntervals;
 		protected SchedulerViewBase(SchedulerControl control) {
 			this.control = control;
+			this.visibleIntervals = CreateTimeIntervalCollection();
+			this.visibleIntervals.CollectionChanged += new EventHandler(OnVisibleIntervalsChanged);
 		}
 		public SchedulerControl Control { get { return control; } }
-		public BaseViewAppearance Appearance { get { throw new NotImplementedException(); } }
-		public SchedulerViewInfoBase ViewInfo { get { throw new NotImplementedException(); } }
-		public ViewPainterBase Painter { get { throw new NotImplementedException(); } }
-		protected internal bool IsLoading { get { throw new NotImplementedException(); } }
-		protected internal bool CanShowResources { get { throw new NotImplementedException(); } }
-		public SchedulerGroupType GroupType { get { throw new NotImplementedException(); } }
-		protected internal TimeIntervalCollection VisibleIntervals { get { throw new NotImplementedException(); } }
+		public BaseViewAppearance Appearance {
+			get {
+				if(appearance == null) {
+					appearance = CreateAppearance();
+					appearance.Changed += delegate { LayoutChanged(); };
+				}
+				return appearance;
+			}
+		}
+		public SchedulerViewInfoBase ViewInfo {
+			get {
+				if(viewInfo == null)
+					viewInfo = CreateViewInfo();
+				return viewInfo;
+			}
+		}
+		public ViewPainterBase Painter {
+			get {
+				if(painter == null)
+					painter = CreatePainter(control.PaintStyle);
+				return painter;
+			}
+		}
+		protected internal ViewSelectionController SelectionController {
+			get {
+				if(selectionController == null)
+					selectionController = CreateSelectionController();
+				return selectionController;
+			}
+		}
+		protected internal bool IsLoading { get { return control.IsLoading; } }
+		protected internal bool CanShowResources { get { return GroupType != SchedulerGroupType.None; } }
+		/// <summary>
+		/// The views do not group by resource: every cell shows the appointments of all resources.
+		/// </summary>
+		public SchedulerGroupType GroupType { get { return SchedulerGroupType.None; } }
+		protected internal TimeIntervalCollection VisibleIntervals { get { return visibleIntervals; } }
 		public abstract SchedulerViewType Type { get; }
 		protected abstract string DefaultDisplayName { get; }
 		protected abstract string DefaultMenuCaption { get; }
 		public abstract SchedulerMenuItemId MenuItemId { get; }
 		protected abstract bool IsVerticalResourceNavigator { get; }
-		protected internal bool ShouldShowResourceNavigator() { throw new NotImplementedException(); }
-		protected internal void TimeParametersChanged() { throw new NotImplementedException(); }
-		protected internal void TimeParametersChanged(bool recreateIntervals) { throw new NotImplementedException(); }
-		protected internal void LayoutChanged() { throw new NotImplementedException(); }
-		protected internal void InitSelection() { throw new NotImplementedException(); }
+		/// <summary>
+		/// Only the active view follows changes at once; a view that becomes active is rebuilt.
+		/// </summary>
+		bool CanUpdate { get { return !IsLoading && control.ActiveView == this; } }
+		protected internal bool ShouldShowResourceNavigator() { return CanShowResources; }
+		protected internal void TimeParametersChanged() {
+			TimeParametersChanged(false);
+		}
+		/// <summary>
+		/// Rebuilds the visible weeks: recreated ones start from the control's start date, the
+		/// others from the first day already shown.
+		/// </summary>
+		protected internal void TimeParametersChanged(bool recreateIntervals) {
+			if(!CanUpdate)
+				return;
+			DateTime date = recreateIntervals || VisibleIntervals.Count == 0 ? control.Start : VisibleIntervals.Start;
+			CreateDefaultVisibleIntervals(CalcVisibleInterval(date));
+		}
+		protected internal void LayoutChanged() {
+			if(!CanUpdate)
+				return;
+			ViewInfo.CalcViewInfo(control.ClientRectangle);
+			control.Invalidate();
+		}
+		protected internal void InitSelection() {
+			if(CanUpdate)
+				SelectionController.Init();
+		}
 		protected abstract ViewPainterBase CreatePainter(SchedulerPaintStyle paintStyle);
 		protected abstract SchedulerViewInfoBase CreateViewInfo();
 		protected abstract ViewDateTimeScrollController CreateScrollController();
 		protected abstract ViewSelectionController CreateSelectionController();
 		protected internal abstract BaseViewAppearance CreateAppearance();
 		protected abstract TimeIntervalCollection CreateTimeIntervalCollection();
-		protected internal virtual void CreateDefaultVisibleIntervals(TimeInterval visibleInterval) { throw new NotImplementedException(); }
+		protected internal virtual void CreateDefaultVisibleIntervals(TimeInterval visibleInterval) {
+			VisibleIntervals.SetContent(visibleInterval);
+		}
 		protected internal abstract TimeInterval CalcVisibleInterval(DateTime date);
-		protected internal virtual void Reset() { throw new NotImplementedException(); }
+		protected internal virtual void Reset() {
+			Appearance.Reset();
+		}
 		protected internal abstract ScrollBarBase CreateDateTimeScrollBar();
-		protected virtual void OnVisibleIntervalsChanged(object sender, EventArgs e) { throw new NotImplementedException(); }
+		protected virtual void OnVisibleIntervalsChanged(object sender, EventArgs e) {
+		}
 	}
 	#endregion
 	#region Appearances
+	/// <summary>
+	/// The appearances a view paints with; a change to any of them raises Changed.
+	/// </summary>
 	public class BaseViewAppearance {
+		AppearanceObject appointment = new AppearanceObject("Appointment");
+		AppearanceObject selection = new AppearanceObject("Selection");
+		public BaseViewAppearance() {
+			Reset();
+			appointment.Changed += new EventHandler(OnAppearanceChanged);
+			selection.Changed += new EventHandler(OnAppearanceChanged);
+		}
+		public event EventHandler Changed;
+		public AppearanceObject Appointment { get { return appointment; } }
+		public AppearanceObject Selection { get { return selection; } }
+		protected void OnAppearanceChanged(object sender, EventArgs e) {
+			if(Changed != null)
+				Changed(this, EventArgs.Empty);
+		}
+		public virtual void Reset() {
+			appointment.Reset();
+			appointment.BorderColor = Color.FromArgb(93, 93, 93);
+			selection.Reset();
+			selection.BackColor = SystemColors.Highlight;
+			selection.ForeColor = SystemColors.HighlightText;
+		}
 	}
+	/// <summary>
+	/// Cells alternate between Cell and AlternateCell month by month; CellHeader paints the date
+	/// caption at the top of each cell.
+	/// </summary>
 	public class WeekViewAppearance : BaseViewAppearance {
+		AppearanceObject cellHeader = new AppearanceObject("CellHeader");
+		AppearanceObject cell = new AppearanceObject("Cell");
+		AppearanceObject alternateCell = new AppearanceObject("AlternateCell");
+		public WeekViewAppearance() {
+			cellHeader.Changed += new EventHandler(OnAppearanceChanged);
+			cell.Changed += new EventHandler(OnAppearanceChanged);
+			alternateCell.Changed += new EventHandler(OnAppearanceChanged);
+		}
+		public AppearanceObject CellHeader { get { return cellHeader; } }
+		public AppearanceObject Cell { get { return cell; } }
+		public AppearanceObject AlternateCell { get { return alternateCell; } }
+		public override void Reset() {
+			base.Reset();
+			cellHeader.Reset();
+			cellHeader.BackColor = Color.FromArgb(235, 235, 225);
+			cellHeader.BorderColor = Color.FromArgb(172, 168, 153);
+			cellHeader.TextOptions.HAlignment = HorzAlignment.Far;
+			cell.Reset();
+			cell.BackColor = Color.FromArgb(255, 255, 213);
+			cell.BorderColor = Color.FromArgb(196, 190, 140);
+			alternateCell.Reset();
+			alternateCell.BackColor = Color.FromArgb(227, 237, 250);
+			alternateCell.BorderColor = Color.FromArgb(150, 170, 205);
+		}
 	}
 	#endregion
 	#region Controllers
@@ -63,14 +183,46 @@ namespace DevExpress.XtraScheduler {
 		public MonthViewDateTimeScrollController(MonthView view) : base(view) {
 		}
 	}
+	/// <summary>
+	/// Keeps the selected day of a view.
+	/// </summary>
 	public abstract class ViewSelectionController {
+		SchedulerViewBase view;
+		TimeInterval selectedInterval = new TimeInterval();
+		protected ViewSelectionController(SchedulerViewBase view) {
+			this.view = view;
+		}
+		public TimeInterval SelectedInterval { get { return selectedInterval; } }
+		/// <summary>
+		/// Selects the control's start date, or the first visible day when that date is not shown.
+		/// </summary>
+		public void Init() {
+			TimeIntervalCollection intervals = view.VisibleIntervals;
+			DateTime date = view.Control.Start;
+			if(date < intervals.Start || date >= intervals.End)
+				date = intervals.Start;
+			selectedInterval = new TimeInterval(CalcSelectedDate(date), DateTimeHelper.DaySpan);
+		}
+		protected virtual DateTime CalcSelectedDate(DateTime date) {
+			return date;
+		}
 	}
 	public class WeekViewSelectionController : ViewSelectionController {
-		public WeekViewSelectionController(WeekView view) {
+		public WeekViewSelectionController(WeekView view) : base(view) {
 		}
 	}
 	public class MonthViewSelectionController : WeekViewSelectionController {
+		MonthView view;
 		public MonthViewSelectionController(MonthView view) : base(view) {
+			this.view = view;
+		}
+		/// <summary>
+		/// A hidden weekend day has no cell, so the selection moves on to the next working day.
+		/// </summary>
+		protected override DateTime CalcSelectedDate(DateTime date) {
+			while(!view.ShowWeekend && (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday))
+				date = date.AddDays(1);
+			return date;
 		}
 	}
 	#endregion

@@ -4,6 +4,8 @@ using System.Drawing;
 
 namespace DevExpress.Utils.Drawing {
 	public class StyleObjectInfoArgs {
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
 	}
 	public class GraphicsInfo {
 		Graphics graphics;
