@@ -7,7 +7,7 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.ViewInfo;
 
 namespace DevExpress.XtraTreeList {
-	public partial class TreeList : IToolTipControlClient {
+	public partial class TreeList {
 		void Columns_Changed(object sender, CollectionChangeEventArgs e) {
 			TreeListColumn column = e.Element as TreeListColumn;
 			if(e.Action == CollectionChangeAction.Add) {

@@ -61,7 +61,13 @@ namespace DevExpress.XtraTreeList {
 		}
 		internal void BeginLockListChanged() { lockListChanged++; }
 		internal void CancelLockListChanged() { lockListChanged--; }
+		/// <summary>
+		/// The focus follows the current record, unless the tree list has no focused node: the
+		/// currency manager has a current record whenever it has records, so it cannot follow the
+		/// focus taken away.
+		/// </summary>
 		void CurrencyManager_PositionChanged(object sender, EventArgs e) {
+			if(FocusedNode == null) return;
 			TreeListNode node = FindNodeByID(Position);
 			if(node != null) FocusedNode = node;
 		}

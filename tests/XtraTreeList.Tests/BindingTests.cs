@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Xunit;
@@ -93,6 +94,22 @@ namespace XtraTreeList.Tests {
 				Assert.Equal("Italy", table.Rows[5]["Name"]);
 				Assert.Equal(5, table.Rows[5]["ParentID"]);
 				Assert.Equal("Europe", added.ParentNode["Name"]);
+			}
+		}
+
+		[Fact]
+		public void TheFocusFollowsTheCurrentRecord() {
+			DataTable table = Trees.Regions();
+			using(Form form = new Form())
+			using(TreeList treeList = new TreeList()) {
+				form.Controls.Add(treeList);
+				treeList.DataSource = table;
+				CurrencyManager manager = (CurrencyManager)form.BindingContext[table];
+				manager.Position = 4;
+				Assert.Equal("Europe", treeList.FocusedNode["Name"]);
+				treeList.FocusedNode = treeList.FindNodeByKeyID(6);
+				Assert.Equal(5, manager.Position);
+				Assert.True(treeList.FindNodeByKeyID(5).Expanded);
 			}
 		}
 
