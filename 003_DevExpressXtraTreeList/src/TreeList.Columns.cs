@@ -40,9 +40,14 @@ namespace DevExpress.XtraTreeList {
 		}
 		/// <summary>
 		/// Moves the column to the visible position, or hides it for -1; the focused column stays
-		/// focused.
+		/// focused. While a layout is restored the index is only kept, and the columns are put in
+		/// order once at its end.
 		/// </summary>
 		internal void SetColumnVisibleIndex(TreeListColumn column, int visibleIndex) {
+			if(IsDeserializing) {
+				column.visibleIndex = visibleIndex;
+				return;
+			}
 			TreeListColumn focusedColumn = FocusedColumn;
 			NormalizeVisibleColumnIndices();
 			int oldIndex = column.visibleIndex;

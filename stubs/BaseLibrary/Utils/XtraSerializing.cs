@@ -7,6 +7,11 @@ namespace DevExpress.Utils.Serializing {
 	using DevExpress.Utils.Serializing.Helpers;
 
 	public interface IXtraSerializable {
+		void OnStartSerializing();
+		void OnEndSerializing();
+		/// <summary>Gets the saved layout's version; a cleared Allow stops the restoring.</summary>
+		void OnStartDeserializing(LayoutAllowEventArgs e);
+		void OnEndDeserializing(string restoredVersion);
 	}
 
 	public class XtraItemEventArgs : EventArgs {
