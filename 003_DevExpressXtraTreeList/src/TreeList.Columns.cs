@@ -56,6 +56,7 @@ namespace DevExpress.XtraTreeList {
 			RefreshVisibleColumnsIndexes();
 			ColumnMoved(column.visibleIndex, oldIndex, focusedColumn);
 			OnColumnChanged(column);
+			RefreshCustomizationForm();
 		}
 		void OnLookAndFeel_StyleChanged(object sender, EventArgs e) {
 			UpdateElementsLookAndFeel();
@@ -63,7 +64,7 @@ namespace DevExpress.XtraTreeList {
 		}
 		void UpdateElementsLookAndFeel() { ElementsLookAndFeel.Assign(LookAndFeel); }
 		void OnErrorInfo_Changed(object sender, EventArgs e) { LayoutChanged(); }
-		void DestroyCustomization() {
+		public void DestroyCustomization() {
 			if(customizationForm == null) return;
 			customizationForm.Dispose();
 			customizationForm = null;
@@ -71,9 +72,19 @@ namespace DevExpress.XtraTreeList {
 		}
 		void UpdateFocusedNodeCellAndRaiseChanged(CellInfo cell, TreeListColumn column, object value) {
 			if(cell != null) Invalidate(cell.Bounds);
+			RemoveNodeHeight(FocusedNode);
+			if(OptionsView.ShowSummaryFooter || OptionsView.ShowRowFooterSummary) Invalidate();
 			RaiseCellValueChanged(new CellValueChangedEventArgs(column, FocusedNode, value));
 		}
 		bool IToolTipControlClient.ShowToolTips { get { return OptionsBehavior.ShowToolTips; } }
-		ToolTipControlInfo IToolTipControlClient.GetObjectInfo(Point point) { throw new NotImplementedException(); }
+		/// <summary>
+		/// A header tells its caption and a cell its text.
+		/// </summary>
+		ToolTipControlInfo IToolTipControlClient.GetObjectInfo(Point point) {
+			TreeListHitInfo hit = CalcHitInfo(point);
+			if(hit.HitInfoType == HitInfoType.Column) return new ToolTipControlInfo(hit.Column, hit.Column.Caption);
+			if(hit.HitInfoType == HitInfoType.Cell) return new ToolTipControlInfo(hit.Node.Id + ":" + hit.Column.AbsoluteIndex, InternalGetNodeDisplayText(hit.Node, hit.Column));
+			return null;
+		}
 	}
 }

@@ -1,5 +1,7 @@
 namespace DevExpress.XtraTreeList.Localization {
-	public enum TreeListStringId { InvalidNodeExceptionText, ColumnCustomizationText }
+	public enum TreeListStringId { InvalidNodeExceptionText, ColumnCustomizationText,
+		MenuColumnSortAscending, MenuColumnSortDescending, MenuColumnClearSorting, MenuColumnColumnCustomization, MenuColumnBestFit,
+		MenuFooterNone, MenuFooterSum, MenuFooterMin, MenuFooterMax, MenuFooterCount, MenuFooterAverage }
 
 	/// <summary>
 	/// The texts the tree list shows. Active may be set to a localizer that returns other texts.
@@ -14,6 +16,17 @@ namespace DevExpress.XtraTreeList.Localization {
 			switch(id) {
 				case TreeListStringId.InvalidNodeExceptionText: return " Do you want to correct the value?";
 				case TreeListStringId.ColumnCustomizationText: return "Customization";
+				case TreeListStringId.MenuColumnSortAscending: return "Sort Ascending";
+				case TreeListStringId.MenuColumnSortDescending: return "Sort Descending";
+				case TreeListStringId.MenuColumnClearSorting: return "Clear Sorting";
+				case TreeListStringId.MenuColumnColumnCustomization: return "Column Chooser";
+				case TreeListStringId.MenuColumnBestFit: return "Best Fit";
+				case TreeListStringId.MenuFooterNone: return "None";
+				case TreeListStringId.MenuFooterSum: return "Sum";
+				case TreeListStringId.MenuFooterMin: return "Min";
+				case TreeListStringId.MenuFooterMax: return "Max";
+				case TreeListStringId.MenuFooterCount: return "Count";
+				case TreeListStringId.MenuFooterAverage: return "Average";
 			}
 			return string.Empty;
 		}

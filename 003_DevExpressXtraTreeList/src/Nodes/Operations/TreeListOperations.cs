@@ -129,10 +129,33 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 		}
 	}
 
+	/// <summary>
+	/// The widest of the column's caption and the nodes' texts, in the first column with the
+	/// node's indent and images; with BestFitVisibleOnly only the nodes that can be seen count.
+	/// </summary>
 	public class TreeListOperationColumnBestWidth : TreeListOperation {
-		public TreeListOperationColumnBestWidth(TreeList treeList, TreeListColumn column) { }
-		public int BestWidth { get { throw new NotImplementedException(); } }
-		public override void Execute(TreeListNode node) { throw new NotImplementedException(); }
+		TreeList treeList;
+		TreeListColumn column;
+		int bestWidth;
+		public TreeListOperationColumnBestWidth(TreeList treeList, TreeListColumn column) {
+			this.treeList = treeList;
+			this.column = column;
+			bestWidth = Measure(treeList.ViewInfo.PaintAppearance.HeaderPanel, column.Caption) + 20;
+		}
+		public int BestWidth { get { return Math.Max(bestWidth, column.MinWidth); } }
+		public override bool NeedsVisitChildren(TreeListNode node) { return !treeList.BestFitVisibleOnly || node.Expanded; }
+		public override void Execute(TreeListNode node) {
+			int indent = 0;
+			if(column.VisibleIndex == 0) {
+				indent = (node.Level + (treeList.OptionsView.ShowRoot ? 1 : 0)) * treeList.TreeLevelWidth;
+				if(treeList.SelectImageList != null) indent += treeList.SelectImageList.ImageSize.Width + 2;
+				if(treeList.StateImageList != null) indent += treeList.StateImageList.ImageSize.Width + 2;
+			}
+			bestWidth = Math.Max(bestWidth, indent + Measure(treeList.ViewInfo.PaintAppearance.Row, treeList.InternalGetNodeDisplayText(node, column)) + CellInfo.CellTextIndent * 2 + 2);
+		}
+		int Measure(DevExpress.Utils.AppearanceObject appearance, string text) {
+			return (int)Math.Ceiling(appearance.CalcTextSize(treeList.ViewInfo.GInfo.Graphics, text, 0).Width);
+		}
 	}
 
 	public class TreeListOperationPrintEachNode : TreeListOperation {
