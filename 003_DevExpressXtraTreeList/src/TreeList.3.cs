@@ -817,7 +817,7 @@ namespace DevExpress.XtraTreeList {
 			if (e.Name == "AutoNodeHeight")
 				LayoutChanged();
 			if (e.Name == "SmartMouseHover" && IsHandleCreated) 
-				mouseIn = RectangleToScreen(Bounds).Contains(Cursor.Position);
+				mouseIn = RectangleToScreen(ClientRectangle).Contains(Cursor.Position);
 		}
 		
 		protected virtual void OnOptionsPrintChanged(object sender, DevExpress.Utils.Controls.BaseOptionChangedEventArgs e) {

@@ -77,14 +77,6 @@ namespace DevExpress.XtraTreeList {
 			RaiseCellValueChanged(new CellValueChangedEventArgs(column, FocusedNode, value));
 		}
 		bool IToolTipControlClient.ShowToolTips { get { return OptionsBehavior.ShowToolTips; } }
-		/// <summary>
-		/// A header tells its caption and a cell its text.
-		/// </summary>
-		ToolTipControlInfo IToolTipControlClient.GetObjectInfo(Point point) {
-			TreeListHitInfo hit = CalcHitInfo(point);
-			if(hit.HitInfoType == HitInfoType.Column) return new ToolTipControlInfo(hit.Column, hit.Column.Caption);
-			if(hit.HitInfoType == HitInfoType.Cell) return new ToolTipControlInfo(hit.Node.Id + ":" + hit.Column.AbsoluteIndex, InternalGetNodeDisplayText(hit.Node, hit.Column));
-			return null;
-		}
+		ToolTipControlInfo IToolTipControlClient.GetObjectInfo(Point point) { return GetToolTipInfo(point); }
 	}
 }

@@ -6,6 +6,7 @@ using DevExpress.Utils.Drawing;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.ViewInfo;
 
 namespace DevExpress.XtraTreeList {
 	public partial class TreeList {
@@ -121,6 +122,22 @@ namespace DevExpress.XtraTreeList {
 		}
 		internal void ShowFooterMenu(TreeListColumn column, Point point) {
 			if(OptionsMenu.EnableFooterMenu) DoShowTreeListMenu(new TreeListFooterMenu(this, column), point);
+		}
+		#endregion
+		#region Tool tips
+		/// <summary>
+		/// A header tells its caption, and a cell its text when the cell cuts it off.
+		/// </summary>
+		internal ToolTipControlInfo GetToolTipInfo(Point point) {
+			TreeListHitInfo hit = CalcHitInfo(point);
+			if(hit.HitInfoType == HitInfoType.Column) return new ToolTipControlInfo(hit.Column, hit.Column.Caption);
+			RowInfo row = hit.HitInfoType == HitInfoType.Cell ? ViewInfo.RowsInfo[hit.Node] : null;
+			CellInfo cell = row == null ? null : row[hit.Column];
+			if(cell == null) return null;
+			string text = InternalGetNodeDisplayText(hit.Node, hit.Column);
+			using(Graphics g = CreateGraphics())
+				if(cell.PaintAppearance.CalcTextSize(g, text, 0).Width <= cell.CellValueRect.Width - CellInfo.CellTextIndent * 2) return null;
+			return new ToolTipControlInfo(cell.Bounds, text);
 		}
 		#endregion
 		#region Cell values

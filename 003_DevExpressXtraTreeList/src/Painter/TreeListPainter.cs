@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors.Controls;
@@ -51,6 +52,19 @@ namespace DevExpress.XtraTreeList.Painter {
 			if(style == BorderStyles.Style3D) ControlPaint.DrawBorder3D(cache.Graphics, window, Border3DStyle.Sunken);
 			else ControlPaint.DrawBorder(cache.Graphics, window, SystemColors.ControlDark, ButtonBorderStyle.Solid);
 		}
+		/// <summary>
+		/// Headers, indicators and footer cells are raised, or sunken when pressed, in the 3D
+		/// styles of the look-and-feel, and edged with a line in the flat ones.
+		/// </summary>
+		protected virtual void DrawElementBorder(GraphicsCache cache, Rectangle bounds, bool pressed) {
+			LookAndFeelStyle style = TreeList.ElementsLookAndFeel.Style;
+			if(style == LookAndFeelStyle.Flat || style == LookAndFeelStyle.UltraFlat) {
+				Pen pen = cache.GetPen(pressed ? SystemColors.ControlDarkDark : SystemColors.ControlDark);
+				cache.Graphics.DrawLine(pen, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+				cache.Graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+			}
+			else ControlPaint.DrawBorder3D(cache.Graphics, bounds, pressed ? Border3DStyle.SunkenOuter : Border3DStyle.RaisedInner);
+		}
 		Rectangle DataClip {
 			get {
 				Rectangle client = ViewInfo.ViewRects.Client;
@@ -84,7 +98,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			TreeList.RaiseCustomDrawColumnHeader(e);
 			if(e.Handled) return;
 			cache.FillRectangle(ci.MouseOver ? ControlPaint.Light(appearance.GetBackColor()) : appearance.GetBackColor(), bounds);
-			ControlPaint.DrawBorder3D(cache.Graphics, bounds, ci.Pressed ? Border3DStyle.SunkenOuter : Border3DStyle.RaisedInner);
+			DrawElementBorder(cache, bounds, ci.Pressed);
 			if(ci.Column == null) return;
 			Rectangle caption = Rectangle.Inflate(bounds, -4, 0);
 			if(ci.Column.SortOrder != SortOrder.None && caption.Width > 16) {
@@ -107,7 +121,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			foreach(RowFooterInfo footer in ri.RowFooters) {
 				Rectangle indicator = new Rectangle(ri.IndicatorInfo.Bounds.Left, footer.Bounds.Top, ri.IndicatorInfo.Bounds.Width, footer.Bounds.Height);
 				cache.FillRectangle(vi.PaintAppearance.HeaderPanel.GetBackColor(), indicator);
-				ControlPaint.DrawBorder3D(cache.Graphics, indicator, Border3DStyle.RaisedInner);
+				DrawElementBorder(cache, indicator, false);
 			}
 			Region clip = cache.Graphics.Clip;
 			cache.Graphics.SetClip(Rectangle.Intersect(vi.ViewRects.Rows, DataClip), CombineMode.Intersect);
@@ -134,7 +148,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			TreeList.RaiseCustomDrawNodeIndicator(e);
 			if(e.Handled) return;
 			cache.FillRectangle(appearance.GetBackColor(), r);
-			ControlPaint.DrawBorder3D(cache.Graphics, r, Border3DStyle.RaisedInner);
+			DrawElementBorder(cache, r, false);
 			int cx = r.Left + r.Width / 2, cy = r.Top + Math.Min(r.Height, ri.DataBounds.Height) / 2;
 			Brush brush = appearance.GetForeBrush(cache);
 			if(ri.IndicatorInfo.ImageIndex == 0)
@@ -254,7 +268,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			TreeList.RaiseCustomDrawFooter(e);
 			if(e.Handled) return;
 			appearance.FillRectangle(cache, footer);
-			ControlPaint.DrawBorder3D(cache.Graphics, footer, Border3DStyle.RaisedInner);
+			DrawElementBorder(cache, footer, false);
 			Region clip = cache.Graphics.Clip;
 			cache.Graphics.SetClip(Rectangle.Intersect(footer, DataClip), CombineMode.Intersect);
 			foreach(FooterCellInfo cell in ViewInfo.SummaryFooterInfo.Cells) {
@@ -265,7 +279,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			cache.Graphics.Clip = clip;
 		}
 		void DrawFooterCell(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, string text) {
-			ControlPaint.DrawBorder3D(cache.Graphics, bounds, Border3DStyle.SunkenOuter);
+			DrawElementBorder(cache, bounds, true);
 			appearance.DrawString(cache, text, Rectangle.Inflate(bounds, -CellInfo.CellTextIndent, 0));
 		}
 		/// <summary>

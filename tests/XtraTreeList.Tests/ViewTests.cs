@@ -1,0 +1,160 @@
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraTreeList.ViewInfo;
+using Xunit;
+
+namespace XtraTreeList.Tests {
+	public class ViewTests {
+		/// <summary>
+		/// A tree list that takes mouse clicks and keys as its window would pass them on.
+		/// </summary>
+		class InputTreeList : TreeList {
+			public InputTreeList(object dataSource) {
+				Size = new Size(300, 200);
+				DataSource = dataSource;
+			}
+			public void Click(Point point) {
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+				OnMouseDown(e);
+				OnMouseUp(e);
+			}
+			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
+		}
+		static Point Center(Rectangle bounds) { return new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2); }
+		static RowInfo Row(TreeList treeList, int index) {
+			if(!treeList.ViewInfo.IsValid) treeList.ViewInfo.CalcViewInfo();
+			return (RowInfo)treeList.ViewInfo.RowsInfo.Rows[index];
+		}
+
+		[Fact]
+		public void HitInfoTellsButtonCellAndHeader() {
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				RowInfo asia = Row(treeList, 0);
+				TreeListHitInfo hit = treeList.CalcHitInfo(Center(asia.ButtonBounds));
+				Assert.Equal(HitInfoType.Button, hit.HitInfoType);
+				Assert.Same(treeList.Nodes[0], hit.Node);
+				hit = treeList.CalcHitInfo(Center(Row(treeList, 1)[treeList.Columns["People"]].Bounds));
+				Assert.Equal(HitInfoType.Cell, hit.HitInfoType);
+				Assert.Equal("Europe", hit.Node["Name"]);
+				Assert.Same(treeList.Columns["People"], hit.Column);
+				Rectangle header = treeList.ViewInfo.ColumnsInfo[treeList.Columns["Name"]].Bounds;
+				hit = treeList.CalcHitInfo(Center(header));
+				Assert.Equal(HitInfoType.Column, hit.HitInfoType);
+				Assert.Same(treeList.Columns["Name"], hit.Column);
+				Assert.Equal(HitInfoType.ColumnEdge, treeList.CalcHitInfo(new Point(header.Right - 1, header.Top + 2)).HitInfoType);
+				Assert.Equal(HitInfoType.Empty, treeList.CalcHitInfo(new Point(100, 190)).HitInfoType);
+			}
+		}
+
+		[Fact]
+		public void ClicksExpandFocusAndSort() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.Click(Center(Row(treeList, 0).ButtonBounds));
+				Assert.True(treeList.Nodes[0].Expanded);
+				Assert.Equal("China", Row(treeList, 1).Node["Name"]);
+				treeList.Click(Center(Row(treeList, 1).ButtonBounds));
+				Assert.Equal("Beijing", Row(treeList, 2).Node["Name"]);
+				Assert.Equal(3, Row(treeList, 2).Indents.Count);
+				treeList.OptionsBehavior.ImmediateEditor = false;
+				treeList.Click(Center(Row(treeList, 3)[treeList.Columns["People"]].Bounds));
+				Assert.Equal("Japan", treeList.FocusedNode["Name"]);
+				Assert.Same(treeList.Columns["People"], treeList.FocusedColumn);
+				Assert.Null(treeList.ActiveEditor);
+				treeList.Click(Center(treeList.ViewInfo.ColumnsInfo[treeList.Columns["Name"]].Bounds));
+				Assert.Equal(SortOrder.Ascending, treeList.Columns["Name"].SortOrder);
+				Assert.Equal("Asia(China(Beijing) Japan) Atlantis Europe(France)", Trees.Text(treeList.Nodes));
+			}
+		}
+
+		[Fact]
+		public void KeysMoveTheFocusAndExpand() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.Key(Keys.Down);
+				Assert.Equal("Europe", treeList.FocusedNode["Name"]);
+				Assert.Same(treeList.Columns["Name"], treeList.FocusedColumn);
+				treeList.Key(Keys.Add);
+				treeList.Key(Keys.Down);
+				Assert.Equal("France", treeList.FocusedNode["Name"]);
+				treeList.Key(Keys.Right);
+				Assert.Same(treeList.Columns["People"], treeList.FocusedColumn);
+				treeList.Key(Keys.Up);
+				treeList.Key(Keys.Subtract);
+				Assert.Equal(3, treeList.VisibleNodesCount);
+			}
+		}
+
+		[Fact]
+		public void EditorPostsItsValueIntoTheRow() {
+			DataTable table = Trees.Regions();
+			using(InputTreeList treeList = new InputTreeList(table)) {
+				string changing = null, changed = null;
+				treeList.CellValueChanging += delegate(object sender, CellValueChangedEventArgs e) { changing = (string)e.Value; };
+				treeList.CellValueChanged += delegate(object sender, CellValueChangedEventArgs e) { changed = (string)e.Value; };
+				treeList.Click(Center(Row(treeList, 1)[treeList.Columns["Name"]].Bounds));
+				TextEdit editor = Assert.IsType<TextEdit>(treeList.ActiveEditor);
+				Assert.Equal(TreeListState.Editing, treeList.State);
+				Assert.Equal("Europe", editor.TextBox.Text);
+				editor.TextBox.Text = "Europa";
+				Assert.Equal("Europa", changing);
+				treeList.CloseEditor();
+				Assert.Null(treeList.ActiveEditor);
+				Assert.Equal("Europa", changed);
+				Assert.Equal("Europa", table.Rows[4]["Name"]);
+				treeList.ShowEditor();
+				treeList.ActiveEditor.EditValue = "Nowhere";
+				treeList.HideEditor();
+				Assert.Equal("Europa", table.Rows[4]["Name"]);
+			}
+		}
+
+		[Fact]
+		public void CustomizationFormListsTheHiddenColumns() {
+			using(Form form = new Form())
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				form.Controls.Add(treeList);
+				form.Show();
+				int hidden = 0;
+				treeList.HideCustomizationForm += delegate { hidden++; };
+				treeList.Columns["People"].VisibleIndex = -1;
+				treeList.ShowCustomization();
+				ListBoxControl listBox = (ListBoxControl)treeList.CustomizationForm.Controls[0];
+				Assert.Same(treeList.Columns["People"], Assert.Single(listBox.Items));
+				treeList.Columns["People"].VisibleIndex = 0;
+				Assert.Equal(0, listBox.Items.Count);
+				treeList.DestroyCustomization();
+				Assert.Null(treeList.CustomizationForm);
+				Assert.Equal(1, hidden);
+			}
+		}
+
+		[Fact]
+		public void PaintedTreeShowsItsRowsAndFooter() {
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.OptionsView.ShowSummaryFooter = true;
+				treeList.Columns["People"].SummaryFooter = SummaryItemType.Sum;
+				int drawnCells = 0;
+				treeList.CustomDrawNodeCell += delegate { drawnCells++; };
+				using(Bitmap bitmap = new Bitmap(300, 200)) {
+					treeList.DrawToBitmap(bitmap, new Rectangle(0, 0, 300, 200));
+					Assert.Equal(6, drawnCells);
+					Assert.True(CountInk(bitmap, Row(treeList, 1)[treeList.Columns["Name"]].CellValueRect) > 0);
+					Assert.True(CountInk(bitmap, treeList.ViewInfo.ViewRects.Footer) > 0);
+					Rectangle rows = treeList.ViewInfo.ViewRects.Rows;
+					Assert.Equal(0, CountInk(bitmap, Rectangle.FromLTRB(rows.Left + 20, Row(treeList, 2).Bounds.Bottom + 2, rows.Right, rows.Bottom)));
+				}
+			}
+		}
+		static int CountInk(Bitmap bitmap, Rectangle bounds) {
+			int count = 0;
+			Color background = bitmap.GetPixel(bounds.Right - 2, bounds.Bottom - 2);
+			for(int x = bounds.Left; x < bounds.Right; x++)
+				for(int y = bounds.Top; y < bounds.Bottom; y++)
+					if(bitmap.GetPixel(x, y) != background) count++;
+			return count;
+		}
+	}
+}
