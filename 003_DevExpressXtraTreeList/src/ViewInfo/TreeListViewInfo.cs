@@ -340,7 +340,6 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			int contentLeft = left + indentCount * levelWidth, right = left + viewRects.ColumnTotalWidth - viewRects.IndicatorWidth;
 			ri.Focused = node == treeList.FocusedNode;
 			ri.Selected = treeList.Selection.Contains(node);
-			ri.IndentBounds = new Rectangle(left, top, indentCount * levelWidth, rowHeight);
 			CalcIndents(ri, indentCount);
 			if(indentCount > 0 && node.HasChildren && treeList.OptionsView.ShowButtons)
 				ri.ButtonBounds = new Rectangle(contentLeft - levelWidth + (levelWidth - ButtonSize) / 2, top + (rowHeight - ButtonSize) / 2, ButtonSize, ButtonSize);
