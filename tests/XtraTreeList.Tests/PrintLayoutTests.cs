@@ -1,11 +1,52 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.Utils.Serializing;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList;
 using Xunit;
 
 namespace XtraTreeList.Tests {
 	public class PrintLayoutTests {
+		/// <summary>
+		/// Keeps the texts its painter draws.
+		/// </summary>
+		class RecordingItem : RepositoryItem {
+			public List<string> Texts = new List<string>();
+			public override BaseEditPainter CreatePainter() { return new Painter(this); }
+			class Painter : BaseEditPainter {
+				RecordingItem item;
+				public Painter(RecordingItem item) { this.item = item; }
+				public override void Draw(ControlGraphicsInfoArgs info) {
+					item.Texts.Add(((BaseEditViewInfo)info.ViewInfo).DisplayText);
+					base.Draw(info);
+				}
+			}
+		}
+
+		[Fact]
+		public void APrintedPageHoldsTheVisibleRowsInOrder() {
+			using(TreeList treeList = Trees.Bound(Trees.Regions())) {
+				RecordingItem item = new RecordingItem();
+				string previews = "";
+				treeList.Columns["Name"].ColumnEdit = item;
+				treeList.OptionsView.ShowPreview = true;
+				treeList.GetPrintPreviewText += delegate(object sender, GetPreviewTextEventArgs e) { previews += e.Node["Name"] + " "; };
+				treeList.Nodes[0].Expanded = true;
+				PrintingSystem ps = new PrintingSystem();
+				ps.CreateDocument(treeList);
+				Assert.Single(ps.Pages);
+				using(Bitmap page = new Bitmap(850, 1100))
+				using(Graphics g = Graphics.FromImage(page)) ps.Draw(g, 0);
+				Assert.Equal(new[] { "Asia", "China", "Japan", "Europe", "Atlantis" }, item.Texts);
+				Assert.Equal("Asia China Japan Europe Atlantis ", previews);
+			}
+		}
+
 		[Fact]
 		public void ASavedLayoutComesBackOnANewControl() {
 			MemoryStream stream = new MemoryStream();

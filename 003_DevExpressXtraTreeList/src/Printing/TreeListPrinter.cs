@@ -1,5 +1,9 @@
 using System;
+using System.Drawing;
 using DevExpress.Utils;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList.Printing {
 	public class TreeListPrintAppearanceCollection : TreeListBaseAppearanceCollection {
@@ -17,26 +21,90 @@ namespace DevExpress.XtraTreeList.Printing {
 	}
 
 	/// <summary>
-	/// Prints a tree list. It keeps the print appearances and styles and the print layout; the
-	/// printing itself is not done yet (NotImplementedException).
+	/// Prints a tree list for the printing system: the column headers, the rows of the visible
+	/// nodes with their previews and row footers, and the summary footer, with the print
+	/// appearances when OptionsPrint.UsePrintStyles is on and the tree list's own otherwise.
 	/// </summary>
 	public class TreeListPrinter : IDisposable {
 		TreeList treeList;
 		TreeListPrintAppearanceCollection appearance;
 		ViewStyleHashtable styles = new ViewStyleHashtable();
 		TreeListPrintInfo printInfo;
+		TreePainter treePainter = new TreePainter();
 		internal bool isPrinting;
 		public TreeListPrinter(TreeList treeList) {
 			this.treeList = treeList;
 			appearance = new TreeListPrintAppearanceCollection(treeList);
-			appearance.Changed += delegate { treeList.OnAppearancePrintChanged(); };
+			appearance.Changed += delegate {
+				PrintLayoutChanged();
+				treeList.OnAppearancePrintChanged();
+			};
 			printInfo = new TreeListPrintInfo(this);
 		}
 		public TreeList TreeList { get { return treeList; } }
 		public TreeListPrintAppearanceCollection Appearance { get { return appearance; } }
 		public ViewStyleHashtable Styles { get { return styles; } }
+		internal TreeListPrintInfo PrintInfo { get { return printInfo; } }
+		internal TreePainter TreePainter { get { return treePainter; } }
 		public void PrintLayoutChanged() { printInfo.NeedsRecalc = true; }
-		public static AppearanceDefaultInfo[] GetPrintAppearanceDefaults() { throw new NotImplementedException(); }
+		public static AppearanceDefaultInfo[] GetPrintAppearanceDefaults() {
+			return new AppearanceDefaultInfo[] {
+				new AppearanceDefaultInfo(AppearanceName.Row, new AppearanceObject() { BackColor = Color.White, ForeColor = Color.Black }),
+				new AppearanceDefaultInfo(AppearanceName.HeaderPanel, new AppearanceObject() { BackColor = Color.LightGray, ForeColor = Color.Black }),
+				new AppearanceDefaultInfo(AppearanceName.FooterPanel, new AppearanceObject() { BackColor = Color.LightGray, ForeColor = Color.Black }),
+				new AppearanceDefaultInfo(AppearanceName.GroupFooter, new AppearanceObject() { BackColor = Color.Gainsboro, ForeColor = Color.Black }),
+				new AppearanceDefaultInfo(AppearanceName.Preview, new AppearanceObject() { BackColor = Color.White, ForeColor = Color.Blue })
+			};
+		}
+		/// <summary>
+		/// The heights follow the screen unless the print styles are used; those are measured again
+		/// only after the print layout changed.
+		/// </summary>
+		public virtual void Initialize(PrintingSystem ps) {
+			if(!treeList.OptionsPrint.UsePrintStyles) printInfo.InitFromViewInfo();
+			else if(printInfo.NeedsRecalc) printInfo.InitFromPrintSettings();
+			printInfo.NeedsRecalc = false;
+			treePainter.ButtonStyle = GetAppearance(AppearanceName.Row);
+		}
+		public virtual void CreateArea(string areaName, IBrickGraphics graph) {
+			TreeListOptionsView view = treeList.OptionsView;
+			if(areaName == PrintingSystem.DetailHeader && view.ShowColumns)
+				DrawBand(graph, 0, printInfo.ColumnPanelHeight, GetAppearance(AppearanceName.HeaderPanel), 0, column => column.Caption);
+			if(areaName == PrintingSystem.Detail) {
+				TreeListOperationPrintEachNode operation = new TreeListOperationPrintVisibleNode(treeList, this, treeList.ViewInfo,
+					treeList.TreeLineStyle != LineStyle.None, treeList.SelectImageList != null || treeList.StateImageList != null);
+				operation.Graph = graph;
+				treeList.NodesIterator.DoOperation(operation);
+			}
+			if(areaName == PrintingSystem.DetailFooter && view.ShowSummaryFooter)
+				DrawBand(graph, 0, printInfo.FooterHeight, GetAppearance(AppearanceName.FooterPanel), 0,
+					column => TreeListOperationPrintEachNode.SummaryText(treeList.GetPrintSummaryValue(treeList.Nodes, column, column.SummaryFooter, column.AllNodesSummary), column.SummaryFooter));
+		}
+		/// <summary>
+		/// One bordered text a visible column; the first column starts after the indent.
+		/// </summary>
+		internal void DrawBand(IBrickGraphics graph, float top, int height, AppearanceObject appearance, int indent, Converter<TreeListColumn, string> getText) {
+			float x = Doc(indent), right = 0;
+			for(int i = 0; i < treeList.VisibleColumnCount; i++) {
+				TreeListColumn column = treeList.GetColumnByVisibleIndex(i);
+				right += Doc(column.VisibleWidth);
+				graph.DrawBrick(new BorderTextBrick(appearance, getText(column), Brushes.Black), new RectangleF(x, top, right - x, Doc(height)));
+				x = right;
+			}
+		}
+		internal AppearanceObject GetAppearance(string name) {
+			if(treeList.OptionsPrint.UsePrintStyles) return printInfo.PrintAppearance.GetAppearance(name);
+			return treeList.ViewInfo.PaintAppearance.GetAppearance(name);
+		}
+		internal AppearanceObject GetRowAppearance(int rowIndex) {
+			if(rowIndex % 2 == 0 && treeList.OptionsView.EnableAppearanceEvenRow) return GetAppearance(AppearanceName.EvenRow);
+			if(rowIndex % 2 == 1 && treeList.OptionsView.EnableAppearanceOddRow) return GetAppearance(AppearanceName.OddRow);
+			return GetAppearance(AppearanceName.Row);
+		}
+		/// <summary>
+		/// Screen pixels in document units.
+		/// </summary>
+		internal static float Doc(int pixels) { return GraphicsUnitConverter.Convert(pixels, GraphicsDpi.Pixel, GraphicsDpi.Document); }
 		public virtual void Dispose() { }
 	}
 }

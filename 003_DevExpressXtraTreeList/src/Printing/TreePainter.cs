@@ -348,14 +348,16 @@ namespace DevExpress.XtraTreeList.Printing {
 		}
 
 		/// <summary>
-		/// Swaps in the print paint object, marks the printer as printing and sets PrintingCell for
-		/// the duration of the paint; the finally block restores all three even if the editor
-		/// painter throws. pb must be assigned before drawing.
+		/// Swaps in the print paint object, which takes pixel coordinates while it paints, marks
+		/// the printer as printing and sets PrintingCell for the duration of the paint; the finally
+		/// block restores all of them even if the editor painter throws. pb must be assigned before
+		/// drawing.
 		/// </summary>
 		protected virtual void DrawText(Rectangle r) {
 			if (cell.EditorViewInfo == null) return;
 			DevExpress.Utils.Paint.XPaint oldp = Cache.Paint;
 			Cache.Paint = xp;
+			xp.BeginPaint(Cache.Graphics);
 			printer.isPrinting = true;
 			try {
 				TreeList.PrintingCell = cell;
@@ -364,12 +366,14 @@ namespace DevExpress.XtraTreeList.Printing {
 				// over the left border line.
 				r.Width--;
 				r.X ++;
+				cell.CellValueRect = r;
 				// The point (-1, -1) lies outside the cell, so no hot-tracking state is applied.
 				cell.CalcViewInfo(Cache.Graphics, new Point(-1, -1), r);
 				pb.Draw(new ControlGraphicsInfoArgs(cell.EditorViewInfo, Cache, r)); 
 				FillCellIndent(Cache.Graphics, r, xp);
 			} finally {
 				printer.isPrinting = false;
+				xp.EndPaint(Cache.Graphics);
 				Cache.Paint = oldp;
 				TreeList.PrintingCell = null;
 			}

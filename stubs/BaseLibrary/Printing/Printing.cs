@@ -4,7 +4,12 @@ using System.Collections;
 using System.Drawing;
 
 namespace DevExpress.XtraPrinting {
+	/// <summary>
+	/// The printing system calls Initialize, then CreateArea for each of its areas.
+	/// </summary>
 	public interface IPrintable {
+		void Initialize(PrintingSystem ps);
+		void CreateArea(string areaName, IBrickGraphics graph);
 	}
 
 	public interface IBrick {

@@ -14,6 +14,24 @@ namespace DevExpress.Utils.Paint {
 		}
 	}
 
+	/// <summary>
+	/// Between BeginPaint and EndPaint a printer's Graphics takes coordinates in screen pixels
+	/// (1/96 inch), so that what is laid out for the screen prints at its size.
+	/// </summary>
 	public class XPrintPaint : XPaint {
+		GraphicsUnit pageUnit;
+		float pageScale;
+		public override void BeginPaint(System.Drawing.Graphics g) {
+			base.BeginPaint(g);
+			pageUnit = g.PageUnit;
+			pageScale = g.PageScale;
+			g.PageUnit = GraphicsUnit.Pixel;
+			g.PageScale = g.DpiX / DevExpress.XtraPrinting.GraphicsDpi.Pixel;
+		}
+		public override void EndPaint(System.Drawing.Graphics g) {
+			g.PageUnit = pageUnit;
+			g.PageScale = pageScale;
+			base.EndPaint(g);
+		}
 	}
 }

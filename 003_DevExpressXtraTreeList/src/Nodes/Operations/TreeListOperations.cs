@@ -157,10 +157,4 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 			return (int)Math.Ceiling(appearance.CalcTextSize(treeList.ViewInfo.GInfo.Graphics, text, 0).Width);
 		}
 	}
-
-	public class TreeListOperationPrintEachNode : TreeListOperation {
-		internal TreeListOperationPrintEachNode(TreeList treeList, TreeListPrinter printer, TreeListViewInfo viewInfo, bool printTree, bool printImages) { }
-		public override void Execute(TreeListNode node) { throw new NotImplementedException(); }
-		protected virtual bool CanPushNode(TreeListNode node) { throw new NotImplementedException(); }
-	}
 }
