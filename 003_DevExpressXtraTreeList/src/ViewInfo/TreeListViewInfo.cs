@@ -331,7 +331,7 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			if(text.Length == 0) return 0;
 			return (int)Math.Ceiling(PaintAppearance.Preview.CalcTextSize(GInfo.Graphics, text, bounds.Width).Height) + 4;
 		}
-		int GetIndentCount(TreeListNode node) { return node.Level + (treeList.OptionsView.ShowRoot ? 1 : 0); }
+		internal int GetIndentCount(TreeListNode node) { return node.Level + (treeList.OptionsView.ShowRoot ? 1 : 0); }
 		protected virtual void CalcRowInfo(RowInfo ri, int top) {
 			TreeListNode node = ri.Node;
 			Rectangle client = viewRects.Client;
@@ -340,7 +340,7 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			int contentLeft = left + indentCount * levelWidth, right = left + viewRects.ColumnTotalWidth - viewRects.IndicatorWidth;
 			ri.Focused = node == treeList.FocusedNode;
 			ri.Selected = treeList.Selection.Contains(node);
-			CalcIndents(ri, indentCount);
+			CalcIndents(ri.Indents, node, indentCount);
 			if(indentCount > 0 && node.HasChildren && treeList.OptionsView.ShowButtons)
 				ri.ButtonBounds = new Rectangle(contentLeft - levelWidth + (levelWidth - ButtonSize) / 2, top + (rowHeight - ButtonSize) / 2, ButtonSize, ButtonSize);
 			if(treeList.SelectImageList != null) {
@@ -384,13 +384,13 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		/// An ancestor's cell carries its line down while the ancestor has siblings below; the
 		/// node's own cell joins it to its siblings.
 		/// </summary>
-		void CalcIndents(RowInfo ri, int indentCount) {
-			TreeListNode node = ri.Node;
+		internal static void CalcIndents(IList indents, TreeListNode rowNode, int indentCount) {
+			TreeListNode node = rowNode;
 			for(int n = indentCount - 1; n >= 0; n--, node = node.ParentNode) {
 				bool hasNext = node.owner.LastNode != node;
-				if(node != ri.Node) ri.Indents.Insert(0, hasNext ? RowIndentItem.Root : RowIndentItem.None);
-				else if(node.ParentNode == null && node.owner.FirstNode == node) ri.Indents.Insert(0, hasNext ? RowIndentItem.FirstRoot : RowIndentItem.LastRoot);
-				else ri.Indents.Insert(0, hasNext ? RowIndentItem.NextChild : RowIndentItem.LastChild);
+				if(node != rowNode) indents.Insert(0, hasNext ? RowIndentItem.Root : RowIndentItem.None);
+				else if(node.ParentNode == null && node.owner.FirstNode == node) indents.Insert(0, hasNext ? RowIndentItem.FirstRoot : RowIndentItem.LastRoot);
+				else indents.Insert(0, hasNext ? RowIndentItem.NextChild : RowIndentItem.LastChild);
 			}
 		}
 		/// <summary>

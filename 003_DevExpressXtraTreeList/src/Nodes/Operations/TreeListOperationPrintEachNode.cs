@@ -45,7 +45,7 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 				TreeListNode node = (TreeListNode)pushedNodes.Pop();
 				if(!treeList.OptionsView.ShowRowFooterSummary) continue;
 				int height = printer.PrintInfo.RowFooterHeight;
-				printer.DrawBand(Graph, top, height, printer.GetAppearance(AppearanceName.GroupFooter), (GetIndentCount(node) + 1) * treeList.TreeLevelWidth,
+				printer.DrawBand(Graph, top, height, printer.GetAppearance(AppearanceName.GroupFooter), (viewInfo.GetIndentCount(node) + 1) * treeList.TreeLevelWidth,
 					column => SummaryText(treeList.GetPrintSummaryValue(node.Nodes, column, column.RowFooterSummary, false), column.RowFooterSummary));
 				top += TreeListPrinter.Doc(height);
 			}
@@ -56,14 +56,16 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 		internal static string SummaryText(object value, SummaryItemType item) {
 			return item == SummaryItemType.None || value == null || value is System.DBNull ? string.Empty : string.Format("{0}={1}", item, value);
 		}
-		int GetIndentCount(TreeListNode node) { return node.Level + (treeList.OptionsView.ShowRoot ? 1 : 0); }
 		void PrintNode(TreeListNode node) {
-			int indentCount = GetIndentCount(node);
+			int indentCount = viewInfo.GetIndentCount(node);
 			float height = TreeListPrinter.Doc(printer.PrintInfo.RowHeight), levelWidth = TreeListPrinter.Doc(treeList.TreeLevelWidth);
 			float x = indentCount * levelWidth, right = 0;
 			AppearanceObject row = printer.GetRowAppearance(rowIndex);
-			if(indentCount > 0 && printTree)
-				Graph.DrawBrick(new TreeBrick(printer.TreePainter, GetIndents(node, indentCount), row, viewInfo.LineBrush), new RectangleF(0, top, x, height));
+			if(indentCount > 0 && printTree) {
+				ArrayList indents = new ArrayList();
+				TreeListViewInfo.CalcIndents(indents, node, indentCount);
+				Graph.DrawBrick(new TreeBrick(printer.TreePainter, indents, row, viewInfo.LineBrush), new RectangleF(0, top, x, height));
+			}
 			if(indentCount > 0 && node.HasChildren && treeList.OptionsView.ShowButtons) {
 				float size = TreeListPrinter.Doc(TreeListViewInfo.ButtonSize);
 				Graph.DrawBrick(new ButtonBrick(printer.TreePainter, node, NeedsVisitChildren(node)), new RectangleF(x - (levelWidth + size) / 2, top + (height - size) / 2, size, size));
@@ -93,25 +95,6 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 			Graph.DrawBrick(new LineTextBrick(printer.GetAppearance(AppearanceName.Preview), treeList.OptionsPrint.PrintHorzLines, treeList.OptionsPrint.PrintVertLines,
 				treeList.InternalGetPrintPreviewText(node), Brushes.Black), new RectangleF(indent, top, right - indent, height));
 			top += height;
-		}
-		/// <summary>
-		/// Left to right: a line for each parent that has a next sibling, then the node's own branch.
-		/// </summary>
-		ArrayList GetIndents(TreeListNode node, int count) {
-			ArrayList indents = new ArrayList();
-			indents.Add(GetNodeIndent(node));
-			for(TreeListNode parent = node.ParentNode; indents.Count < count; parent = parent.ParentNode)
-				indents.Insert(0, HasNextSibling(parent) ? RowIndentItem.Root : RowIndentItem.None);
-			return indents;
-		}
-		RowIndentItem GetNodeIndent(TreeListNode node) {
-			bool first = node.ParentNode == null && node == treeList.Nodes.FirstNode;
-			if(!HasNextSibling(node)) return first ? RowIndentItem.LastRoot : RowIndentItem.LastChild;
-			return first ? RowIndentItem.FirstRoot : RowIndentItem.NextChild;
-		}
-		bool HasNextSibling(TreeListNode node) {
-			TreeListNodes owner = node.ParentNode == null ? treeList.Nodes : node.ParentNode.Nodes;
-			return owner.LastNode != node;
 		}
 		static int ImageWidth(ImageList images) { return images == null ? 0 : images.ImageSize.Width; }
 		static Image GetImage(ImageList images, int index) {
