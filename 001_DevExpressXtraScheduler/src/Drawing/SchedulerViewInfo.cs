@@ -240,13 +240,13 @@ namespace DevExpress.XtraScheduler.Drawing {
 		}
 		protected virtual bool HideAppointments { get { return false; } }
 		/// <summary>
-		/// Keeps the appointments that take up time on the cell's day, or start on it, and lays
-		/// them out one a line below the header while they fit.
+		/// Keeps the appointments that fall within the cell's day, as the storage picks them for an
+		/// interval, and lays them out one a line below the header while they fit.
 		/// </summary>
 		internal void LayoutAppointments(AppointmentBaseCollection all) {
 			ArrayList list = new ArrayList();
 			foreach(Appointment apt in all)
-				if(apt.Start < interval.End && (apt.End > interval.Start || apt.Start >= interval.Start))
+				if(OccurrenceCalculator.Intersects(apt.Interval, interval))
 					list.Add(apt);
 			list.Sort(Appointment.DefaultComparer);
 			appointments.Clear();
