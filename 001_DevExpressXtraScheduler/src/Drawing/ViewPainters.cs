@@ -43,9 +43,11 @@ namespace DevExpress.XtraScheduler.Drawing {
 			cache.FillRectangle(cell.BackgroundColor, bounds);
 			cache.FillRectangle(selected ? view.Appearance.Selection.GetBackColor() : cell.Colors[2], header);
 			cache.FillRectangle(cell.Colors[3], new Rectangle(header.Left, header.Bottom - 1, header.Width, 1));
-			AppearanceObject captionAppearance = new AppearanceObject(view.Appearance.CellHeader);
-			if(selected)
+			AppearanceObject captionAppearance = view.Appearance.CellHeader;
+			if(selected) {
+				captionAppearance = new AppearanceObject(captionAppearance);
 				captionAppearance.ForeColor = view.Appearance.Selection.GetForeColor();
+			}
 			captionAppearance.DrawString(cache, cell.Header.Caption, Rectangle.Inflate(header, -2, 0));
 			cache.DrawRectangle(cache.GetPen(cell.BorderColor), new Rectangle(bounds.Left, bounds.Top, bounds.Width - 1, bounds.Height - 1));
 			foreach(AppointmentViewInfo aptInfo in cell.AppointmentViewInfos)
