@@ -143,10 +143,8 @@ namespace DevExpress.XtraScheduler {
 	/// The data fields that a storage's object properties are bound to, by property.
 	/// </summary>
 	public abstract class MappingInfoBase {
-		DataManager dataManager;
 		EventHandler onChanged;
 		protected MappingInfoBase(DataManager dataManager) {
-			this.dataManager = dataManager;
 		}
 		public event EventHandler Changed {
 			add { onChanged += value; }

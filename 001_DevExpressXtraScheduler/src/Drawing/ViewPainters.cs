@@ -145,7 +145,6 @@ namespace DevExpress.XtraScheduler.Drawing {
 		DayViewInfo viewInfo;
 		TimeRulerPainter painter;
 		bool fullTimeSeparatorLinesWidth;
-		bool rightmost;
 		Rectangle bounds;
 		Rectangle headerBounds;
 		GraphicsCache cache;
@@ -156,13 +155,11 @@ namespace DevExpress.XtraScheduler.Drawing {
 			this.viewInfo = viewInfo;
 			this.painter = painter;
 			this.fullTimeSeparatorLinesWidth = fullTimeSeparatorLinesWidth;
-			this.rightmost = rightmost;
 		}
 		public TimeRuler Ruler { get { return ruler; } }
 		public DayViewInfo ViewInfo { get { return viewInfo; } }
 		public TimeRulerPainter Painter { get { return painter; } }
 		public bool FullTimeSeparatorLinesWidth { get { return fullTimeSeparatorLinesWidth; } }
-		public bool Rightmost { get { return rightmost; } }
 		public Rectangle Bounds { get { return bounds; } }
 		public Rectangle HeaderBounds { get { return headerBounds; } }
 		public GraphicsCache Cache { get { return cache; } internal set { cache = value; } }
