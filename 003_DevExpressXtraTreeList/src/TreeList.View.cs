@@ -159,6 +159,13 @@ namespace DevExpress.XtraTreeList {
 			if(!autoHeights.ContainsKey(node)) autoHeights[node] = calcHeight(node);
 			return (int)autoHeights[node];
 		}
+		/// <summary>
+		/// The kind of summary and its value, e.g. "Sum=120", as the footers show them; nothing
+		/// without a value.
+		/// </summary>
+		internal static string GetSummaryText(SummaryItemType itemType, object value) {
+			return itemType == SummaryItemType.None || value == null || value is DBNull ? string.Empty : string.Format("{0}={1}", itemType, value);
+		}
 		#endregion
 	}
 }

@@ -256,7 +256,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			appearance.FillRectangle(cache, footer.Bounds);
 			foreach(FooterCellInfo cell in footer.Cells) {
 				object value = TreeList.GetGroupSummaryValue(cell.Column, footer.Node.Nodes);
-				CustomDrawRowFooterCellEventArgs ce = new CustomDrawRowFooterCellEventArgs(cache, cell.Bounds, appearance, cell.Column, GetSummaryText(cell.ItemType, value), cell.ItemType, footer.Node);
+				CustomDrawRowFooterCellEventArgs ce = new CustomDrawRowFooterCellEventArgs(cache, cell.Bounds, appearance, cell.Column, TreeList.GetSummaryText(cell.ItemType, value), cell.ItemType, footer.Node);
 				TreeList.RaiseCustomDrawRowFooterCell(ce);
 				if(!ce.Handled) DrawFooterCell(cache, cell.Bounds, appearance, ce.Text);
 			}
@@ -272,7 +272,7 @@ namespace DevExpress.XtraTreeList.Painter {
 			Region clip = cache.Graphics.Clip;
 			cache.Graphics.SetClip(Rectangle.Intersect(footer, DataClip), CombineMode.Intersect);
 			foreach(FooterCellInfo cell in ViewInfo.SummaryFooterInfo.Cells) {
-				CustomDrawFooterCellEventArgs ce = new CustomDrawFooterCellEventArgs(cache, cell.Bounds, appearance, cell.Column, GetSummaryText(cell.ItemType, TreeList.GetSummaryValue(cell.Column)), cell.ItemType);
+				CustomDrawFooterCellEventArgs ce = new CustomDrawFooterCellEventArgs(cache, cell.Bounds, appearance, cell.Column, TreeList.GetSummaryText(cell.ItemType, TreeList.GetSummaryValue(cell.Column)), cell.ItemType);
 				TreeList.RaiseCustomDrawFooterCell(ce);
 				if(!ce.Handled) DrawFooterCell(cache, cell.Bounds, appearance, ce.Text);
 			}
@@ -281,13 +281,6 @@ namespace DevExpress.XtraTreeList.Painter {
 		void DrawFooterCell(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, string text) {
 			DrawElementBorder(cache, bounds, true);
 			appearance.DrawString(cache, text, Rectangle.Inflate(bounds, -CellInfo.CellTextIndent, 0));
-		}
-		/// <summary>
-		/// The kind of summary and its value, e.g. "Sum=120"; nothing without a value.
-		/// </summary>
-		protected virtual string GetSummaryText(SummaryItemType itemType, object value) {
-			if(value == null || value is DBNull) return string.Empty;
-			return string.Format("{0}={1}", itemType, value);
 		}
 		protected virtual void DrawEmptyArea(GraphicsCache cache, Rectangle bounds) {
 			if(bounds.Height <= 0) return;

@@ -78,7 +78,7 @@ namespace DevExpress.XtraTreeList.Printing {
 			}
 			if(areaName == PrintingSystem.DetailFooter && view.ShowSummaryFooter)
 				DrawBand(graph, 0, printInfo.FooterHeight, GetAppearance(AppearanceName.FooterPanel), 0,
-					column => TreeListOperationPrintEachNode.SummaryText(treeList.GetPrintSummaryValue(treeList.Nodes, column, column.SummaryFooter, column.AllNodesSummary), column.SummaryFooter));
+					column => TreeList.GetSummaryText(column.SummaryFooter, treeList.GetPrintSummaryValue(treeList.Nodes, column, column.SummaryFooter, column.AllNodesSummary)));
 		}
 		/// <summary>
 		/// One bordered text a visible column; the first column starts after the indent.

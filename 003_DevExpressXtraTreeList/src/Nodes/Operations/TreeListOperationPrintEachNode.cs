@@ -46,15 +46,9 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 				if(!treeList.OptionsView.ShowRowFooterSummary) continue;
 				int height = printer.PrintInfo.RowFooterHeight;
 				printer.DrawBand(Graph, top, height, printer.GetAppearance(AppearanceName.GroupFooter), (viewInfo.GetIndentCount(node) + 1) * treeList.TreeLevelWidth,
-					column => SummaryText(treeList.GetPrintSummaryValue(node.Nodes, column, column.RowFooterSummary, false), column.RowFooterSummary));
+					column => TreeList.GetSummaryText(column.RowFooterSummary, treeList.GetPrintSummaryValue(node.Nodes, column, column.RowFooterSummary, false)));
 				top += TreeListPrinter.Doc(height);
 			}
-		}
-		/// <summary>
-		/// The kind of summary and its value, e.g. "Sum=120", as the footers show them.
-		/// </summary>
-		internal static string SummaryText(object value, SummaryItemType item) {
-			return item == SummaryItemType.None || value == null || value is System.DBNull ? string.Empty : string.Format("{0}={1}", item, value);
 		}
 		void PrintNode(TreeListNode node) {
 			int indentCount = viewInfo.GetIndentCount(node);
