@@ -216,7 +216,6 @@ namespace DevExpress.XtraTreeList.Painter {
 		/// </summary>
 		protected virtual void DrawCell(GraphicsCache cache, CellInfo cell) {
 			Rectangle textBounds = Rectangle.Inflate(cell.CellValueRect, -CellInfo.CellTextIndent, 0);
-			cell.EditorViewInfo.PaintAppearance = cell.PaintAppearance;
 			cell.CalcViewInfo(cache.Graphics, Point.Empty, textBounds);
 			CustomDrawNodeCellEventArgs e = new CustomDrawNodeCellEventArgs(cache, cell.Bounds, cell.PaintAppearance, cell.RowInfo.Node, cell.ColumnInfo.Column, cell.EditorViewInfo.DisplayText);
 			TreeList.RaiseCustomDrawNodeCell(e);

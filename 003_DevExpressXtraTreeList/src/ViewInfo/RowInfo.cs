@@ -124,13 +124,9 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		/// </summary>
 		public void CalcViewInfo(Graphics g, Point mousePosition, Rectangle bounds) {
 			TreeList treeList = columnInfo.Column.TreeList;
-			if(treeList != null && rowInfo.Node != null) {
-				if(Item == null) Item = treeList.InternalGetCustomNodeCellEdit(columnInfo.Column, rowInfo.Node);
-				editorViewInfo.EditValue = treeList.InternalGetNodeDisplayValue(rowInfo.Node, columnInfo.Column);
-			}
+			if(treeList != null && rowInfo.Node != null) editorViewInfo.EditValue = treeList.InternalGetNodeDisplayValue(rowInfo.Node, columnInfo.Column);
 			editorViewInfo.DisplayText = Item != null ? Item.GetDisplayText(editorViewInfo.EditValue) : Convert.ToString(editorViewInfo.EditValue);
 			editorViewInfo.Bounds = bounds;
-			if(editorViewInfo.PaintAppearance == null) editorViewInfo.PaintAppearance = PaintAppearance;
 		}
 	}
 }
