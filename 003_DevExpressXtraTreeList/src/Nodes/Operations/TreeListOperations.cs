@@ -147,7 +147,7 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 		public override void Execute(TreeListNode node) {
 			int indent = 0;
 			if(column.VisibleIndex == 0) {
-				indent = (node.Level + (treeList.OptionsView.ShowRoot ? 1 : 0)) * treeList.TreeLevelWidth;
+				indent = treeList.ViewInfo.GetIndentCount(node) * treeList.TreeLevelWidth;
 				if(treeList.SelectImageList != null) indent += treeList.SelectImageList.ImageSize.Width + 2;
 				if(treeList.StateImageList != null) indent += treeList.StateImageList.ImageSize.Width + 2;
 			}
