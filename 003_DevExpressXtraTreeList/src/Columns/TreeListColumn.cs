@@ -28,8 +28,6 @@ namespace DevExpress.XtraTreeList.Columns {
 		}
 		[Browsable(false)]
 		public TreeList TreeList { get { return collection == null ? null : collection.TreeList; } }
-		[Browsable(false)]
-		public int AbsoluteIndex { get { return collection == null ? -1 : collection.IndexOf(this); } }
 		[DefaultValue(""), XtraSerializableProperty]
 		public string Name { get { return name; } set { name = value == null ? string.Empty : value; } }
 		[DefaultValue(""), XtraSerializableProperty]

@@ -22,7 +22,7 @@ namespace DevExpress.XtraTreeList.Columns {
 		public int Compare(object x, object y) {
 			TreeListColumn column1 = (TreeListColumn)x, column2 = (TreeListColumn)y;
 			int res = column1.VisibleIndex.CompareTo(column2.VisibleIndex);
-			return res != 0 ? res : column1.AbsoluteIndex.CompareTo(column2.AbsoluteIndex);
+			return res != 0 ? res : column1.TreeList.GetColumnAbsoluteIndex(column1).CompareTo(column2.TreeList.GetColumnAbsoluteIndex(column2));
 		}
 	}
 

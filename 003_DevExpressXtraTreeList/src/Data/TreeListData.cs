@@ -58,7 +58,7 @@ namespace DevExpress.XtraTreeList.Data {
 		public object GetValue(int nodeId, TreeListColumn column) {
 			if(!IsUnboundMode) return GetValue(nodeId, column.FieldName);
 			object[] values = GetRecord(nodeId);
-			int index = column.AbsoluteIndex;
+			int index = treeList.GetColumnAbsoluteIndex(column);
 			return values != null && index >= 0 && index < values.Length ? values[index] : null;
 		}
 		public object GetValue(int nodeId, string fieldName) {
@@ -72,7 +72,7 @@ namespace DevExpress.XtraTreeList.Data {
 		}
 		object[] GetRecord(int nodeId) { return nodeId >= 0 && nodeId < dataList.Count ? dataList[nodeId] as object[] : null; }
 		public void SetValue(int nodeId, TreeListColumn column, object value) {
-			if(IsUnboundMode) SetUnboundValue(nodeId, column.AbsoluteIndex, value);
+			if(IsUnboundMode) SetUnboundValue(nodeId, treeList.GetColumnAbsoluteIndex(column), value);
 			else SetValue(nodeId, column.FieldName, value);
 		}
 		/// <summary>
@@ -87,7 +87,7 @@ namespace DevExpress.XtraTreeList.Data {
 		public void SetValue(int nodeId, string fieldName, object value) {
 			if(IsUnboundMode) {
 				TreeListColumn column = treeList.Columns[fieldName];
-				if(column != null) SetUnboundValue(nodeId, column.AbsoluteIndex, value);
+				if(column != null) SetUnboundValue(nodeId, treeList.GetColumnAbsoluteIndex(column), value);
 				return;
 			}
 			PropertyDescriptor property = GetProperty(fieldName);
