@@ -1,5 +1,5 @@
-// Stand-in for base-library namespaces that the tree list's files import but take no type
-// from: each holds only a marker so that the namespace exists.
+// Stand-in for base-library namespaces that the scheduler's and tree list's files import but
+// take no type from: each holds only a marker so that the namespace exists.
 namespace DevExpress.Accessibility { internal class NamespaceMarker { } }
 namespace DevExpress.Skins { internal class NamespaceMarker { } }
 namespace DevExpress.Services { internal class NamespaceMarker { } }
@@ -10,3 +10,4 @@ namespace DevExpress.LookAndFeel.Helpers { internal class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.Registrator { internal class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.HamdlersData { internal class NamespaceMarker { } }
 namespace DevExpress.XtraPrinting.Drawing { internal class NamespaceMarker { } }
+namespace DevExpress.Data.Helpers { internal class NamespaceMarker { } }
