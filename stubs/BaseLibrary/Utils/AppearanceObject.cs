@@ -3,7 +3,6 @@
 // pens and string format that a painter draws with.
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using DevExpress.Utils.Drawing;
 
 namespace DevExpress.Utils {
@@ -28,8 +27,7 @@ namespace DevExpress.Utils {
 	}
 
 	public class AppearanceObject : IDisposable, ICloneable {
-		Color backColor = Color.Empty, backColor2 = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
-		LinearGradientMode gradientMode = LinearGradientMode.Horizontal;
+		Color backColor = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
 		Font font;
 		string name = string.Empty;
 		TextOptions textOptions = new TextOptions();
@@ -40,10 +38,8 @@ namespace DevExpress.Utils {
 		public AppearanceObject(AppearanceObject source) : this() { if(source != null) Assign(source); }
 		public string Name { get { return name; } }
 		public Color BackColor { get { return backColor; } set { if(backColor == value) return; backColor = value; OnChanged(); } }
-		public Color BackColor2 { get { return backColor2; } set { if(backColor2 == value) return; backColor2 = value; OnChanged(); } }
 		public Color ForeColor { get { return foreColor; } set { if(foreColor == value) return; foreColor = value; OnChanged(); } }
 		public Color BorderColor { get { return borderColor; } set { if(borderColor == value) return; borderColor = value; OnChanged(); } }
-		public LinearGradientMode GradientMode { get { return gradientMode; } set { if(gradientMode == value) return; gradientMode = value; OnChanged(); } }
 		public Font Font { get { return font ?? System.Windows.Forms.Control.DefaultFont; } set { if(font == value) return; font = value; OnChanged(); } }
 		public TextOptions TextOptions { get { return textOptions; } }
 		public HorzAlignment HAlignment { get { return textOptions.HAlignment; } }
@@ -57,10 +53,8 @@ namespace DevExpress.Utils {
 			BeginUpdate();
 			try {
 				backColor = source.backColor;
-				backColor2 = source.backColor2;
 				foreColor = source.foreColor;
 				borderColor = source.borderColor;
-				gradientMode = source.gradientMode;
 				font = source.font;
 				textOptions.Assign(source.textOptions);
 			}
@@ -70,8 +64,7 @@ namespace DevExpress.Utils {
 		}
 		public virtual void Reset() {
 			BeginUpdate();
-			backColor = backColor2 = foreColor = borderColor = Color.Empty;
-			gradientMode = LinearGradientMode.Horizontal;
+			backColor = foreColor = borderColor = Color.Empty;
 			font = null;
 			textOptions.Assign(new TextOptions());
 			EndUpdate();
@@ -83,10 +76,6 @@ namespace DevExpress.Utils {
 		public Color GetBackColor() { return backColor.IsEmpty ? SystemColors.Window : backColor; }
 		public Color GetBorderColor() { return borderColor.IsEmpty ? SystemColors.ControlDark : borderColor; }
 		public Brush GetBackBrush(GraphicsCache cache) { return cache.GetSolidBrush(GetBackColor()); }
-		public Brush GetBackBrush(GraphicsCache cache, Rectangle bounds) {
-			if(backColor2.IsEmpty || bounds.Width <= 0 || bounds.Height <= 0) return GetBackBrush(cache);
-			return cache.GetGradientBrush(bounds, GetBackColor(), backColor2, gradientMode);
-		}
 		public Brush GetForeBrush(GraphicsCache cache) { return cache.GetSolidBrush(GetForeColor()); }
 		public Pen GetForePen(GraphicsCache cache) { return cache.GetPen(GetForeColor()); }
 		public Pen GetBorderPen(GraphicsCache cache) { return cache.GetPen(GetBorderColor()); }
@@ -103,7 +92,7 @@ namespace DevExpress.Utils {
 			return g.MeasureString(text ?? string.Empty, GetFont(), width <= 0 ? int.MaxValue : width, GetStringFormat());
 		}
 		public void FillRectangle(GraphicsCache cache, Rectangle bounds) {
-			cache.FillRectangle(GetBackBrush(cache, bounds), bounds);
+			cache.FillRectangle(GetBackBrush(cache), bounds);
 		}
 		public void DrawString(GraphicsCache cache, string text, Rectangle bounds) {
 			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), GetForeBrush(cache), bounds, GetStringFormat());

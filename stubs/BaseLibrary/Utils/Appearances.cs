@@ -64,7 +64,6 @@ namespace DevExpress.Utils {
 					AppearanceObject source = appearances[n];
 					if(source == null) continue;
 					if(!source.BackColor.IsEmpty) destination.BackColor = source.BackColor;
-					if(!source.BackColor2.IsEmpty) destination.BackColor2 = source.BackColor2;
 					if(!source.ForeColor.IsEmpty) destination.ForeColor = source.ForeColor;
 					if(!source.BorderColor.IsEmpty) destination.BorderColor = source.BorderColor;
 					if(source.IsFontAssigned) destination.Font = source.Font;
