@@ -83,11 +83,10 @@ namespace DevExpress.Utils {
 			StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 			if(!textOptions.WordWrap) format.FormatFlags |= StringFormatFlags.NoWrap;
 			format.Trimming = StringTrimming.EllipsisCharacter;
-			format.Alignment = ToStringAlignment(textOptions.HAlignment == HorzAlignment.Center ? 1 : textOptions.HAlignment == HorzAlignment.Far ? 2 : 0);
-			format.LineAlignment = ToStringAlignment(textOptions.VAlignment == VertAlignment.Top ? 0 : textOptions.VAlignment == VertAlignment.Bottom ? 2 : 1);
+			format.Alignment = textOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : textOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+			format.LineAlignment = textOptions.VAlignment == VertAlignment.Top ? StringAlignment.Near : textOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
 			return format;
 		}
-		static StringAlignment ToStringAlignment(int index) { return index == 1 ? StringAlignment.Center : index == 2 ? StringAlignment.Far : StringAlignment.Near; }
 		public SizeF CalcTextSize(Graphics g, string text, int width) {
 			return g.MeasureString(text ?? string.Empty, GetFont(), width <= 0 ? int.MaxValue : width, GetStringFormat());
 		}
