@@ -19,11 +19,9 @@ namespace DevExpress.Utils.Drawing {
 			if(brush == null) solidBrushes[color] = brush = new SolidBrush(color);
 			return brush;
 		}
-		public Pen GetPen(Color color) { return GetPen(color, 1); }
-		public Pen GetPen(Color color, int width) {
-			object key = color.ToArgb().ToString() + ":" + width;
-			Pen pen = (Pen)pens[key];
-			if(pen == null) pens[key] = pen = new Pen(color, width);
+		public Pen GetPen(Color color) {
+			Pen pen = (Pen)pens[color];
+			if(pen == null) pens[color] = pen = new Pen(color);
 			return pen;
 		}
 		public Brush GetGradientBrush(Rectangle bounds, Color color1, Color color2, LinearGradientMode mode) {
@@ -35,9 +33,6 @@ namespace DevExpress.Utils.Drawing {
 		public void FillRectangle(Brush brush, Rectangle bounds) { graphics.FillRectangle(brush, bounds); }
 		public void FillRectangle(Color color, Rectangle bounds) { graphics.FillRectangle(GetSolidBrush(color), bounds); }
 		public void DrawRectangle(Pen pen, Rectangle bounds) { graphics.DrawRectangle(pen, bounds); }
-		public void DrawString(string text, Font font, Brush brush, Rectangle bounds, StringFormat format) {
-			graphics.DrawString(text ?? string.Empty, font, brush, bounds, format);
-		}
 		public virtual void Dispose() {
 			foreach(IDisposable d in solidBrushes.Values) d.Dispose();
 			foreach(IDisposable d in pens.Values) d.Dispose();
