@@ -1,6 +1,6 @@
 // Stand-in for the base library's editor container: a control that hosts in-place editors
-// through its helper, keeps the loading state of ISupportInitialize and raises EditorKeyDown
-// for the keys its editors pass on. The helper puts the editor of a repository item over a
+// through its helper, keeps the loading state of ISupportInitialize and is handed the keys its
+// editors pass on. The helper puts the editor of a repository item over a
 // cell, validates its value and handles an invalid one as the handlers say.
 using System;
 using System.ComponentModel;
@@ -13,7 +13,6 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors.Container {
 	public class EditorContainer : Control, ISupportInitialize {
-		static readonly object editorKeyDown = new object();
 		int lockInit;
 		bool initialized = true;
 		EditorContainerHelper editorHelper;
@@ -41,14 +40,7 @@ namespace DevExpress.XtraEditors.Container {
 			if(toolTipController == null) toolTipController = new ToolTipController();
 			return toolTipController;
 		}
-		public event KeyEventHandler EditorKeyDown {
-			add { Events.AddHandler(editorKeyDown, value); }
-			remove { Events.RemoveHandler(editorKeyDown, value); }
-		}
-		protected virtual void RaiseEditorKeyDown(KeyEventArgs e) {
-			KeyEventHandler handler = (KeyEventHandler)Events[editorKeyDown];
-			if(handler != null) handler(this, e);
-		}
+		protected virtual void RaiseEditorKeyDown(KeyEventArgs e) { }
 		internal void OnEditorKeyDown(KeyEventArgs e) { RaiseEditorKeyDown(e); }
 	}
 
@@ -147,14 +139,10 @@ namespace DevExpress.XtraEditors.Container {
 			Bounds = bounds;
 			Appearance = appearance;
 			EditValue = editValue;
-			LookAndFeel = lookAndFeel;
-			ErrorIconText = errorIconText;
 		}
 		public bool MakeReadOnly { get; private set; }
 		public Rectangle Bounds { get; private set; }
 		public AppearanceObject Appearance { get; private set; }
 		public object EditValue { get; private set; }
-		public UserLookAndFeel LookAndFeel { get; private set; }
-		public string ErrorIconText { get; private set; }
 	}
 }

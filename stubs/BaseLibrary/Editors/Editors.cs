@@ -42,7 +42,7 @@ namespace DevExpress.XtraEditors {
 		/// first change raises Modified.
 		/// </summary>
 		protected virtual bool ChangeEditValue(object value) {
-			ChangingEventArgs e = new ChangingEventArgs(editValue, value);
+			ChangingEventArgs e = new ChangingEventArgs(value);
 			if(EditValueChanging != null) EditValueChanging(this, e);
 			if(e.Cancel) return false;
 			bool wasModified = isModified;
@@ -124,10 +124,7 @@ namespace DevExpress.XtraEditors {
 	}
 
 	public class NavigatableControlHelper {
-		public event EventHandler ButtonsUpdate;
-		public void UpdateButtons() {
-			if(ButtonsUpdate != null) ButtonsUpdate(this, EventArgs.Empty);
-		}
+		public void UpdateButtons() { }
 	}
 }
 
@@ -170,11 +167,7 @@ namespace DevExpress.XtraEditors.Controls {
 
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 	public class ChangingEventArgs : System.ComponentModel.CancelEventArgs {
-		public ChangingEventArgs(object oldValue, object newValue) {
-			OldValue = oldValue;
-			NewValue = newValue;
-		}
-		public object OldValue { get; private set; }
+		public ChangingEventArgs(object newValue) { NewValue = newValue; }
 		public object NewValue { get; set; }
 	}
 
