@@ -14,21 +14,14 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors.Container {
 	public class EditorContainer : Control, ISupportInitialize {
 		int lockInit;
-		bool initialized = true;
 		EditorContainerHelper editorHelper;
 		ToolTipController toolTipController;
-		public EditorContainer() { }
 		[Browsable(false)]
 		public virtual bool IsLoading { get { return lockInit != 0; } }
 		[Browsable(false)]
-		public bool IsInitialized { get { return initialized; } }
-		public virtual void BeginInit() {
-			lockInit++;
-			initialized = false;
-		}
-		public virtual void EndInit() {
-			if(--lockInit == 0) initialized = true;
-		}
+		public bool IsInitialized { get { return lockInit == 0; } }
+		public virtual void BeginInit() { lockInit++; }
+		public virtual void EndInit() { lockInit--; }
 		protected internal EditorContainerHelper EditorHelper {
 			get {
 				if(editorHelper == null) editorHelper = CreateHelper();
