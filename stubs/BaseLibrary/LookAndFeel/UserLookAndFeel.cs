@@ -25,14 +25,6 @@ namespace DevExpress.LookAndFeel {
 				OnStyleChanged();
 			}
 		}
-		public bool UseDefaultLookAndFeel {
-			get { return useDefaultLookAndFeel; }
-			set {
-				if(useDefaultLookAndFeel == value) return;
-				useDefaultLookAndFeel = value;
-				OnStyleChanged();
-			}
-		}
 		public UserLookAndFeel ParentLookAndFeel {
 			get { return parentLookAndFeel; }
 			set {
@@ -63,9 +55,7 @@ namespace DevExpress.LookAndFeel {
 	}
 
 	public class ControlUserLookAndFeel : UserLookAndFeel {
-		Control owner;
-		public ControlUserLookAndFeel(Control owner) { this.owner = owner; }
-		public Control Owner { get { return owner; } }
+		public ControlUserLookAndFeel(Control owner) { }
 	}
 
 	public class EmbeddedLookAndFeel : UserLookAndFeel {
