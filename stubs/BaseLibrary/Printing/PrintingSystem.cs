@@ -11,44 +11,32 @@ namespace DevExpress.XtraPrinting {
 		void DrawBrick(IBrick brick, RectangleF rect);
 	}
 
-	public class Page {
-		ArrayList bricks = new ArrayList(), bounds = new ArrayList();
-		public int BrickCount { get { return bricks.Count; } }
-		public IBrick GetBrick(int index) { return (IBrick)bricks[index]; }
-		/// <summary>The bounds on the page, margins included.</summary>
-		public RectangleF GetBrickBounds(int index) { return (RectangleF)bounds[index]; }
-		internal void Add(IBrick brick, RectangleF rect) {
-			bricks.Add(brick);
-			bounds.Add(rect);
+	/// <summary>
+	/// The bricks of an area, or of a page with bounds that include the margins.
+	/// </summary>
+	public class Page : IBrickGraphics {
+		internal ArrayList Bricks = new ArrayList(), Bounds = new ArrayList();
+		public void DrawBrick(IBrick brick, RectangleF rect) {
+			Bricks.Add(brick);
+			Bounds.Add(rect);
+		}
+		internal float Height {
+			get {
+				float height = 0;
+				foreach(RectangleF r in Bounds) height = Math.Max(height, r.Bottom);
+				return height;
+			}
 		}
 	}
 
 	public class PrintingSystem {
 		public const string DetailHeader = "DetailHeader", Detail = "Detail", DetailFooter = "DetailFooter";
-
-		class AreaGraphics : IBrickGraphics {
-			public ArrayList Bricks = new ArrayList(), Bounds = new ArrayList();
-			public void DrawBrick(IBrick brick, RectangleF rect) {
-				Bricks.Add(brick);
-				Bounds.Add(rect);
-			}
-			public float Height {
-				get {
-					float height = 0;
-					foreach(RectangleF r in Bounds) height = Math.Max(height, r.Bottom);
-					return height;
-				}
-			}
-		}
-
 		ArrayList pages = new ArrayList();
 		SizeF pageSize = new SizeF(2550, 3300);
 		float margin = 300;
-		public SizeF PageSize { get { return pageSize; } set { pageSize = value; } }
-		public float Margin { get { return margin; } set { margin = value; } }
 		public ArrayList Pages { get { return pages; } }
 		public void CreateDocument(IPrintable printable) {
-			AreaGraphics header = new AreaGraphics(), body = new AreaGraphics(), footer = new AreaGraphics();
+			Page header = new Page(), body = new Page(), footer = new Page();
 			printable.Initialize(this);
 			printable.CreateArea(DetailHeader, header);
 			printable.CreateArea(Detail, body);
@@ -65,7 +53,7 @@ namespace DevExpress.XtraPrinting {
 		/// Bricks that start at one height make a band; a band that does not fit below the last one
 		/// opens a new page.
 		/// </summary>
-		void Paginate(AreaGraphics header, AreaGraphics body) {
+		void Paginate(Page header, Page body) {
 			pages.Clear();
 			float top = float.MaxValue, shift = 0, space = pageSize.Height - 2 * margin - header.Height;
 			Page page = null;
@@ -77,21 +65,21 @@ namespace DevExpress.XtraPrinting {
 				}
 				top = r.Top;
 				r.Offset(margin, margin + header.Height - shift);
-				page.Add((IBrick)body.Bricks[index], r);
+				page.DrawBrick((IBrick)body.Bricks[index], r);
 			}
 			if(page == null) NewPage(header);
 		}
-		Page NewPage(AreaGraphics header) {
+		Page NewPage(Page header) {
 			Page page = new Page();
 			for(int n = 0; n < header.Bricks.Count; n++) {
 				RectangleF r = (RectangleF)header.Bounds[n];
 				r.Offset(margin, margin);
-				page.Add((IBrick)header.Bricks[n], r);
+				page.DrawBrick((IBrick)header.Bricks[n], r);
 			}
 			pages.Add(page);
 			return page;
 		}
-		static int[] SortByTop(AreaGraphics area) {
+		static int[] SortByTop(Page area) {
 			int[] indexes = new int[area.Bricks.Count];
 			for(int n = 0; n < indexes.Length; n++) indexes[n] = n;
 			Array.Sort(indexes, delegate(int a, int b) {
@@ -100,7 +88,7 @@ namespace DevExpress.XtraPrinting {
 			});
 			return indexes;
 		}
-		static float BandBottom(AreaGraphics area, float top) {
+		static float BandBottom(Page area, float top) {
 			float bottom = top;
 			foreach(RectangleF r in area.Bounds)
 				if(r.Top == top) bottom = Math.Max(bottom, r.Bottom);
@@ -116,7 +104,7 @@ namespace DevExpress.XtraPrinting {
 			g.PageScale = 1;
 			try {
 				Page page = (Page)pages[pageIndex];
-				for(int n = 0; n < page.BrickCount; n++) page.GetBrick(n).Draw(g, page.GetBrickBounds(n));
+				for(int n = 0; n < page.Bricks.Count; n++) ((IBrick)page.Bricks[n]).Draw(g, (RectangleF)page.Bounds[n]);
 			}
 			finally {
 				g.PageUnit = unit;
