@@ -55,7 +55,7 @@ namespace DevExpress.XtraPrinting {
 		/// </summary>
 		void Paginate(Page header, Page body) {
 			pages.Clear();
-			float top = float.MaxValue, shift = 0, space = pageSize.Height - 2 * margin - header.Height;
+			float top = float.MaxValue, shift = 0, headerHeight = header.Height, space = pageSize.Height - 2 * margin - headerHeight;
 			Page page = null;
 			foreach(int index in SortByTop(body)) {
 				RectangleF r = (RectangleF)body.Bounds[index];
@@ -64,7 +64,7 @@ namespace DevExpress.XtraPrinting {
 					shift = r.Top;
 				}
 				top = r.Top;
-				r.Offset(margin, margin + header.Height - shift);
+				r.Offset(margin, margin + headerHeight - shift);
 				page.DrawBrick((IBrick)body.Bricks[index], r);
 			}
 			if(page == null) NewPage(header);
