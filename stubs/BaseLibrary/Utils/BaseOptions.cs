@@ -18,7 +18,7 @@ namespace DevExpress.Utils.Controls {
 		}
 		public string Name { get { return name; } }
 		public object OldValue { get { return oldValue; } }
-		public object NewValue { get { return newValue; } set { newValue = value; } }
+		public object NewValue { get { return newValue; } }
 	}
 
 	public class BaseOptions {
@@ -34,7 +34,6 @@ namespace DevExpress.Utils.Controls {
 				OnChanged(new BaseOptionChangedEventArgs());
 			}
 		}
-		public virtual void CancelUpdate() { lockUpdate--; }
 		protected virtual void OnChanged(BaseOptionChangedEventArgs e) {
 			if(IsLockUpdate) {
 				changedWhileLocked = true;
@@ -73,7 +72,6 @@ namespace DevExpress.Utils.Controls {
 				if(pd.ShouldSerializeValue(this)) return true;
 			return false;
 		}
-		protected internal bool ShouldSerialize() { return ShouldSerialize(null); }
 		public override string ToString() { return string.Empty; }
 	}
 }
