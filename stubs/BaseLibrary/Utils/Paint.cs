@@ -5,10 +5,9 @@ using System.Drawing;
 namespace DevExpress.Utils.Paint {
 	public class XPaint {
 		static XPaint graphics = new XPaint();
-		int paintCount;
 		public static XPaint Graphics { get { return graphics; } }
-		public virtual void BeginPaint(System.Drawing.Graphics g) { paintCount++; }
-		public virtual void EndPaint(System.Drawing.Graphics g) { paintCount--; }
+		public virtual void BeginPaint(System.Drawing.Graphics g) { }
+		public virtual void EndPaint(System.Drawing.Graphics g) { }
 		public virtual void FillRectangle(System.Drawing.Graphics g, Brush brush, Rectangle r) {
 			if(r.Width > 0 && r.Height > 0) g.FillRectangle(brush, r);
 		}
