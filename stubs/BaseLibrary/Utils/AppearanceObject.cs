@@ -29,14 +29,12 @@ namespace DevExpress.Utils {
 	public class AppearanceObject : IDisposable, ICloneable {
 		Color backColor = Color.Empty, foreColor = Color.Empty, borderColor = Color.Empty;
 		Font font;
-		string name = string.Empty;
 		TextOptions textOptions = new TextOptions();
 		int lockUpdate;
 		public event EventHandler Changed;
 		public AppearanceObject() { textOptions.Changed += delegate { OnChanged(); }; }
-		public AppearanceObject(string name) : this() { this.name = name; }
+		public AppearanceObject(string name) : this() { }
 		public AppearanceObject(AppearanceObject source) : this() { if(source != null) Assign(source); }
-		public string Name { get { return name; } }
 		public Color BackColor { get { return backColor; } set { if(backColor == value) return; backColor = value; OnChanged(); } }
 		public Color ForeColor { get { return foreColor; } set { if(foreColor == value) return; foreColor = value; OnChanged(); } }
 		public Color BorderColor { get { return borderColor; } set { if(borderColor == value) return; borderColor = value; OnChanged(); } }
