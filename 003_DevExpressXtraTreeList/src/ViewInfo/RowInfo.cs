@@ -120,13 +120,12 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		public BaseEditViewInfo EditorViewInfo { get { return editorViewInfo; } }
 		/// <summary>
 		/// The editor's view info gets the node's value as the GetNodeDisplayValue handlers give
-		/// it, the item's text for it and the bounds to draw it in.
+		/// it and the item's text for it.
 		/// </summary>
 		public void CalcViewInfo(Graphics g, Point mousePosition, Rectangle bounds) {
 			TreeList treeList = columnInfo.Column.TreeList;
 			if(treeList != null && rowInfo.Node != null) editorViewInfo.EditValue = treeList.InternalGetNodeDisplayValue(rowInfo.Node, columnInfo.Column);
 			editorViewInfo.DisplayText = Item != null ? Item.GetDisplayText(editorViewInfo.EditValue) : Convert.ToString(editorViewInfo.EditValue);
-			editorViewInfo.Bounds = bounds;
 		}
 	}
 }
