@@ -184,6 +184,12 @@ namespace POS.Tests
             Assert.Equal(3m, sys.GetTiny(2.1m, 0, 2));
             Assert.Equal(1.25m, sys.GetTiny(1.25m, 2, 0));
             Assert.Equal(7m, sys.GetTiny(7m, 1, 0));
+            Assert.Equal(-3m, sys.GetTiny(-2.7m, 0, 0));
+            Assert.Equal(-1m, sys.GetTiny(-0.5m, 0, 0));
+            Assert.Equal(-1.3m, sys.GetTiny(-1.25m, 1, 0));
+            Assert.Equal(-2m, sys.GetTiny(-2.7m, 0, 1));
+            Assert.Equal(-3m, sys.GetTiny(-2.1m, 0, 2));
+            Assert.Equal(-3.15m, sys.GetTiny(-3.14159m, 2, 2));
         }
 
         [Fact]

@@ -194,6 +194,9 @@ namespace POS.Class
             string svalue, sdigits, st1, sc, sendvalue, sstep;
             int iPostion, i, isubstringlen;
             decimal outnum = 0;
+            //负数按其绝对值取舍，保留负号
+            if (value < 0)
+                return -GetTiny(-value, iLength, iFlag);
             svalue = value.ToString();
 
             iPostion = svalue.IndexOf(".");
