@@ -727,8 +727,12 @@ namespace DevExpress.XtraScheduler {
 			base.OnContentChanged();
 		}
 		protected internal void SetPattern(Appointment pattern) { this.pattern = pattern; }
+		/// <summary>
+		/// Skipped too while type updates are locked: building an occurrence is no edit of its
+		/// series, so the pattern's reminder keeps a dismissed or snoozed alert.
+		/// </summary>
 		void UpdateReminder() {
-			if(Reminder != null)
+			if(Reminder != null && !IsTypeUpdateLocked)
 				Reminder.OnAppointmentChanged();
 		}
 		protected internal void SetReminder(Reminder reminder) {

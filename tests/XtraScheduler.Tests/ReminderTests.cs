@@ -62,5 +62,29 @@ namespace XtraScheduler.Tests {
 			Assert.Equal(DateTime.MaxValue, pattern.Reminder.AlertTime);
 			Assert.True(pattern.HasReminder);
 		}
+
+		[Fact]
+		public void ListingASeriesKeepsItsDismissedOrSnoozedAlert() {
+			DateTime first = DateTime.Now.AddMinutes(10).AddDays(-2);
+			SchedulerStorage storage = new SchedulerStorage();
+			Appointment pattern = new Appointment(AppointmentType.Pattern, first, TimeSpan.FromHours(1));
+			pattern.HasReminder = true;
+			storage.Appointments.Add(pattern);
+			TickingReminderEngine engine = new TickingReminderEngine();
+			engine.AddReminder(pattern.Reminder);
+			int alerts = 0;
+			engine.ReminderAlert += delegate { alerts++; };
+			engine.Tick();
+			storage.Appointments.Items.GetAppointments(first, first.AddDays(7));
+			engine.Tick();
+			Assert.Equal(1, alerts);
+			Assert.Equal(first.AddDays(3).AddMinutes(-15), pattern.Reminder.AlertTime);
+			pattern.Reminder.Snooze(TimeSpan.FromMinutes(5));
+			storage.Appointments.Items.GetAppointments(first, first.AddDays(7));
+			Assert.Equal(first.AddDays(3).AddMinutes(-10), pattern.Reminder.AlertTime);
+			pattern.Subject = "edited";
+			Assert.Equal(first.AddDays(2).AddMinutes(-15), pattern.Reminder.AlertTime);
+			engine.Dispose();
+		}
 	}
 }
