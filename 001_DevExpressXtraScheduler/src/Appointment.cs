@@ -814,9 +814,9 @@ namespace DevExpress.XtraScheduler {
 					RaiseStateChanged(this, PersistentObjectState.Deleted);
 					break;
 				case AppointmentType.DeletedOccurrence :
-					RaiseStateChanged(this, PersistentObjectState.ChildDeleted);
 					RecurrencePattern.exceptions.Remove(this);
 					ClearOccurrenceStateInfo(RecurrencePattern, RecurrenceIndex);
+					RaiseStateChanged(this, PersistentObjectState.ChildDeleted);
 					break;
 				case AppointmentType.Occurrence :
 				case AppointmentType.ChangedOccurrence :

@@ -17,6 +17,7 @@ namespace DevExpress.XtraScheduler {
 		public AppointmentStorage Appointments { get { return appointments; } }
 		public ResourceStorage Resources { get { return resources; } }
 		public event PersistentObjectCancelEventHandler FilterAppointment;
+		public event PersistentObjectEventHandler AppointmentChanged;
 		public event EventHandler ResourceCollectionLoaded;
 		public event EventHandler ResourceCollectionCleared;
 		public event CancelListChangedEventHandler ResourceCollectionAutoReloading;
@@ -28,6 +29,9 @@ namespace DevExpress.XtraScheduler {
 		protected internal void RaiseFilterAppointment(PersistentObjectCancelEventArgs e) {
 			if(FilterAppointment != null)
 				FilterAppointment(this, e);
+		}
+		protected internal void RaiseAppointmentChanged(PersistentObjectEventArgs e) {
+			RaisePersistentObjectEvent(AppointmentChanged, e);
 		}
 		protected internal void RaiseResourceCollectionLoaded() {
 			if(ResourceCollectionLoaded != null)

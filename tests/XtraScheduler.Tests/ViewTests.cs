@@ -93,6 +93,25 @@ namespace XtraScheduler.Tests {
 		}
 
 		[Fact]
+		public void ControlFollowsTheChangesOfItsAppointments() {
+			SchedulerStorage storage = new SchedulerStorage();
+			Appointment lunch = new Appointment(Day(3, 11, 12), TimeSpan.FromHours(1), "Lunch");
+			Appointment weekly = new Appointment(AppointmentType.Pattern, Day(3, 13, 8), TimeSpan.FromHours(1), "weekly");
+			weekly.RecurrenceInfo.Type = RecurrenceType.Weekly;
+			weekly.RecurrenceInfo.WeekDays = WeekDays.Wednesday;
+			storage.Appointments.AddRange(new Appointment[] { lunch, weekly });
+			SchedulerControl control = MonthControl("en-US", storage);
+			lunch.Start = Day(3, 12, 12);
+			Assert.Equal("", Subjects(Cell(control, 0, 0)));
+			Assert.Equal("[Lunch]", Subjects(Cell(control, 0, 1)));
+			Appointment occurrence = Cell(control, 0, 2).Appointments[0];
+			occurrence.Delete();
+			Assert.Equal("", Subjects(Cell(control, 0, 2)));
+			storage.Appointments.RestoreOccurrence(occurrence);
+			Assert.Equal("[weekly]", Subjects(Cell(control, 0, 2)));
+		}
+
+		[Fact]
 		public void TimeRulerViewInfoFollowsTheTimeScale() {
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeRuler ruler = new TimeRuler();

@@ -262,7 +262,8 @@ namespace DevExpress.XtraScheduler.Data {
 		}
 		/// <summary>
 		/// A deleted object leaves the collection; an exception that a pattern creates or drops gets
-		/// or loses its own row; a changed object is written to its row.
+		/// or loses its own row; a changed object is written to its row. A change, and an exception
+		/// dropped so that its occurrence comes back, are raised as changes of the object.
 		/// </summary>
 		void OnObjectStateChanged(object sender, PersistentObjectStateChangedEventArgs e) {
 			PersistentObject obj = e.Object;
@@ -278,6 +279,7 @@ namespace DevExpress.XtraScheduler.Data {
 				case PersistentObjectState.ChildDeleted:
 					Detach(obj);
 					DeleteRow(obj);
+					RaiseObjectChanged(obj);
 					break;
 				default:
 					RaiseObjectChanging(obj);
@@ -405,6 +407,9 @@ namespace DevExpress.XtraScheduler.Data {
 			foreach(Appointment exception in ((Appointment)obj).GetExceptions())
 				DeleteRow(exception);
 			base.OnObjectRemoved(obj);
+		}
+		protected override void RaiseObjectChanged(PersistentObject obj) {
+			Storage.RaiseAppointmentChanged(new PersistentObjectEventArgs(obj));
 		}
 		protected override object ConvertFromRowValue(object value) {
 			if(value is DateTime && dateSaving == DateSavingType.UniversalTime)
