@@ -13,8 +13,11 @@ namespace DevExpress.XtraScheduler {
 	public abstract class PersistentObject {
 		int updateCount;
 		int rowHandle = -1;
-		CustomFieldCollection customFields = new CustomFieldCollection();
+		CustomFieldCollection customFields;
 		PersistentObjectStateChangedEventHandler onStateChanged;
+		protected PersistentObject() {
+			customFields = new CustomFieldCollection(this);
+		}
 		public CustomFieldCollection CustomFields { get { return customFields; } }
 		protected internal int RowHandle { get { return rowHandle; } set { rowHandle = value; } }
 		public bool IsUpdateLocked { get { return updateCount > 0; } }
@@ -79,8 +82,13 @@ namespace DevExpress.XtraScheduler {
 	#region CustomFieldCollection
 	/// <summary>
 	/// The values of the custom fields by name; setting a value by a new name adds the field.
+	/// Setting a value is a change of the object that owns the fields.
 	/// </summary>
 	public class CustomFieldCollection : CollectionBase {
+		PersistentObject owner;
+		public CustomFieldCollection(PersistentObject owner) {
+			this.owner = owner;
+		}
 		public object this[string name] {
 			get {
 				CustomField field = FindField(name);
@@ -92,6 +100,7 @@ namespace DevExpress.XtraScheduler {
 					field.Value = value;
 				else
 					List.Add(new CustomField(name, value));
+				owner.OnContentChanged();
 			}
 		}
 		public CustomField GetFieldByIndex(int index) {

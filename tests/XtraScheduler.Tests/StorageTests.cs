@@ -141,6 +141,14 @@ namespace XtraScheduler.Tests {
 		}
 
 		[Fact]
+		public void CustomFieldSetOnItsOwnIsWrittenToTheRow() {
+			DataTable table = AppointmentTable();
+			SchedulerStorage storage = BoundStorage(table);
+			storage.Appointments[0].CustomFields["Room"] = "B";
+			Assert.Equal("B", table.Rows[0]["Room"]);
+		}
+
+		[Fact]
 		public void RecurringAppointmentIsReadBackFromItsTable() {
 			DataTable table = AppointmentTable();
 			SchedulerStorage storage = BoundStorage(table);
