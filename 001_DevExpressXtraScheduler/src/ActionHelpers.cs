@@ -71,6 +71,14 @@ namespace DevExpress.XtraScheduler {
 		}
 		#endregion
 		/// <summary>
+		/// How far the ruler's zone is ahead of the local one now; daylight saving time counts only
+		/// when the ruler adjusts for it.
+		/// </summary>
+		protected internal TimeSpan GetTimeZoneOffset() {
+			DateTime now = DateTime.UtcNow;
+			return timeZone.GetUtcOffset(now, adjustForDaylightSavingTime) - SchedulerTimeZoneHelper.CurrentTimeZone.GetUtcOffset(now, adjustForDaylightSavingTime);
+		}
+		/// <summary>
 		/// Only an exact one-hour scale gets the hour layout. Every other scale, finer or coarser,
 		/// uses the minutes layout.
 		/// </summary>

@@ -13,6 +13,13 @@ namespace DevExpress.XtraScheduler {
 		public object Clone() {
 			return new SchedulerTimeZone(timeZone);
 		}
+		/// <summary>
+		/// The zone's offset from UTC at the time, or its standard offset when daylight saving time
+		/// is not counted.
+		/// </summary>
+		internal TimeSpan GetUtcOffset(DateTime time, bool adjustForDaylightSavingTime) {
+			return adjustForDaylightSavingTime ? timeZone.GetUtcOffset(time) : timeZone.BaseUtcOffset;
+		}
 		public override bool Equals(object obj) {
 			SchedulerTimeZone zone = obj as SchedulerTimeZone;
 			return zone != null && zone.timeZone.Id == timeZone.Id;

@@ -131,6 +131,29 @@ namespace XtraScheduler.Tests {
 		}
 
 		[Fact]
+		public void TimeRulerCaptionsTheHoursOfItsZoneAndMarksTheCurrentTime() {
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			TimeRuler ruler = new TimeRuler();
+			TimeSpan ahead = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow) + TimeSpan.FromHours(5);
+			ruler.TimeZone = new SchedulerTimeZone(TimeZoneInfo.CreateCustomTimeZone("Ahead", ahead, "Ahead", "Ahead"));
+			ruler.ShowCurrentTime = false;
+			TimeRulerViewInfo info = ruler.CreateViewInfo(new DayViewInfo(TimeSpan.FromHours(1)), new TimeRulerPainter(), false, true);
+			info.CalcLayout(new Rectangle(0, 0, 60, 500), 20);
+			Assert.Equal("5", ((TimeRulerTimeCaption)info.Captions[0]).Caption);
+			Assert.Equal("0", ((TimeRulerTimeCaption)info.Captions[19]).Caption);
+			using(Bitmap bitmap = new Bitmap(60, 500))
+			using(Graphics graphics = Graphics.FromImage(bitmap))
+			using(GraphicsCache cache = new GraphicsCache(graphics)) {
+				int now = 20 + (int)(480 * DateTime.Now.TimeOfDay.Ticks / TimeSpan.TicksPerDay);
+				info.Painter.Draw(cache, info);
+				Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(5, now).ToArgb());
+				ruler.ShowCurrentTime = true;
+				info.Painter.Draw(cache, info);
+				Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(5, now).ToArgb());
+			}
+		}
+
+		[Fact]
 		public void PaintersDrawOntoABitmap() {
 			SchedulerStorage storage = new SchedulerStorage();
 			Appointment apt = new Appointment(Day(3, 12, 9), Day(3, 12, 10), "a");

@@ -119,7 +119,18 @@ namespace DevExpress.XtraScheduler.Drawing {
 			appearance.TextOptions.VAlignment = VertAlignment.Top;
 			foreach(TimeRulerTimeCaption caption in info.Captions)
 				appearance.DrawString(cache, caption.Caption, caption.Bounds);
+			if(info.Ruler.ShowCurrentTime)
+				DrawCurrentTime(info);
 			DrawRightBorder(info);
+		}
+		/// <summary>
+		/// A line across the rows at the current time of day.
+		/// </summary>
+		protected virtual void DrawCurrentTime(TimeRulerViewInfo info) {
+			Rectangle bounds = info.Bounds;
+			int height = bounds.Bottom - info.HeaderBounds.Bottom;
+			int top = info.HeaderBounds.Bottom + (int)(height * DateTime.Now.TimeOfDay.Ticks / DateTimeHelper.DaySpan.Ticks);
+			info.Cache.FillRectangle(Color.Red, new Rectangle(bounds.Left, top, bounds.Width, 1));
 		}
 		protected virtual void DrawBackground(TimeRulerViewInfo info) {
 			info.Cache.FillRectangle(SystemColors.Control, info.Bounds);
@@ -137,6 +148,7 @@ namespace DevExpress.XtraScheduler.Drawing {
 	/// <summary>
 	/// The layout of a time ruler beside a day layout: a header, then one row for each step of
 	/// the day's time scale, each with its time caption and the separator line at its top.
+	/// The rows go by local time; their captions give the time in the ruler's zone.
 	/// </summary>
 	public abstract class TimeRulerViewInfo {
 		public const string HourLine = "HourLine";
@@ -174,10 +186,11 @@ namespace DevExpress.XtraScheduler.Drawing {
 			int count = (int)(DateTimeHelper.DaySpan.Ticks / scale);
 			int width = bounds.Width - painter.RightBorderWidth;
 			int height = bounds.Height - headerHeight;
+			TimeSpan offset = ruler.GetTimeZoneOffset();
 			for(int i = 0; i < count; i++) {
 				int top = headerBounds.Bottom + height * i / count;
 				int bottom = headerBounds.Bottom + height * (i + 1) / count;
-				CalcRow(new TimeSpan(scale * i), new Rectangle(bounds.Left, top, width, bottom - top));
+				CalcRow(DateTime.Today.Add(new TimeSpan(scale * i) + offset).TimeOfDay, new Rectangle(bounds.Left, top, width, bottom - top));
 			}
 		}
 		protected abstract void CalcRow(TimeSpan time, Rectangle bounds);
