@@ -19,6 +19,7 @@ namespace DevExpress.XtraScheduler {
 		SchedulerViewInfoBase viewInfo;
 		ViewPainterBase painter;
 		ViewSelectionController selectionController;
+		ViewDateTimeScrollController scrollController;
 		TimeIntervalCollection visibleIntervals;
 		protected SchedulerViewBase(SchedulerControl control) {
 			this.control = control;
@@ -56,6 +57,13 @@ namespace DevExpress.XtraScheduler {
 				return selectionController;
 			}
 		}
+		protected internal ViewDateTimeScrollController ScrollController {
+			get {
+				if(scrollController == null)
+					scrollController = CreateScrollController();
+				return scrollController;
+			}
+		}
 		protected internal bool IsLoading { get { return control.IsLoading; } }
 		protected internal bool CanShowResources { get { return GroupType != SchedulerGroupType.None; } }
 		/// <summary>
@@ -89,7 +97,7 @@ namespace DevExpress.XtraScheduler {
 		protected internal void LayoutChanged() {
 			if(!CanUpdate)
 				return;
-			ViewInfo.CalcViewInfo(control.ClientRectangle);
+			ViewInfo.CalcViewInfo(ScrollController.CalcLayout(control.ClientRectangle));
 			control.Invalidate();
 		}
 		protected internal void InitSelection() {
@@ -173,10 +181,65 @@ namespace DevExpress.XtraScheduler {
 	}
 	#endregion
 	#region Controllers
+	/// <summary>
+	/// Scrolls the control's dates with the view's date scroll bar, a week a step. The bar's thumb
+	/// starts in the middle of two years of weeks, and goes back there when the view is laid out
+	/// other than by the bar or the mouse lets go of the bar.
+	/// </summary>
 	public abstract class ViewDateTimeScrollController {
+		const int middle = 52;
+		SchedulerViewBase view;
+		ScrollBarBase scrollBar;
+		DateTime start;
+		bool updating;
+		protected ViewDateTimeScrollController(SchedulerViewBase view) {
+			this.view = view;
+			scrollBar = view.CreateDateTimeScrollBar();
+			scrollBar.ValueChanged += new EventHandler(OnScroll);
+			scrollBar.MouseUp += new System.Windows.Forms.MouseEventHandler(OnScrollBarMouseUp);
+		}
+		public ScrollBarBase ScrollBar { get { return scrollBar; } }
+		/// <summary>
+		/// Places the bar at the right of the bounds, or at their bottom when it is horizontal, and
+		/// returns the bounds left for the view.
+		/// </summary>
+		protected internal Rectangle CalcLayout(Rectangle bounds) {
+			UpdateScrollBar();
+			if(scrollBar is VScrollBar) {
+				int width = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+				scrollBar.Bounds = new Rectangle(bounds.Right - width, bounds.Top, width, bounds.Height);
+				return new Rectangle(bounds.Left, bounds.Top, bounds.Width - width, bounds.Height);
+			}
+			int height = System.Windows.Forms.SystemInformation.HorizontalScrollBarHeight;
+			scrollBar.Bounds = new Rectangle(bounds.Left, bounds.Bottom - height, bounds.Width, height);
+			return new Rectangle(bounds.Left, bounds.Top, bounds.Width, bounds.Height - height);
+		}
+		/// <summary>
+		/// A page is the weeks the view shows.
+		/// </summary>
+		void UpdateScrollBar() {
+			if(updating)
+				return;
+			updating = true;
+			start = view.Control.Start;
+			scrollBar.LargeChange = view.VisibleIntervals.Count;
+			scrollBar.Maximum = 2 * middle + scrollBar.LargeChange - 1;
+			scrollBar.Value = middle;
+			updating = false;
+		}
+		void OnScroll(object sender, EventArgs e) {
+			if(updating)
+				return;
+			updating = true;
+			view.Control.Start = start.AddDays(7 * (scrollBar.Value - middle));
+			updating = false;
+		}
+		void OnScrollBarMouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
+			UpdateScrollBar();
+		}
 	}
 	public class WeekViewDateTimeScrollController : ViewDateTimeScrollController {
-		public WeekViewDateTimeScrollController(WeekView view) {
+		public WeekViewDateTimeScrollController(WeekView view) : base(view) {
 		}
 	}
 	public class MonthViewDateTimeScrollController : WeekViewDateTimeScrollController {

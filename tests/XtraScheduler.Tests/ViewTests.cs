@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Threading;
 using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 using Xunit;
@@ -62,7 +63,7 @@ namespace XtraScheduler.Tests {
 			control.MonthView.CompressWeekend = false;
 			Assert.Equal(DayOfWeek.Sunday, Cell(control, 0, 0).Interval.Start.DayOfWeek);
 			Assert.Equal(Cell(control, 0, 0).Bounds.Height, Cell(control, 0, 6).Bounds.Height);
-			Assert.Equal(control.Width / 7, Cell(control, 0, 1).Bounds.Left, 1.0);
+			Assert.Equal(control.MonthView.ViewInfo.Bounds.Width / 7, Cell(control, 0, 1).Bounds.Left, 1.0);
 			control.MonthView.ShowWeekend = false;
 			Assert.Equal(5, control.MonthView.ViewInfo.Weeks[0].Cells.Count);
 			Assert.Equal(DayOfWeek.Monday, Cell(control, 0, 0).Interval.Start.DayOfWeek);
@@ -109,6 +110,22 @@ namespace XtraScheduler.Tests {
 			Assert.Equal("", Subjects(Cell(control, 0, 2)));
 			storage.Appointments.RestoreOccurrence(occurrence);
 			Assert.Equal("[weekly]", Subjects(Cell(control, 0, 2)));
+		}
+
+		[Fact]
+		public void DateScrollBarBesideTheViewScrollsAWeekAStep() {
+			SchedulerControl control = MonthControl("en-US", null);
+			ScrollBarBase scrollBar = control.MonthView.ScrollController.ScrollBar;
+			Assert.True(control.Controls.Contains(scrollBar));
+			Assert.Equal(control.MonthView.ViewInfo.Bounds.Right, scrollBar.Left);
+			scrollBar.Value += scrollBar.SmallChange;
+			Assert.Equal(Day(3, 20, 0), control.Start);
+			Assert.Equal(Day(3, 18, 0), control.MonthView.VisibleIntervals.Start);
+			scrollBar.Value -= 2 * scrollBar.SmallChange;
+			Assert.Equal(Day(3, 6, 0), control.Start);
+			control.ActiveViewType = SchedulerViewType.Week;
+			Assert.False(control.Controls.Contains(scrollBar));
+			Assert.True(control.Controls.Contains(control.WeekView.ScrollController.ScrollBar));
 		}
 
 		[Fact]
