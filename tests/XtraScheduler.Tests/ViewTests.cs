@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Threading;
 using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 using Xunit;
@@ -62,7 +63,7 @@ namespace XtraScheduler.Tests {
 			control.MonthView.CompressWeekend = false;
 			Assert.Equal(DayOfWeek.Sunday, Cell(control, 0, 0).Interval.Start.DayOfWeek);
 			Assert.Equal(Cell(control, 0, 0).Bounds.Height, Cell(control, 0, 6).Bounds.Height);
-			Assert.Equal(control.Width / 7, Cell(control, 0, 1).Bounds.Left, 1.0);
+			Assert.Equal(control.MonthView.ViewInfo.Bounds.Width / 7, Cell(control, 0, 1).Bounds.Left, 1.0);
 			control.MonthView.ShowWeekend = false;
 			Assert.Equal(5, control.MonthView.ViewInfo.Weeks[0].Cells.Count);
 			Assert.Equal(DayOfWeek.Monday, Cell(control, 0, 0).Interval.Start.DayOfWeek);
@@ -93,6 +94,41 @@ namespace XtraScheduler.Tests {
 		}
 
 		[Fact]
+		public void ControlFollowsTheChangesOfItsAppointments() {
+			SchedulerStorage storage = new SchedulerStorage();
+			Appointment lunch = new Appointment(Day(3, 11, 12), TimeSpan.FromHours(1), "Lunch");
+			Appointment weekly = new Appointment(AppointmentType.Pattern, Day(3, 13, 8), TimeSpan.FromHours(1), "weekly");
+			weekly.RecurrenceInfo.Type = RecurrenceType.Weekly;
+			weekly.RecurrenceInfo.WeekDays = WeekDays.Wednesday;
+			storage.Appointments.AddRange(new Appointment[] { lunch, weekly });
+			SchedulerControl control = MonthControl("en-US", storage);
+			lunch.Start = Day(3, 12, 12);
+			Assert.Equal("", Subjects(Cell(control, 0, 0)));
+			Assert.Equal("[Lunch]", Subjects(Cell(control, 0, 1)));
+			Appointment occurrence = Cell(control, 0, 2).Appointments[0];
+			occurrence.Delete();
+			Assert.Equal("", Subjects(Cell(control, 0, 2)));
+			storage.Appointments.RestoreOccurrence(occurrence);
+			Assert.Equal("[weekly]", Subjects(Cell(control, 0, 2)));
+		}
+
+		[Fact]
+		public void DateScrollBarBesideTheViewScrollsAWeekAStep() {
+			SchedulerControl control = MonthControl("en-US", null);
+			ScrollBarBase scrollBar = control.MonthView.ScrollController.ScrollBar;
+			Assert.True(control.Controls.Contains(scrollBar));
+			Assert.Equal(control.MonthView.ViewInfo.Bounds.Right, scrollBar.Left);
+			scrollBar.Value += scrollBar.SmallChange;
+			Assert.Equal(Day(3, 20, 0), control.Start);
+			Assert.Equal(Day(3, 18, 0), control.MonthView.VisibleIntervals.Start);
+			scrollBar.Value -= 2 * scrollBar.SmallChange;
+			Assert.Equal(Day(3, 6, 0), control.Start);
+			control.ActiveViewType = SchedulerViewType.Week;
+			Assert.False(control.Controls.Contains(scrollBar));
+			Assert.True(control.Controls.Contains(control.WeekView.ScrollController.ScrollBar));
+		}
+
+		[Fact]
 		public void TimeRulerViewInfoFollowsTheTimeScale() {
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeRuler ruler = new TimeRuler();
@@ -109,6 +145,29 @@ namespace XtraScheduler.Tests {
 			info = ruler.CreateViewInfo(new DayViewInfo(TimeSpan.FromHours(1)), painter, true, true);
 			info.CalcLayout(new Rectangle(0, 0, 60, 980), 20);
 			Assert.Equal("1 PM", ((TimeRulerTimeCaption)info.Captions[13]).Caption);
+		}
+
+		[Fact]
+		public void TimeRulerCaptionsTheHoursOfItsZoneAndMarksTheCurrentTime() {
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			TimeRuler ruler = new TimeRuler();
+			TimeSpan ahead = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow) + TimeSpan.FromHours(5);
+			ruler.TimeZone = new SchedulerTimeZone(TimeZoneInfo.CreateCustomTimeZone("Ahead", ahead, "Ahead", "Ahead"));
+			ruler.ShowCurrentTime = false;
+			TimeRulerViewInfo info = ruler.CreateViewInfo(new DayViewInfo(TimeSpan.FromHours(1)), new TimeRulerPainter(), false, true);
+			info.CalcLayout(new Rectangle(0, 0, 60, 500), 20);
+			Assert.Equal("5", ((TimeRulerTimeCaption)info.Captions[0]).Caption);
+			Assert.Equal("0", ((TimeRulerTimeCaption)info.Captions[19]).Caption);
+			using(Bitmap bitmap = new Bitmap(60, 500))
+			using(Graphics graphics = Graphics.FromImage(bitmap))
+			using(GraphicsCache cache = new GraphicsCache(graphics)) {
+				int now = 20 + (int)(480 * DateTime.Now.TimeOfDay.Ticks / TimeSpan.TicksPerDay);
+				info.Painter.Draw(cache, info);
+				Assert.NotEqual(Color.Red.ToArgb(), bitmap.GetPixel(5, now).ToArgb());
+				ruler.ShowCurrentTime = true;
+				info.Painter.Draw(cache, info);
+				Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(5, now).ToArgb());
+			}
 		}
 
 		[Fact]
