@@ -353,8 +353,7 @@ namespace DevExpress.XtraTreeList {
 				if(DataSource == value) return;
 				dataSource = value;
 				UpdateDataSourceOnChangeDataSource();
-				// The nodes are sorted again after a new source is loaded. DataMember does not
-				// sort again.
+				// The nodes are sorted again after a new source is loaded.
 				DoSort(this.Nodes);
 			}
 		}

@@ -144,6 +144,7 @@ namespace DevExpress.XtraTreeList {
 			try { LoadAll(); }
 			finally { EndUpdate(); }
 			this.ViewInfo.CalcMaxIndents();
+			DoSort(this.Nodes);
 			RaiseNodesReloaded();
 		}
 		public virtual void LockReloadNodes() { lockReloadNodes ++; }

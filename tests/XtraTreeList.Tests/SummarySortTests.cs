@@ -1,3 +1,4 @@
+using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
@@ -24,6 +25,18 @@ namespace XtraTreeList.Tests {
 				people.RowFooterSummary = SummaryItemType.Custom;
 				treeList.GetCustomSummaryValue += delegate(object sender, GetCustomSummaryValueEventArgs e) { e.CustomValue = e.Nodes.Count + ":" + e.Column.FieldName; };
 				Assert.Equal("2:People", treeList.GetGroupSummaryValue(people, treeList.Nodes[0].Nodes));
+			}
+		}
+
+		[Fact]
+		public void NodesReloadedFromTheDataSourceStaySorted() {
+			DataTable table = Trees.Regions();
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.Columns["Name"].SortOrder = SortOrder.Ascending;
+				table.Rows.Add(8, 0, "Africa", 1);
+				Assert.Equal("Africa Asia(China(Beijing) Japan) Atlantis Europe(France)", Trees.Text(treeList.Nodes));
+				treeList.ParentFieldName = "ID";
+				Assert.Equal("Africa Asia Atlantis Beijing China Europe France Japan", Trees.Text(treeList.Nodes));
 			}
 		}
 
