@@ -64,10 +64,11 @@ namespace DevExpress.XtraTreeList {
 		/// <summary>
 		/// The focus follows the current record, unless the tree list has no focused node: the
 		/// currency manager has a current record whenever it has records, so it cannot follow the
-		/// focus taken away.
+		/// focus taken away. A position moved by a record added or removed is left to
+		/// OnDataListChanged, which finds the focused node again by its key.
 		/// </summary>
 		void CurrencyManager_PositionChanged(object sender, EventArgs e) {
-			if(FocusedNode == null) return;
+			if(FocusedNode == null || Data.IsListChanging) return;
 			TreeListNode node = FindNodeByID(Position);
 			if(node != null) FocusedNode = node;
 		}
@@ -76,10 +77,16 @@ namespace DevExpress.XtraTreeList {
 		}
 		/// <summary>
 		/// A record was added, changed or removed outside the tree list: the nodes are built again,
-		/// and the expanded nodes and the focused node are found again by their keys.
+		/// and the expanded nodes and the focused node are found again by their keys. The ids of
+		/// the old nodes are first moved past the added or removed record, so that the keys are
+		/// read from the nodes' own records.
 		/// </summary>
-		internal void OnDataListChanged() {
+		internal void OnDataListChanged(ListChangedEventArgs e) {
 			if(lockListChanged != 0 || Data.DataHelper.Posting) return;
+			TreeListNode changedNode = e.ListChangedType == ListChangedType.ItemDeleted ? FindNodeByID(e.NewIndex) : null;
+			if(e.ListChangedType == ListChangedType.ItemDeleted) SynchronizeNodesID(e.NewIndex + 1, -1);
+			if(e.ListChangedType == ListChangedType.ItemAdded) SynchronizeNodesID(e.NewIndex, 1);
+			if(changedNode != null) changedNode.SetId(-1);
 			Hashtable nodesData = SaveNodesData();
 			object focusedKey = FocusedNode == null ? null : FocusedNode[KeyFieldName];
 			LoadNodes();

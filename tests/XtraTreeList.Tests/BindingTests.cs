@@ -83,6 +83,19 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void ARowDeletedBeforeThemKeepsTheFocusedAndExpandedNodes() {
+			DataTable table = Trees.Regions();
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.FindNodeByKeyID(5).Expanded = true;
+				treeList.FocusedNode = treeList.FindNodeByKeyID(7);
+				table.Rows[2].Delete();
+				Assert.Equal("Atlantis", treeList.FocusedNode["Name"]);
+				Assert.True(treeList.FindNodeByKeyID(5).Expanded);
+				Assert.False(treeList.FindNodeByKeyID(6).Expanded);
+			}
+		}
+
+		[Fact]
 		public void DeletingAndAppendingNodesChangeTheRows() {
 			DataTable table = Trees.Regions();
 			using(TreeList treeList = Trees.Bound(table)) {

@@ -19,6 +19,7 @@ namespace DevExpress.XtraTreeList.Data {
 		TreeList treeList;
 		CurrencyManager currencyManager;
 		IList dataList;
+		int listCount;
 		PropertyDescriptorCollection properties;
 		TreeListDataHelper dataHelper = new TreeListDataHelper();
 		public TreeListData(TreeList treeList, CurrencyManager currencyManager) {
@@ -30,8 +31,17 @@ namespace DevExpress.XtraTreeList.Data {
 				properties = currencyManager.GetItemProperties();
 				currencyManager.ListChanged += new ListChangedEventHandler(OnListChanged);
 			}
+			listCount = dataList.Count;
 		}
-		void OnListChanged(object sender, ListChangedEventArgs e) { treeList.OnDataListChanged(); }
+		void OnListChanged(object sender, ListChangedEventArgs e) {
+			listCount = dataList.Count;
+			treeList.OnDataListChanged(e);
+		}
+		/// <summary>
+		/// True once a record is added to or removed from the list until the tree list hears of it
+		/// through ListChanged; until then the node ids may point to the records around theirs.
+		/// </summary>
+		public bool IsListChanging { get { return dataList.Count != listCount; } }
 		public bool IsUnboundMode { get { return currencyManager == null; } }
 		public IList DataList { get { return dataList; } }
 		public TreeListDataHelper DataHelper { get { return dataHelper; } }
