@@ -86,13 +86,18 @@ namespace DevExpress.XtraTreeList {
 			TreeListNode changedNode = e.ListChangedType == ListChangedType.ItemDeleted ? FindNodeByID(e.NewIndex) : null;
 			if(e.ListChangedType == ListChangedType.ItemDeleted) SynchronizeNodesID(e.NewIndex + 1, -1);
 			if(e.ListChangedType == ListChangedType.ItemAdded) SynchronizeNodesID(e.NewIndex, 1);
-			if(changedNode != null) changedNode.SetId(-1);
+			if(changedNode != null) {
+				changedNode.SetId(-1);
+				NodeCollectionChanged(changedNode.owner, changedNode, NodeChangeTypeEnum.Remove);
+			}
 			Hashtable nodesData = SaveNodesData();
 			object focusedKey = FocusedNode == null ? null : FocusedNode[KeyFieldName];
 			LoadNodes();
 			RestoreNodesData(nodesData);
 			TreeListNode node = FindNodeByKeyID(focusedKey);
 			FocusedNode = node != null ? node : FindNodeByID(Position);
+			changedNode = e.ListChangedType == ListChangedType.ItemAdded ? FindNodeByID(e.NewIndex) : null;
+			if(changedNode != null) NodeCollectionChanged(changedNode.owner, changedNode, NodeChangeTypeEnum.Add);
 		}
 		internal void LoadNodeImageIndex(TreeListNode node) { node.ImageIndex = GetImageIndexFromDataSource(node); }
 		/// <summary>

@@ -564,6 +564,7 @@ using DevExpress.Utils.Internal;
 				RaiseFocusedNodeChanged(null, FocusedNode);
 				RaiseFocusedColumnChanged(0, -1);
 			}
+			NodeCollectionChanged(newNode.owner, newNode, NodeChangeTypeEnum.Add);
 			return newNode;
 		}
 		public bool MoveNode(TreeListNode sourceNode, TreeListNode destinationNode) {
@@ -743,6 +744,7 @@ using DevExpress.Utils.Internal;
 					EndUpdate();
 				}				
 				CheckCachedNodeRemoved(node, newFocusedNode);				
+				NodeCollectionChanged(node.owner, node, NodeChangeTypeEnum.Remove);
 				node.owner = null;
 			}
 			finally {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Xunit;
@@ -25,6 +26,28 @@ namespace XtraTreeList.Tests {
 				a1["Name"] = "A-one";
 				Assert.Equal("A-one", a1[treeList.Columns[0]]);
 			}
+		}
+
+		[Fact]
+		public void AppendingAndDeletingANodeRaiseNodeChanged() {
+			List<string> changes = new List<string>();
+			NodeChangedEventHandler record = delegate(object sender, NodeChangedEventArgs e) {
+				if(e.ChangeType == NodeChangeTypeEnum.Add) changes.Add("Add " + e.Node["Name"]);
+				if(e.ChangeType == NodeChangeTypeEnum.Remove) changes.Add("Remove");
+			};
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.NodeChanged += record;
+				treeList.DeleteNode(treeList.AppendNode(new object[] { "C", 1 }, treeList.Nodes[1]));
+			}
+			DataTable table = Trees.Regions();
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.NodeChanged += record;
+				treeList.AppendNode(new object[] { "Italy", 6 }, treeList.FindNodeByKeyID(5));
+				table.Rows.Add(9, 5, "Spain", 5);
+				table.Rows[0].Delete();
+				treeList.DeleteNode(treeList.FindNodeByKeyID(9));
+			}
+			Assert.Equal(new[] { "Add C", "Remove", "Add Italy", "Add Spain", "Remove", "Remove" }, changes);
 		}
 
 		[Fact]
