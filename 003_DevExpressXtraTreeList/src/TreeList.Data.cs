@@ -50,6 +50,7 @@ namespace DevExpress.XtraTreeList {
 			try {
 				foreach(PropertyDescriptor property in CurrencyManager.GetItemProperties()) {
 					if(!OptionsBehavior.PopulateServiceColumns && InServiceColumns(property.Name)) continue;
+					if(typeof(IBindingList).IsAssignableFrom(property.PropertyType)) continue;
 					TreeListColumn column = Columns.Add();
 					column.FieldName = property.Name;
 					column.VisibleIndex = VisibleColumnCount;

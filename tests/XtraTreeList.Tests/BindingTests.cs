@@ -46,6 +46,21 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void ADataMemberSetAfterTheDataSetGivesTheTablesColumnsAndRows() {
+			DataTable table = Trees.Regions();
+			table.TableName = "Regions";
+			DataSet dataSet = new DataSet();
+			dataSet.Tables.Add(table);
+			using(TreeList treeList = new TreeList()) {
+				treeList.DataSource = dataSet;
+				treeList.DataMember = "Regions";
+				Assert.Equal(2, treeList.Columns.Count);
+				Assert.Equal(new[] { "Name", "People" }, new[] { treeList.Columns[0].FieldName, treeList.Columns[1].FieldName });
+				Assert.Equal("Asia(China(Beijing) Japan) Europe(France) Atlantis", Trees.Text(treeList.Nodes));
+			}
+		}
+
+		[Fact]
 		public void ValuesAreReadFromAndWrittenToTheRows() {
 			DataTable table = Trees.Regions();
 			using(TreeList treeList = Trees.Bound(table)) {
