@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
 using Xunit;
@@ -23,6 +24,7 @@ namespace XtraTreeList.Tests {
 				OnMouseUp(e);
 			}
 			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
+			public void ClickHeader(TreeListColumn column, Keys modifiers) { Handler.SortColumn(column, modifiers); }
 		}
 		static Point Center(Rectangle bounds) { return new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2); }
 		static RowInfo Row(TreeList treeList, int index) {
@@ -67,6 +69,17 @@ namespace XtraTreeList.Tests {
 				treeList.Click(Center(treeList.ViewInfo.ColumnsInfo[treeList.Columns["Name"]].Bounds));
 				Assert.Equal(SortOrder.Ascending, treeList.Columns["Name"].SortOrder);
 				Assert.Equal("Asia(China(Beijing) Japan) Atlantis Europe(France)", Trees.Text(treeList.Nodes));
+			}
+		}
+
+		[Fact]
+		public void AShiftClickedHeaderSortsAfterTheSortedColumns() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.ClickHeader(treeList.Columns["People"], Keys.None);
+				treeList.ClickHeader(treeList.Columns["Name"], Keys.Shift);
+				Assert.Same(treeList.Columns["People"], treeList.GetSortColumn(0));
+				Assert.Same(treeList.Columns["Name"], treeList.GetSortColumn(1));
+				Assert.Equal("Atlantis Europe(France) Asia(Japan China(Beijing))", Trees.Text(treeList.Nodes));
 			}
 		}
 

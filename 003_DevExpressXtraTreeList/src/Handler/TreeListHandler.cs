@@ -286,10 +286,15 @@ namespace DevExpress.XtraTreeList.Handler {
 		}
 		/// <summary>
 		/// A click sorts by the column alone, ascending and then descending; with Shift the other
-		/// sorted columns stay, and Ctrl takes the column's sorting away.
+		/// sorted columns stay and a column not sorted yet sorts after them, and Ctrl takes the
+		/// column's sorting away.
 		/// </summary>
 		internal void SortColumn(TreeListColumn column, Keys modifiers) {
 			SortOrder order = (modifiers & Keys.Control) != 0 ? SortOrder.None : column.SortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
+			if((modifiers & Keys.Shift) != 0) {
+				column.SortOrder = order;
+				return;
+			}
 			treeList.BeginSort();
 			try {
 				if((modifiers & Keys.Shift) == 0)
