@@ -637,12 +637,12 @@ using DevExpress.Utils.Internal;
 			destinationNodes._add(newnode);
 			newnode.owner = destinationNodes;
 			if(destinationNode != null) destinationNode.HasChildren = true;
+			if(cloneChildren) CopyChildren(sourceNode, destinationNode, newnode);
 			if(lockUpdate == 0)
 				CheckFocusedNode(sourceNode);
 			if(modifySource) {
 				newnode[ParentFieldName] = destinationNodeId;
 			}
-			if(cloneChildren) CopyChildren(sourceNode, destinationNode, newnode);
 			CorrectIndentWidth();
 			return newnode;
 		}

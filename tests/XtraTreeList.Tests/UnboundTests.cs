@@ -72,6 +72,20 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void ACopiedBranchCountsAmongTheVisibleRows() {
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.ExpandAll();
+				TreeListNode a = treeList.Nodes[0], b = treeList.Nodes[1];
+				treeList.FocusedNode = a.Nodes[1];
+				TreeListNode copy = treeList.CopyNode(a.Nodes[1], a, true);
+				Assert.Equal(7, treeList.VisibleNodesCount);
+				treeList.FocusedNode = copy.Nodes[0];
+				Assert.Equal(5, treeList.FocusedRowIndex);
+				Assert.Same(b, treeList.MoveLastVisible());
+			}
+		}
+
+		[Fact]
 		public void DeletingAndClearingDropNodesFocusAndRecords() {
 			using(TreeList treeList = Trees.Unbound()) {
 				TreeListNode a = treeList.Nodes[0], b = treeList.Nodes[1];
