@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
@@ -25,6 +26,25 @@ namespace XtraTreeList.Tests {
 				people.RowFooterSummary = SummaryItemType.Custom;
 				treeList.GetCustomSummaryValue += delegate(object sender, GetCustomSummaryValueEventArgs e) { e.CustomValue = e.Nodes.Count + ":" + e.Column.FieldName; };
 				Assert.Equal("2:People", treeList.GetGroupSummaryValue(people, treeList.Nodes[0].Nodes));
+			}
+		}
+
+		[Fact]
+		public void MinAndMaxPassOverEmptyValues() {
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.AppendNode(new object[] { "C", null }, null);
+				treeList.AppendNode(new object[] { "D", 3 }, null);
+				TreeListColumn size = treeList.Columns["Size"];
+				size.RowFooterSummary = SummaryItemType.Min;
+				Assert.Equal(2, treeList.GetGroupSummaryValue(size, null));
+				size.RowFooterSummary = SummaryItemType.Max;
+				Assert.Equal(5, treeList.GetGroupSummaryValue(size, null));
+			}
+			DataTable table = Trees.Regions();
+			table.Rows[6]["People"] = DBNull.Value;
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.Columns["People"].RowFooterSummary = SummaryItemType.Min;
+				Assert.Equal(4, treeList.GetGroupSummaryValue(treeList.Columns["People"], null));
 			}
 		}
 

@@ -79,7 +79,8 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 		}
 		public override void Execute(TreeListNode node) {
 			object values = node[fColumn];
-			// A null value seeds nothing, so the next node sets the result again.
+			// An empty value (null, DBNull) neither becomes nor replaces the result.
+			if (DevExpress.XtraTreeList.Data.TreeListData.IsNull(values)) return;
 			if (min_max == null) {
 				min_max = values;
 				return;
