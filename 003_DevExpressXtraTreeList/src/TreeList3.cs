@@ -564,6 +564,7 @@ using DevExpress.Utils.Internal;
 				RaiseFocusedNodeChanged(null, FocusedNode);
 				RaiseFocusedColumnChanged(0, -1);
 			}
+			NodeCollectionChanged(newNode.owner, newNode, NodeChangeTypeEnum.Add);
 			return newNode;
 		}
 		public bool MoveNode(TreeListNode sourceNode, TreeListNode destinationNode) {
@@ -636,12 +637,12 @@ using DevExpress.Utils.Internal;
 			destinationNodes._add(newnode);
 			newnode.owner = destinationNodes;
 			if(destinationNode != null) destinationNode.HasChildren = true;
+			if(cloneChildren) CopyChildren(sourceNode, destinationNode, newnode);
 			if(lockUpdate == 0)
 				CheckFocusedNode(sourceNode);
 			if(modifySource) {
 				newnode[ParentFieldName] = destinationNodeId;
 			}
-			if(cloneChildren) CopyChildren(sourceNode, destinationNode, newnode);
 			CorrectIndentWidth();
 			return newnode;
 		}
@@ -743,6 +744,7 @@ using DevExpress.Utils.Internal;
 					EndUpdate();
 				}				
 				CheckCachedNodeRemoved(node, newFocusedNode);				
+				NodeCollectionChanged(node.owner, node, NodeChangeTypeEnum.Remove);
 				node.owner = null;
 			}
 			finally {

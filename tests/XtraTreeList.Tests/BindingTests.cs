@@ -46,6 +46,21 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void ADataMemberSetAfterTheDataSetGivesTheTablesColumnsAndRows() {
+			DataTable table = Trees.Regions();
+			table.TableName = "Regions";
+			DataSet dataSet = new DataSet();
+			dataSet.Tables.Add(table);
+			using(TreeList treeList = new TreeList()) {
+				treeList.DataSource = dataSet;
+				treeList.DataMember = "Regions";
+				Assert.Equal(2, treeList.Columns.Count);
+				Assert.Equal(new[] { "Name", "People" }, new[] { treeList.Columns[0].FieldName, treeList.Columns[1].FieldName });
+				Assert.Equal("Asia(China(Beijing) Japan) Europe(France) Atlantis", Trees.Text(treeList.Nodes));
+			}
+		}
+
+		[Fact]
 		public void ValuesAreReadFromAndWrittenToTheRows() {
 			DataTable table = Trees.Regions();
 			using(TreeList treeList = Trees.Bound(table)) {
@@ -79,6 +94,19 @@ namespace XtraTreeList.Tests {
 				Assert.Null(treeList.FindNodeByKeyID(9));
 				treeList.UnlockReloadNodes();
 				Assert.Equal("Asia", treeList.FindNodeByKeyID(9).ParentNode["Name"]);
+			}
+		}
+
+		[Fact]
+		public void ARowDeletedBeforeThemKeepsTheFocusedAndExpandedNodes() {
+			DataTable table = Trees.Regions();
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.FindNodeByKeyID(5).Expanded = true;
+				treeList.FocusedNode = treeList.FindNodeByKeyID(7);
+				table.Rows[2].Delete();
+				Assert.Equal("Atlantis", treeList.FocusedNode["Name"]);
+				Assert.True(treeList.FindNodeByKeyID(5).Expanded);
+				Assert.False(treeList.FindNodeByKeyID(6).Expanded);
 			}
 		}
 

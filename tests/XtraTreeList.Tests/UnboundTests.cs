@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Xunit;
@@ -28,6 +29,28 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void AppendingAndDeletingANodeRaiseNodeChanged() {
+			List<string> changes = new List<string>();
+			NodeChangedEventHandler record = delegate(object sender, NodeChangedEventArgs e) {
+				if(e.ChangeType == NodeChangeTypeEnum.Add) changes.Add("Add " + e.Node["Name"]);
+				if(e.ChangeType == NodeChangeTypeEnum.Remove) changes.Add("Remove");
+			};
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.NodeChanged += record;
+				treeList.DeleteNode(treeList.AppendNode(new object[] { "C", 1 }, treeList.Nodes[1]));
+			}
+			DataTable table = Trees.Regions();
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.NodeChanged += record;
+				treeList.AppendNode(new object[] { "Italy", 6 }, treeList.FindNodeByKeyID(5));
+				table.Rows.Add(9, 5, "Spain", 5);
+				table.Rows[0].Delete();
+				treeList.DeleteNode(treeList.FindNodeByKeyID(9));
+			}
+			Assert.Equal(new[] { "Add C", "Remove", "Add Italy", "Add Spain", "Remove", "Remove" }, changes);
+		}
+
+		[Fact]
 		public void MovingAndCopyingTakeTheChildrenAlong() {
 			using(TreeList treeList = Trees.Unbound()) {
 				TreeListNode a = treeList.Nodes[0], a2 = a.Nodes[1], b = treeList.Nodes[1];
@@ -45,6 +68,20 @@ namespace XtraTreeList.Tests {
 				treeList.SetNodeIndex(b, 0);
 				Assert.Equal(0, treeList.GetNodeIndex(b));
 				Assert.Equal(1, treeList.GetNodeIndex(a));
+			}
+		}
+
+		[Fact]
+		public void ACopiedBranchCountsAmongTheVisibleRows() {
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.ExpandAll();
+				TreeListNode a = treeList.Nodes[0], b = treeList.Nodes[1];
+				treeList.FocusedNode = a.Nodes[1];
+				TreeListNode copy = treeList.CopyNode(a.Nodes[1], a, true);
+				Assert.Equal(7, treeList.VisibleNodesCount);
+				treeList.FocusedNode = copy.Nodes[0];
+				Assert.Equal(5, treeList.FocusedRowIndex);
+				Assert.Same(b, treeList.MoveLastVisible());
 			}
 		}
 
