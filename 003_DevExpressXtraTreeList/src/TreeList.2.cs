@@ -398,7 +398,9 @@ public partial class TreeList : EditorContainer, IPrintable, IXtraSerializable, 
 		if(e.Style == null || e.Style.CanDelete) return ;
 		e.NeedSerialize = false;
 	}
+	bool stylesChangedOnLoading;
 	void OnStyleChanged(object sender, EventArgs e) {
+		if(IsLoading) stylesChangedOnLoading = true;
 		FireChanged();
 		viewInfo.RC.NeedsRestore = true;
 		viewInfo.SummaryFooterInfo.NeedsRecalcRects = true;

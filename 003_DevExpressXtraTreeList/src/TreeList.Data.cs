@@ -26,10 +26,15 @@ namespace DevExpress.XtraTreeList {
 		/// <summary>
 		/// Binds the columns to the fields, making a column for each field (but the key and parent
 		/// fields) when there is none, and builds the nodes of a bound tree when asked to; the node of
-		/// the current record then takes the focus.
+		/// the current record then takes the focus. The old view styles set while loading become the
+		/// appearances.
 		/// </summary>
 		public override void EndInit() {
 			base.EndInit();
+			if(!IsLoading && stylesChangedOnLoading) {
+				stylesChangedOnLoading = false;
+				ConvertStyles2Appearances();
+			}
 			if(!IsLoading && DataSource != null) UpdateDataSourceOnChangeDataSource();
 		}
 		protected virtual void UpdateDataSource(bool reloadNodes) {

@@ -101,8 +101,8 @@ using DevExpress.Utils.Internal;
 		/// iteration throws.
 		/// </summary>
 		protected internal virtual int CalcColumnBestWidth(DevExpress.XtraTreeList.Columns.TreeListColumn column) {
-			DevExpress.XtraTreeList.Nodes.Operations.TreeListOperationColumnBestWidth op = new DevExpress.XtraTreeList.Nodes.Operations.TreeListOperationColumnBestWidth(this, column);
 			this.ViewInfo.GInfo.AddGraphics(null);
+			DevExpress.XtraTreeList.Nodes.Operations.TreeListOperationColumnBestWidth op = new DevExpress.XtraTreeList.Nodes.Operations.TreeListOperationColumnBestWidth(this, column);
 			try {
 				nodesIterator.DoOperation(op);
 			}

@@ -48,6 +48,31 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void PrintedCellsHaveTheirBackgroundAndTheirTextsStayInTheirBands() {
+			System.Data.DataTable table = Trees.Regions();
+			table.Rows[4]["Name"] = "Europe and all the lands around it";
+			using(TreeList treeList = Trees.Bound(table)) {
+				treeList.Columns["People"].VisibleIndex = 0;
+				treeList.OptionsPrint.UsePrintStyles = true;
+				treeList.AppearancePrint.Row.BackColor = Color.Lime;
+				PrintingSystem ps = new PrintingSystem();
+				ps.CreateDocument(treeList);
+				using(Bitmap page = new Bitmap(850, 1100)) {
+					using(Graphics g = Graphics.FromImage(page)) {
+						g.Clear(Color.White);
+						ps.Draw(g, 0);
+					}
+					// The page's margin is 96 pixels; a row is more than 10 pixels high.
+					int lime = 0, peopleRight = 96 + treeList.Columns["People"].VisibleWidth, right = peopleRight + treeList.Columns["Name"].VisibleWidth;
+					for(int y = 96; y < 400; y++) if(page.GetPixel(peopleRight - 3, y).ToArgb() == Color.Lime.ToArgb()) lime++;
+					Assert.True(lime > 3 * 10, lime.ToString());
+					Assert.Equal(0, ViewTests.CountInk(page, Rectangle.FromLTRB(right + 3, 96, 850, 400)));
+					Assert.True(ViewTests.CountInk(page, new Rectangle(97, 99, 60, 10)) > 0);
+				}
+			}
+		}
+
+		[Fact]
 		public void ASavedLayoutComesBackOnANewControl() {
 			MemoryStream stream = new MemoryStream();
 			using(TreeList treeList = Trees.Bound(Trees.Regions())) {

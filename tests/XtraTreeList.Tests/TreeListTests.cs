@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Reflection;
 using System.Runtime.Serialization;
 using DevExpress.Utils.Controls;
@@ -54,6 +55,16 @@ namespace XtraTreeList.Tests {
 				treeList.SetDefaultPrintOptions();
 				Assert.True(treeList.OptionsView.AutoWidth);
 				Assert.False(treeList.OptionsPrint.UsePrintStyles);
+			}
+		}
+
+		[Fact]
+		public void OldViewStylesSetWhileLoadingReachTheScreen() {
+			using(TreeList treeList = new TreeList()) {
+				treeList.BeginInit();
+				treeList.Styles["Row"].BackColor = Color.Red;
+				treeList.EndInit();
+				Assert.Equal(Color.Red, treeList.ViewInfo.PaintAppearance.Row.BackColor);
 			}
 		}
 

@@ -1,8 +1,11 @@
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.ViewInfo;
 using Xunit;
@@ -47,6 +50,18 @@ namespace XtraTreeList.Tests {
 				Assert.Same(treeList.Columns["Name"], hit.Column);
 				Assert.Equal(HitInfoType.ColumnEdge, treeList.CalcHitInfo(new Point(header.Right - 1, header.Top + 2)).HitInfoType);
 				Assert.Equal(HitInfoType.Empty, treeList.CalcHitInfo(new Point(100, 190)).HitInfoType);
+			}
+		}
+
+		[Fact]
+		public void AClickOnTheCornerAboveTheIndicatorRaisesColumnButtonClick() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				int clicks = 0;
+				treeList.ColumnButtonClick += delegate { clicks++; };
+				treeList.ViewInfo.CalcViewInfo();
+				Rectangle panel = treeList.ViewInfo.ViewRects.ColumnPanel;
+				treeList.Click(new Point(panel.Left + 2, panel.Top + 2));
+				Assert.Equal(1, clicks);
 			}
 		}
 
@@ -112,6 +127,29 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void AnInvalidValueRaisesOneEventAndKeepsTheEditor() {
+			using(Form form = new Form())
+			using(TextBox other = new TextBox())
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				form.Controls.Add(treeList);
+				form.Controls.Add(other);
+				form.Show();
+				int events = 0;
+				// The handler's focus move stands in for an error box of its own.
+				treeList.InvalidValueException += delegate(object sender, InvalidValueExceptionEventArgs e) {
+					events++;
+					other.Focus();
+					e.ExceptionMode = ExceptionMode.NoAction;
+				};
+				treeList.Click(Center(Row(treeList, 0)[treeList.Columns["People"]].Bounds));
+				((TextEdit)treeList.ActiveEditor).TextBox.Text = "abc";
+				Assert.Throws<HideException>(delegate { treeList.CloseEditor(); });
+				Assert.Equal(1, events);
+				Assert.Equal("abc", ((TextEdit)treeList.ActiveEditor).TextBox.Text);
+			}
+		}
+
+		[Fact]
 		public void CustomizationFormListsTheHiddenColumns() {
 			using(Form form = new Form())
 			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
@@ -132,6 +170,33 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void TheCustomizationFormOpensWhereItWasMovedAndSized() {
+			using(Form form = new Form())
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				form.Controls.Add(treeList);
+				form.Show();
+				treeList.ShowCustomization();
+				Rectangle bounds = new Rectangle(150, 120, 260, 180);
+				treeList.CustomizationForm.Bounds = bounds;
+				Assert.Equal(bounds, treeList.CustomizationFormBounds);
+				treeList.DestroyCustomization();
+				treeList.ShowCustomization();
+				Assert.Equal(bounds, treeList.CustomizationForm.Bounds);
+			}
+		}
+
+		[Fact]
+		public void BestFitFromTheColumnMenuFitsTheColumnToItsTexts() {
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.OptionsView.AutoWidth = false;
+				treeList.Columns["Name"].Width = 250;
+				TreeListColumnMenu menu = new TreeListColumnMenu(treeList, treeList.Columns["Name"]);
+				menu.ClickItem(menu.Items[5]);
+				Assert.InRange(treeList.Columns["Name"].Width, 60, 150);
+			}
+		}
+
+		[Fact]
 		public void PaintedTreeShowsItsRowsAndFooter() {
 			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
 				treeList.OptionsView.ShowSummaryFooter = true;
@@ -148,7 +213,25 @@ namespace XtraTreeList.Tests {
 				}
 			}
 		}
-		static int CountInk(Bitmap bitmap, Rectangle bounds) {
+
+		[Fact]
+		public void TheAreaBelowTheRowImagesTakesTheRowBackground() {
+			using(ImageList images = new ImageList())
+			using(TreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.StateImageList = images;
+				treeList.SelectImageList = images;
+				treeList.OptionsView.ShowPreview = true;
+				treeList.PreviewFieldName = "Name";
+				using(Bitmap bitmap = new Bitmap(300, 200)) {
+					using(Graphics g = Graphics.FromImage(bitmap)) g.Clear(Color.Red);
+					treeList.DrawToBitmap(bitmap, new Rectangle(0, 0, 300, 200));
+					RowInfo row = Row(treeList, 1);
+					Assert.True(row.PreviewBounds.Height > 0);
+					Assert.Equal(row.PaintAppearance.GetBackColor().ToArgb(), bitmap.GetPixel(row.StateImageBounds.Left + 2, row.Bounds.Bottom - 3).ToArgb());
+				}
+			}
+		}
+		internal static int CountInk(Bitmap bitmap, Rectangle bounds) {
 			int count = 0;
 			Color background = bitmap.GetPixel(bounds.Right - 2, bounds.Bottom - 2);
 			for(int x = bounds.Left; x < bounds.Right; x++)

@@ -42,6 +42,8 @@ namespace DevExpress.XtraTreeList.Columns {
 			this.StartPosition = FormStartPosition.Manual;
 			FillListBox();
 			UpdateSize();
+			LocationChanged += new EventHandler(OnBoundsChanged);
+			SizeChanged += new EventHandler(OnBoundsChanged);
 		}
 		internal void FillListBox() {
 			// BeginUpdate and EndUpdate bracket the refill so the list redraws once, even if
@@ -118,6 +120,13 @@ namespace DevExpress.XtraTreeList.Columns {
 		}
 		internal TreeList TreeList { get { return this.treeList; } }
 		 internal TreeListHandler Handler { get { return this.handler; } }
+		/// <summary>
+		/// Where the shown form is moved or sized to is kept in the tree list's
+		/// CustomizationFormBounds, so it opens there again and a saved layout holds it.
+		/// </summary>
+		void OnBoundsChanged(object sender, EventArgs e) {
+			if(Visible) TreeList.CustomizationFormBounds = Bounds;
+		}
 		public TreeListColumn PressedColumn {
 			get { return pressedColumn; }
 			set {

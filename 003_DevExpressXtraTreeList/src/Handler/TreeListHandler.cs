@@ -147,6 +147,9 @@ namespace DevExpress.XtraTreeList.Handler {
 					case HitInfoType.Button:
 						ht.Node.Expanded = !ht.Node.Expanded;
 						return;
+					case HitInfoType.ColumnButton:
+						treeList.RaiseColumnButtonClick();
+						return;
 				}
 			}
 			if(!IsRowHit(ht.HitInfoType) || (e.Button != MouseButtons.Left && e.Button != MouseButtons.Right)) return;

@@ -200,6 +200,7 @@ namespace DevExpress.XtraTreeList.Painter {
 		}
 		protected virtual void DrawImages(GraphicsCache cache, RowInfo ri) {
 			Rectangle bounds = ri.SelectImageBounds.IsEmpty ? ri.StateImageBounds : ri.StateImageBounds.IsEmpty ? ri.SelectImageBounds : Rectangle.Union(ri.SelectImageBounds, ri.StateImageBounds);
+			ri.PaintAppearance.FillRectangle(cache, Rectangle.FromLTRB(bounds.Left, bounds.Bottom, bounds.Right, ri.Bounds.Bottom));
 			CustomDrawNodeImagesEventArgs e = new CustomDrawNodeImagesEventArgs(cache, bounds, ri.PaintAppearance, ri.Node, ri.SelectImageIndex, ri.StateImageIndex);
 			TreeList.RaiseCustomDrawNodeImages(e);
 			if(e.Handled) return;

@@ -120,6 +120,7 @@ namespace DevExpress.XtraTreeList.Printing {
 		}
 	}
 	public class PrintBrick : XtraPrinting.IBrick, XtraPrinting.IAccessible {
+		static DevExpress.Utils.Paint.XPaint printPaint = new DevExpress.Utils.Paint.XPrintPaint();
 		GraphicsCache cache;
 		AppearanceObject appearance;
 
@@ -145,7 +146,15 @@ namespace DevExpress.XtraTreeList.Printing {
 			// Text is inset by three pixels horizontally and one vertically so it does not touch
 			// the cell border lines.
 			bounds.Inflate(-TreePainter.Two - TreePainter.One, -TreePainter.One);
-			Cache.Graphics.DrawString(text, Appearance.GetFont(), Appearance.GetForeBrush(Cache), bounds, Appearance.GetStringFormat());
+			// Drawn in pixel coordinates, as the cells' text is: GDI+ may ignore a document page
+			// unit for strings, though not for fills.
+			Rectangle r = ConvertRect(bounds);
+			printPaint.BeginPaint(Cache.Graphics);
+			try {
+				Cache.Graphics.DrawString(text, Appearance.GetFont(), Appearance.GetForeBrush(Cache), r, Appearance.GetStringFormat());
+			} finally {
+				printPaint.EndPaint(Cache.Graphics);
+			}
 		}
 		
 		/// <summary>

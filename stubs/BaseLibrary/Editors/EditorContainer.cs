@@ -95,17 +95,24 @@ namespace DevExpress.XtraEditors.Container {
 		/// <summary>
 		/// As the handlers' ExceptionMode says: the error is shown and the editor stays for the
 		/// value to be corrected, the editor just stays, the value is dropped, or the exception is
-		/// thrown. A staying editor is told by HideException.
+		/// thrown. A staying editor is told by HideException. The focus that the handlers or the
+		/// error box take from the editor meanwhile is an internal move.
 		/// </summary>
 		public virtual void OnInvalidValueException(Exception exception, object value) {
 			InvalidValueExceptionEventArgs e = new InvalidValueExceptionEventArgs(exception, exception.Message, value);
-			RaiseInvalidValueException(e);
-			switch(e.ExceptionMode) {
-				case ExceptionMode.Ignore: return;
-				case ExceptionMode.ThrowException: throw exception;
-				case ExceptionMode.DisplayError:
-					MessageBox.Show(owner.FindForm(), e.ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-					break;
+			internalFocusLock++;
+			try {
+				RaiseInvalidValueException(e);
+				switch(e.ExceptionMode) {
+					case ExceptionMode.Ignore: return;
+					case ExceptionMode.ThrowException: throw exception;
+					case ExceptionMode.DisplayError:
+						MessageBox.Show(owner.FindForm(), e.ErrorText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						break;
+				}
+			}
+			finally {
+				internalFocusLock--;
 			}
 			throw new HideException();
 		}
