@@ -22,30 +22,36 @@ namespace DevExpress.XtraTreeList {
 		public Graphics Graphics { get { return cache.Graphics; } }
 		public Rectangle Bounds { get { return bounds; } }
 		public AppearanceObject Appearance { get { return appearance; } }
-		public bool Handled { get; set; }
+		bool handled;
+		public bool Handled { get { return handled; } set { handled = value; } }
 	}
 	public class CustomDrawEmptyAreaEventArgs : CustomDrawEventArgs {
 		public CustomDrawEmptyAreaEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance) : base(cache, bounds, appearance) { }
 	}
 	public class CustomDrawColumnHeaderEventArgs : CustomDrawEventArgs {
-		public CustomDrawColumnHeaderEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListColumn column) : base(cache, bounds, appearance) { Column = column; }
-		public TreeListColumn Column { get; private set; }
+		public CustomDrawColumnHeaderEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListColumn column) : base(cache, bounds, appearance) { this.column = column; }
+		TreeListColumn column;
+		public TreeListColumn Column { get { return column; } }
 	}
 	public class CustomDrawFooterCellEventArgs : CustomDrawColumnHeaderEventArgs {
 		public CustomDrawFooterCellEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListColumn column, string text, SummaryItemType itemType) : base(cache, bounds, appearance, column) {
 			Text = text;
-			ItemType = itemType;
+			this.itemType = itemType;
 		}
-		public string Text { get; set; }
-		public SummaryItemType ItemType { get; private set; }
+		string text;
+		public string Text { get { return text; } set { text = value; } }
+		SummaryItemType itemType;
+		public SummaryItemType ItemType { get { return itemType; } }
 	}
 	public class CustomDrawRowFooterCellEventArgs : CustomDrawFooterCellEventArgs {
-		public CustomDrawRowFooterCellEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListColumn column, string text, SummaryItemType itemType, TreeListNode node) : base(cache, bounds, appearance, column, text, itemType) { Node = node; }
-		public TreeListNode Node { get; private set; }
+		public CustomDrawRowFooterCellEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListColumn column, string text, SummaryItemType itemType, TreeListNode node) : base(cache, bounds, appearance, column, text, itemType) { this.node = node; }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } }
 	}
 	public class CustomDrawNodeEventArgs : CustomDrawEventArgs {
-		public CustomDrawNodeEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node) : base(cache, bounds, appearance) { Node = node; }
-		public TreeListNode Node { get; private set; }
+		public CustomDrawNodeEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node) : base(cache, bounds, appearance) { this.node = node; }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } }
 	}
 	public class CustomDrawRowFooterEventArgs : CustomDrawNodeEventArgs {
 		public CustomDrawRowFooterEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node) : base(cache, bounds, appearance, node) { }
@@ -57,27 +63,33 @@ namespace DevExpress.XtraTreeList {
 		public CustomDrawNodeIndicatorEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node) : base(cache, bounds, appearance, node) { }
 	}
 	public class CustomDrawNodeButtonEventArgs : CustomDrawNodeEventArgs {
-		public CustomDrawNodeButtonEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, bool expanded) : base(cache, bounds, appearance, node) { Expanded = expanded; }
-		public bool Expanded { get; private set; }
+		public CustomDrawNodeButtonEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, bool expanded) : base(cache, bounds, appearance, node) { this.expanded = expanded; }
+		bool expanded;
+		public bool Expanded { get { return expanded; } }
 	}
 	public class CustomDrawNodePreviewEventArgs : CustomDrawNodeEventArgs {
 		public CustomDrawNodePreviewEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, string previewText) : base(cache, bounds, appearance, node) { PreviewText = previewText; }
-		public string PreviewText { get; set; }
+		string previewText;
+		public string PreviewText { get { return previewText; } set { previewText = value; } }
 	}
 	public class CustomDrawNodeImagesEventArgs : CustomDrawNodeEventArgs {
 		public CustomDrawNodeImagesEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, int selectImageIndex, int stateImageIndex) : base(cache, bounds, appearance, node) {
 			SelectImageIndex = selectImageIndex;
 			StateImageIndex = stateImageIndex;
 		}
-		public int SelectImageIndex { get; set; }
-		public int StateImageIndex { get; set; }
+		int selectImageIndex;
+		public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; } }
+		int stateImageIndex;
+		public int StateImageIndex { get { return stateImageIndex; } set { stateImageIndex = value; } }
 	}
 	public class CustomDrawNodeCellEventArgs : CustomDrawNodeEventArgs {
 		public CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node, TreeListColumn column, string cellText) : base(cache, bounds, appearance, node) {
-			Column = column;
+			this.column = column;
 			CellText = cellText;
 		}
-		public TreeListColumn Column { get; private set; }
-		public string CellText { get; set; }
+		TreeListColumn column;
+		public TreeListColumn Column { get { return column; } }
+		string cellText;
+		public string CellText { get { return cellText; } set { cellText = value; } }
 	}
 }

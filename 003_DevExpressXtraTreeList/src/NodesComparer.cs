@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;
@@ -11,7 +10,7 @@ namespace DevExpress.XtraTreeList {
 	/// Compares two nodes by the sorted columns in turn; the tree list's CompareNodeValues
 	/// handlers may give their own result for a pair of values.
 	/// </summary>
-	public class NodesComparer : INodesComparer, IComparer<TreeListNode> {
+	public class NodesComparer : INodesComparer {
 		TreeList treeList;
 		VisibleColumnsList sortedColumns;
 		TreeListColumn[] columns;

@@ -62,7 +62,9 @@ namespace DevExpress.XtraTreeList {
 			UpdateElementsLookAndFeel();
 			LayoutChanged();
 		}
-		void UpdateElementsLookAndFeel() { ElementsLookAndFeel.Assign(LookAndFeel); }
+		void UpdateElementsLookAndFeel() {
+			ElementsLookAndFeel.Assign(LookAndFeel);
+		}
 		void OnErrorInfo_Changed(object sender, EventArgs e) { LayoutChanged(); }
 		public void DestroyCustomization() {
 			if(customizationForm == null) return;

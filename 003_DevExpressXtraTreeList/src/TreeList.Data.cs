@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;
@@ -116,7 +115,11 @@ namespace DevExpress.XtraTreeList {
 			DeleteNodeCore(node, deleteChildren);
 		}
 		void RemoveNodeRecords(TreeListNode node, bool withChildren) {
-			if(withChildren) foreach(TreeListNode child in node.Nodes.Cast<TreeListNode>().ToArray()) RemoveNodeRecords(child, true);
+			if(withChildren) {
+				ArrayList children = new ArrayList();
+				foreach(TreeListNode child in node.Nodes) children.Add(child);
+				foreach(TreeListNode child in children) RemoveNodeRecords(child, true);
+			}
 			RemoveNodeDataRecord(node);
 		}
 		/// <summary>

@@ -499,21 +499,51 @@ namespace DevExpress.XtraTreeList {
 			NodeEventHandler handler = (NodeEventHandler)Events[afterFocusNode];
 			if(handler != null) handler(this, new NodeEventArgs(node));
 		}
-		protected internal virtual void RaiseSelectionChanged() { RaiseEventHandler(selectionChanged); }
-		protected internal virtual void RaiseStateChanged() { RaiseEventHandler(stateChanged); }
-		protected internal virtual void RaiseDragCancelNode() { RaiseEventHandler(dragCancelNode); }
-		protected internal virtual void RaiseShowCustomizationForm() { RaiseEventHandler(showCustomizationForm); }
-		protected internal virtual void RaiseHideCustomizationForm() { RaiseEventHandler(hideCustomizationForm); }
-		protected internal virtual void RaiseColumnButtonClick() { RaiseEventHandler(columnButtonClick); }
-		protected internal virtual void RaiseShownEditor() { RaiseEventHandler(shownEditor); }
-		protected internal virtual void RaiseHiddenEditor() { RaiseEventHandler(hiddenEditor); }
-		protected internal virtual void RaiseLeftCoordChanged() { RaiseEventHandler(leftCoordChanged); }
-		protected internal virtual void RaiseTopVisibleNodeIndexChanged() { RaiseEventHandler(topVisibleNodeIndexChanged); }
-		protected internal virtual void RaiseDefaultPaintHelperChanged() { RaiseEventHandler(defaultPaintHelperChanged); }
-		protected internal virtual void RaiseNodesReloaded() { RaiseEventHandler(nodesReloaded); }
-		protected internal virtual void RaiseStartSorting() { RaiseEventHandler(startSorting); }
-		protected internal virtual void RaiseEndSorting() { RaiseEventHandler(endSorting); }
-		protected internal virtual void RaiseLayoutUpdated() { RaiseEventHandler(layoutUpdated); }
+		protected internal virtual void RaiseSelectionChanged() {
+			RaiseEventHandler(selectionChanged);
+		}
+		protected internal virtual void RaiseStateChanged() {
+			RaiseEventHandler(stateChanged);
+		}
+		protected internal virtual void RaiseDragCancelNode() {
+			RaiseEventHandler(dragCancelNode);
+		}
+		protected internal virtual void RaiseShowCustomizationForm() {
+			RaiseEventHandler(showCustomizationForm);
+		}
+		protected internal virtual void RaiseHideCustomizationForm() {
+			RaiseEventHandler(hideCustomizationForm);
+		}
+		protected internal virtual void RaiseColumnButtonClick() {
+			RaiseEventHandler(columnButtonClick);
+		}
+		protected internal virtual void RaiseShownEditor() {
+			RaiseEventHandler(shownEditor);
+		}
+		protected internal virtual void RaiseHiddenEditor() {
+			RaiseEventHandler(hiddenEditor);
+		}
+		protected internal virtual void RaiseLeftCoordChanged() {
+			RaiseEventHandler(leftCoordChanged);
+		}
+		protected internal virtual void RaiseTopVisibleNodeIndexChanged() {
+			RaiseEventHandler(topVisibleNodeIndexChanged);
+		}
+		protected internal virtual void RaiseDefaultPaintHelperChanged() {
+			RaiseEventHandler(defaultPaintHelperChanged);
+		}
+		protected internal virtual void RaiseNodesReloaded() {
+			RaiseEventHandler(nodesReloaded);
+		}
+		protected internal virtual void RaiseStartSorting() {
+			RaiseEventHandler(startSorting);
+		}
+		protected internal virtual void RaiseEndSorting() {
+			RaiseEventHandler(endSorting);
+		}
+		protected internal virtual void RaiseLayoutUpdated() {
+			RaiseEventHandler(layoutUpdated);
+		}
 		#endregion
 	}
 }

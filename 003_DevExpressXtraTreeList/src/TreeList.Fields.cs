@@ -73,6 +73,7 @@ namespace DevExpress.XtraTreeList {
 		public int VisibleColumnCount { get { return VisibleColumns.Count; } }
 		protected internal CloneInfoCollection CloneInfoList { get { return cloneInfoList; } }
 		protected internal bool IsDeserializing { get { return lockDeserializing != 0; } }
-		protected internal CellInfo PrintingCell { get; set; }
+		CellInfo printingCell;
+		protected internal CellInfo PrintingCell { get { return printingCell; } set { printingCell = value; } }
 	}
 }

@@ -27,9 +27,18 @@ namespace DevExpress.XtraTreeList {
 			new StyleDefaults(TreeLine, SystemColors.GrayText, SystemColors.GrayText),
 			new StyleDefaults(Empty, SystemColors.Window, SystemColors.WindowText)
 		};
-		public static readonly string[] DefaultStyleNames = Array.ConvertAll(Defaults, defaults => defaults.Name);
-		internal static readonly AppearanceDefaultInfo[] DefaultAppearances = Array.ConvertAll(Defaults,
-			defaults => new AppearanceDefaultInfo(defaults.Name, new AppearanceObject() { BackColor = defaults.BackColor, ForeColor = defaults.ForeColor }));
+		public static readonly string[] DefaultStyleNames = Array.ConvertAll(Defaults, new Converter<StyleDefaults, string>(GetDefaultsName));
+		internal static readonly AppearanceDefaultInfo[] DefaultAppearances = Array.ConvertAll(Defaults, new Converter<StyleDefaults, AppearanceDefaultInfo>(CreateDefaultAppearance));
+		static string GetDefaultsName(StyleDefaults defaults) { return defaults.Name; }
+		static AppearanceDefaultInfo CreateDefaultAppearance(StyleDefaults defaults) {
+			return CreateDefaultAppearance(defaults.Name, defaults.BackColor, defaults.ForeColor);
+		}
+		internal static AppearanceDefaultInfo CreateDefaultAppearance(string name, Color backColor, Color foreColor) {
+			AppearanceObject appearance = new AppearanceObject();
+			appearance.BackColor = backColor;
+			appearance.ForeColor = foreColor;
+			return new AppearanceDefaultInfo(name, appearance);
+		}
 		public static void InitStyle(StyleDefaults defaults, ViewStyle style) {
 			style.BackColor = defaults.BackColor;
 			style.ForeColor = defaults.ForeColor;

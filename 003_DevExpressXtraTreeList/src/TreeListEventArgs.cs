@@ -34,15 +34,18 @@ namespace DevExpress.XtraTreeList {
 	}
 	public class BeforeExpandEventArgs : NodeEventArgs {
 		public BeforeExpandEventArgs(TreeListNode node, bool canExpand) : base(node) { CanExpand = canExpand; }
-		public bool CanExpand { get; set; }
+		bool canExpand;
+		public bool CanExpand { get { return canExpand; } set { canExpand = value; } }
 	}
 	public class BeforeCollapseEventArgs : NodeEventArgs {
 		public BeforeCollapseEventArgs(TreeListNode node, bool canCollapse) : base(node) { CanCollapse = canCollapse; }
-		public bool CanCollapse { get; set; }
+		bool canCollapse;
+		public bool CanCollapse { get { return canCollapse; } set { canCollapse = value; } }
 	}
 	public class BeforeDragNodeEventArgs : NodeEventArgs {
 		public BeforeDragNodeEventArgs(TreeListNode node, bool canDrag) : base(node) { CanDrag = canDrag; }
-		public bool CanDrag { get; set; }
+		bool canDrag;
+		public bool CanDrag { get { return canDrag; } set { canDrag = value; } }
 	}
 	public class BeforeFocusNodeEventArgs : NodeEventArgs {
 		TreeListNode oldNode;
@@ -51,7 +54,8 @@ namespace DevExpress.XtraTreeList {
 			CanFocus = canFocus;
 		}
 		public TreeListNode OldNode { get { return oldNode; } }
-		public bool CanFocus { get; set; }
+		bool canFocus;
+		public bool CanFocus { get { return canFocus; } set { canFocus = value; } }
 	}
 	public class FocusedNodeChangedEventArgs : NodeEventArgs {
 		TreeListNode oldNode;
@@ -60,41 +64,52 @@ namespace DevExpress.XtraTreeList {
 	}
 	public class CalcNodeHeightEventArgs : NodeEventArgs {
 		public CalcNodeHeightEventArgs(TreeListNode node, int nodeHeight) : base(node) { NodeHeight = nodeHeight; }
-		public int NodeHeight { get; set; }
+		int nodeHeight;
+		public int NodeHeight { get { return nodeHeight; } set { nodeHeight = value; } }
 	}
 	public class CalcNodeDragImageIndexEventArgs : NodeEventArgs {
 		public CalcNodeDragImageIndexEventArgs(TreeListNode node, Point point, int imageIndex) : base(node) {
-			PtClient = point;
+			this.ptClient = point;
 			ImageIndex = imageIndex;
 		}
-		public Point PtClient { get; private set; }
-		public int ImageIndex { get; set; }
+		Point ptClient;
+		public Point PtClient { get { return ptClient; } }
+		int imageIndex;
+		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; } }
 	}
 	public class GetStateImageEventArgs : NodeEventArgs {
 		public GetStateImageEventArgs(TreeListNode node, int imageIndex) : base(node) { NodeImageIndex = imageIndex; }
-		public int NodeImageIndex { get; set; }
+		int nodeImageIndex;
+		public int NodeImageIndex { get { return nodeImageIndex; } set { nodeImageIndex = value; } }
 	}
 	public class GetSelectImageEventArgs : GetStateImageEventArgs {
-		public GetSelectImageEventArgs(TreeListNode node, int imageIndex, bool focusedNode) : base(node, imageIndex) { FocusedNode = focusedNode; }
-		public bool FocusedNode { get; private set; }
+		public GetSelectImageEventArgs(TreeListNode node, int imageIndex, bool focusedNode) : base(node, imageIndex) { this.focusedNode = focusedNode; }
+		bool focusedNode;
+		public bool FocusedNode { get { return focusedNode; } }
 	}
 	public class GetPreviewTextEventArgs : NodeEventArgs {
 		public GetPreviewTextEventArgs(TreeListNode node, string previewText) : base(node) { PreviewText = previewText; }
-		public string PreviewText { get; set; }
+		string previewText;
+		public string PreviewText { get { return previewText; } set { previewText = value; } }
 	}
 	public class ValidateNodeEventArgs : NodeEventArgs {
 		public ValidateNodeEventArgs(TreeListNode node) : base(node) { Valid = true; ErrorText = string.Empty; }
-		public bool Valid { get; set; }
-		public string ErrorText { get; set; }
+		bool valid;
+		public bool Valid { get { return valid; } set { valid = value; } }
+		string errorText;
+		public string ErrorText { get { return errorText; } set { errorText = value; } }
 	}
 	public class CreateCustomNodeEventArgs : EventArgs {
 		public CreateCustomNodeEventArgs(int nodeID, TreeListNodes owner) {
-			NodeID = nodeID;
-			Owner = owner;
+			this.nodeID = nodeID;
+			this.owner = owner;
 		}
-		public int NodeID { get; private set; }
-		public TreeListNodes Owner { get; private set; }
-		public TreeListNode Node { get; set; }
+		int nodeID;
+		public int NodeID { get { return nodeID; } }
+		TreeListNodes owner;
+		public TreeListNodes Owner { get { return owner; } }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } set { node = value; } }
 	}
 	public class ColumnChangedEventArgs : EventArgs {
 		TreeListColumn column;
@@ -108,48 +123,62 @@ namespace DevExpress.XtraTreeList {
 	}
 	public class CellValueChangedEventArgs : ColumnChangedEventArgs {
 		public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(column) {
-			Node = node;
-			Value = value;
+			this.node = node;
+			this.value = value;
 		}
-		public TreeListNode Node { get; private set; }
-		public object Value { get; private set; }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } }
+		object value;
+		public object Value { get { return value; } }
 	}
 	public class GetNodeDisplayValueEventArgs : ColumnChangedEventArgs {
 		public GetNodeDisplayValueEventArgs(TreeListColumn column, TreeListNode node, object value) : base(column) {
-			Node = node;
+			this.node = node;
 			Value = value;
 		}
-		public TreeListNode Node { get; private set; }
-		public object Value { get; set; }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } }
+		object value;
+		public object Value { get { return this.value; } set { this.value = value; } }
 	}
 	public class GetCustomNodeCellEditEventArgs : CellValueChangedEventArgs {
 		public GetCustomNodeCellEditEventArgs(TreeListColumn column, TreeListNode node, RepositoryItem repositoryItem) : base(column, node, null) { RepositoryItem = repositoryItem; }
-		public RepositoryItem RepositoryItem { get; set; }
+		RepositoryItem repositoryItem;
+		public RepositoryItem RepositoryItem { get { return repositoryItem; } set { repositoryItem = value; } }
 	}
 	public class GetCustomNodeCellStyleEventArgs : CellValueChangedEventArgs {
-		public GetCustomNodeCellStyleEventArgs(TreeListColumn column, TreeListNode node, AppearanceObject appearance) : base(column, node, null) { Appearance = appearance; }
-		public AppearanceObject Appearance { get; private set; }
+		public GetCustomNodeCellStyleEventArgs(TreeListColumn column, TreeListNode node, AppearanceObject appearance) : base(column, node, null) { this.appearance = appearance; }
+		AppearanceObject appearance;
+		public AppearanceObject Appearance { get { return appearance; } }
 	}
 	public class GetCustomSummaryValueEventArgs : ColumnChangedEventArgs {
-		public GetCustomSummaryValueEventArgs(TreeListNodes nodes, TreeListColumn column) : base(column) { Nodes = nodes; }
-		public TreeListNodes Nodes { get; private set; }
-		public object CustomValue { get; set; }
+		public GetCustomSummaryValueEventArgs(TreeListNodes nodes, TreeListColumn column) : base(column) { this.nodes = nodes; }
+		TreeListNodes nodes;
+		public TreeListNodes Nodes { get { return nodes; } }
+		object customValue;
+		public object CustomValue { get { return customValue; } set { customValue = value; } }
 	}
 	public class CompareNodeValuesEventArgs : ColumnChangedEventArgs {
 		public CompareNodeValuesEventArgs(TreeListNode node1, TreeListNode node2, object nodeValue1, object nodeValue2, TreeListColumn column, SortOrder sortOrder, int result) : base(column) {
-			Node1 = node1;
-			Node2 = node2;
-			NodeValue1 = nodeValue1;
-			NodeValue2 = nodeValue2;
-			SortOrder = sortOrder;
+			this.node1 = node1;
+			this.node2 = node2;
+			this.nodeValue1 = nodeValue1;
+			this.nodeValue2 = nodeValue2;
+			this.sortOrder = sortOrder;
 			Result = result;
 		}
-		public TreeListNode Node1 { get; private set; }
-		public TreeListNode Node2 { get; private set; }
-		public object NodeValue1 { get; private set; }
-		public object NodeValue2 { get; private set; }
-		public SortOrder SortOrder { get; private set; }
-		public int Result { get; set; }
+		TreeListNode node1;
+		public TreeListNode Node1 { get { return node1; } }
+		TreeListNode node2;
+		public TreeListNode Node2 { get { return node2; } }
+		object nodeValue1;
+		public object NodeValue1 { get { return nodeValue1; } }
+		object nodeValue2;
+		public object NodeValue2 { get { return nodeValue2; } }
+		SortOrder sortOrder;
+		public SortOrder SortOrder { get { return sortOrder; } }
+		int result;
+		public int Result { get { return result; } set { result = value; } }
 	}
 	public class InvalidNodeExceptionEventArgs : InvalidValueExceptionEventArgs {
 		TreeListNode node;
@@ -159,16 +188,21 @@ namespace DevExpress.XtraTreeList {
 	public class TreeListMenuEventArgs : EventArgs {
 		public TreeListMenuEventArgs(TreeListMenu menu, Point point, bool allow) {
 			Menu = menu;
-			Point = point;
+			this.point = point;
 			Allow = allow;
 		}
-		public TreeListMenu Menu { get; set; }
-		public Point Point { get; private set; }
-		public bool Allow { get; set; }
+		TreeListMenu menu;
+		public TreeListMenu Menu { get { return menu; } set { menu = value; } }
+		Point point;
+		public Point Point { get { return point; } }
+		bool allow;
+		public bool Allow { get { return allow; } set { allow = value; } }
 	}
 	public class TreeListMenuItemClickEventArgs : ColumnChangedEventArgs {
-		public TreeListMenuItemClickEventArgs(TreeListColumn column, object menuItem) : base(column) { MenuItem = menuItem; }
-		public object MenuItem { get; private set; }
-		public bool Handled { get; set; }
+		public TreeListMenuItemClickEventArgs(TreeListColumn column, object menuItem) : base(column) { this.menuItem = menuItem; }
+		object menuItem;
+		public object MenuItem { get { return menuItem; } }
+		bool handled;
+		public bool Handled { get { return handled; } set { handled = value; } }
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.Utils.Controls;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors.Repository;
 
@@ -24,7 +25,10 @@ namespace DevExpress.XtraTreeList.Columns {
 		RepositoryItem columnEdit;
 		public TreeListColumn() {
 			optionsColumn = new TreeListOptionsColumn();
-			optionsColumn.Changed += delegate { Changed(); };
+			optionsColumn.Changed += new BaseOptionChangedEventHandler(OnOptionsColumnChanged);
+		}
+		void OnOptionsColumnChanged(object sender, BaseOptionChangedEventArgs e) {
+			Changed();
 		}
 		[Browsable(false)]
 		public TreeList TreeList { get { return collection == null ? null : collection.TreeList; } }

@@ -44,7 +44,9 @@ namespace DevExpress.XtraTreeList.Columns {
 		protected override void OnClear() {
 			foreach(TreeListColumn column in List) column.collection = null;
 		}
-		protected override void OnClearComplete() { OnCollectionChanged(CollectionChangeAction.Refresh, null); }
+		protected override void OnClearComplete() {
+			OnCollectionChanged(CollectionChangeAction.Refresh, null);
+		}
 		void OnCollectionChanged(CollectionChangeAction action, object element) {
 			if(CollectionChanged != null) CollectionChanged(this, new CollectionChangeEventArgs(action, element));
 		}

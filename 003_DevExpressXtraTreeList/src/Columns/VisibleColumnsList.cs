@@ -33,6 +33,7 @@ namespace DevExpress.XtraTreeList.Columns {
 			Width = column.VisibleWidth;
 		}
 		public TreeListColumn Column { get { return column; } }
-		public int Width { get; set; }
+		int width;
+		public int Width { get { return width; } set { width = value; } }
 	}
 }

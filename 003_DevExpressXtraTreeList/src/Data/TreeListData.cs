@@ -7,7 +7,8 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList.Data {
 	public class TreeListDataHelper {
-		public bool Posting { get; set; }
+		bool posting;
+		public bool Posting { get { return posting; } set { posting = value; } }
 	}
 
 	/// <summary>

@@ -15,7 +15,8 @@ namespace DevExpress.XtraTreeList.Menu {
 		ContextMenuStrip menu = new ContextMenuStrip();
 		public TreeListMenu(TreeList treeList) { this.treeList = treeList; }
 		public TreeList TreeList { get { return treeList; } }
-		public TreeListColumn Column { get; protected set; }
+		TreeListColumn column;
+		public TreeListColumn Column { get { return column; } protected set { column = value; } }
 		public ToolStripItemCollection Items { get { return menu.Items; } }
 		protected ToolStripMenuItem AddItem(TreeListStringId id, object tag, bool enabled, bool check) {
 			ToolStripMenuItem item = new ToolStripMenuItem(TreeListLocalizer.Active.GetLocalizedString(id));

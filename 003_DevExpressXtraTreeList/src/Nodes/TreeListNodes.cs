@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Linq;
 
 namespace DevExpress.XtraTreeList.Nodes {
 	/// <summary>
@@ -42,9 +41,13 @@ namespace DevExpress.XtraTreeList.Nodes {
 			if(Count < 2) return;
 			comparer.BeforeSort();
 			try {
-				TreeListNode[] sorted = nodes.Cast<TreeListNode>().OrderBy(node => node, comparer).ToArray();
-				nodes.Clear();
-				nodes.AddRange(sorted);
+				for(int i = 1; i < nodes.Count; i++) {
+					TreeListNode node = (TreeListNode)nodes[i];
+					int j = i;
+					for(; j > 0 && comparer.Compare((TreeListNode)nodes[j - 1], node) > 0; j--)
+						nodes[j] = nodes[j - 1];
+					nodes[j] = node;
+				}
 			}
 			finally {
 				comparer.AfterSort();

@@ -3,6 +3,7 @@ using System.Drawing;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList.Printing {
@@ -35,11 +36,12 @@ namespace DevExpress.XtraTreeList.Printing {
 		public TreeListPrinter(TreeList treeList) {
 			this.treeList = treeList;
 			appearance = new TreeListPrintAppearanceCollection(treeList);
-			appearance.Changed += delegate {
-				PrintLayoutChanged();
-				treeList.OnAppearancePrintChanged();
-			};
+			appearance.Changed += new EventHandler(OnAppearanceChanged);
 			printInfo = new TreeListPrintInfo(this);
+		}
+		void OnAppearanceChanged(object sender, EventArgs e) {
+			PrintLayoutChanged();
+			treeList.OnAppearancePrintChanged();
 		}
 		public TreeList TreeList { get { return treeList; } }
 		public TreeListPrintAppearanceCollection Appearance { get { return appearance; } }
@@ -49,11 +51,11 @@ namespace DevExpress.XtraTreeList.Printing {
 		public void PrintLayoutChanged() { printInfo.NeedsRecalc = true; }
 		public static AppearanceDefaultInfo[] GetPrintAppearanceDefaults() {
 			return new AppearanceDefaultInfo[] {
-				new AppearanceDefaultInfo(AppearanceName.Row, new AppearanceObject() { BackColor = Color.White, ForeColor = Color.Black }),
-				new AppearanceDefaultInfo(AppearanceName.HeaderPanel, new AppearanceObject() { BackColor = Color.LightGray, ForeColor = Color.Black }),
-				new AppearanceDefaultInfo(AppearanceName.FooterPanel, new AppearanceObject() { BackColor = Color.LightGray, ForeColor = Color.Black }),
-				new AppearanceDefaultInfo(AppearanceName.GroupFooter, new AppearanceObject() { BackColor = Color.Gainsboro, ForeColor = Color.Black }),
-				new AppearanceDefaultInfo(AppearanceName.Preview, new AppearanceObject() { BackColor = Color.White, ForeColor = Color.Blue })
+				AppearanceName.CreateDefaultAppearance(AppearanceName.Row, Color.White, Color.Black),
+				AppearanceName.CreateDefaultAppearance(AppearanceName.HeaderPanel, Color.LightGray, Color.Black),
+				AppearanceName.CreateDefaultAppearance(AppearanceName.FooterPanel, Color.LightGray, Color.Black),
+				AppearanceName.CreateDefaultAppearance(AppearanceName.GroupFooter, Color.Gainsboro, Color.Black),
+				AppearanceName.CreateDefaultAppearance(AppearanceName.Preview, Color.White, Color.Blue)
 			};
 		}
 		/// <summary>
@@ -69,7 +71,7 @@ namespace DevExpress.XtraTreeList.Printing {
 		public virtual void CreateArea(string areaName, IBrickGraphics graph) {
 			TreeListOptionsView view = treeList.OptionsView;
 			if(areaName == PrintingSystem.DetailHeader && view.ShowColumns)
-				DrawBand(graph, 0, printInfo.ColumnPanelHeight, GetAppearance(AppearanceName.HeaderPanel), 0, column => column.Caption);
+				DrawBand(graph, 0, printInfo.ColumnPanelHeight, GetAppearance(AppearanceName.HeaderPanel), 0, null, false);
 			if(areaName == PrintingSystem.Detail) {
 				TreeListOperationPrintEachNode operation = new TreeListOperationPrintVisibleNode(treeList, this, treeList.ViewInfo,
 					treeList.TreeLineStyle != LineStyle.None, treeList.SelectImageList != null || treeList.StateImageList != null);
@@ -77,20 +79,26 @@ namespace DevExpress.XtraTreeList.Printing {
 				treeList.NodesIterator.DoOperation(operation);
 			}
 			if(areaName == PrintingSystem.DetailFooter && view.ShowSummaryFooter)
-				DrawBand(graph, 0, printInfo.FooterHeight, GetAppearance(AppearanceName.FooterPanel), 0,
-					column => TreeList.GetSummaryText(column.SummaryFooter, treeList.GetPrintSummaryValue(treeList.Nodes, column, column.SummaryFooter, column.AllNodesSummary)));
+				DrawBand(graph, 0, printInfo.FooterHeight, GetAppearance(AppearanceName.FooterPanel), 0, treeList.Nodes, false);
 		}
 		/// <summary>
-		/// One bordered text a visible column; the first column starts after the indent.
+		/// One bordered text a visible column; the first column starts after the indent. The texts
+		/// are the captions without nodes, else the summaries of the nodes: the row footer's or the
+		/// summary footer's.
 		/// </summary>
-		internal void DrawBand(IBrickGraphics graph, float top, int height, AppearanceObject appearance, int indent, Converter<TreeListColumn, string> getText) {
+		internal void DrawBand(IBrickGraphics graph, float top, int height, AppearanceObject appearance, int indent, TreeListNodes nodes, bool rowFooter) {
 			float x = Doc(indent), right = 0;
 			for(int i = 0; i < treeList.VisibleColumnCount; i++) {
 				TreeListColumn column = treeList.GetColumnByVisibleIndex(i);
 				right += Doc(column.VisibleWidth);
-				graph.DrawBrick(new BorderTextBrick(appearance, getText(column), Brushes.Black), new RectangleF(x, top, right - x, Doc(height)));
+				graph.DrawBrick(new BorderTextBrick(appearance, GetBandText(column, nodes, rowFooter), Brushes.Black), new RectangleF(x, top, right - x, Doc(height)));
 				x = right;
 			}
+		}
+		string GetBandText(TreeListColumn column, TreeListNodes nodes, bool rowFooter) {
+			if(nodes == null) return column.Caption;
+			if(rowFooter) return TreeList.GetSummaryText(column.RowFooterSummary, treeList.GetPrintSummaryValue(nodes, column, column.RowFooterSummary, false));
+			return TreeList.GetSummaryText(column.SummaryFooter, treeList.GetPrintSummaryValue(nodes, column, column.SummaryFooter, column.AllNodesSummary));
 		}
 		internal AppearanceObject GetAppearance(string name) {
 			if(treeList.OptionsPrint.UsePrintStyles) return printInfo.PrintAppearance.GetAppearance(name);

@@ -12,14 +12,19 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		TreeListColumn column;
 		public ColumnInfo(TreeListColumn column) { this.column = column; }
 		public TreeListColumn Column { get { return column; } }
-		public Rectangle Bounds { get; set; }
-		public bool MouseOver { get; set; }
-		public bool Pressed { get; set; }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
+		bool mouseOver;
+		public bool MouseOver { get { return mouseOver; } set { mouseOver = value; } }
+		bool pressed;
+		public bool Pressed { get { return pressed; } set { pressed = value; } }
 	}
 
 	public class IndicatorInfo {
-		public Rectangle Bounds { get; set; }
-		public int ImageIndex { get; set; }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
+		int imageIndex;
+		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; } }
 	}
 
 	/// <summary>
@@ -28,13 +33,16 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 	/// </summary>
 	public class FooterCellInfo {
 		public FooterCellInfo(TreeListColumn column, SummaryItemType itemType, Rectangle bounds) {
-			Column = column;
-			ItemType = itemType;
-			Bounds = bounds;
+			this.column = column;
+			this.itemType = itemType;
+			this.bounds = bounds;
 		}
-		public TreeListColumn Column { get; private set; }
-		public SummaryItemType ItemType { get; private set; }
-		public Rectangle Bounds { get; private set; }
+		TreeListColumn column;
+		public TreeListColumn Column { get { return column; } }
+		SummaryItemType itemType;
+		public SummaryItemType ItemType { get { return itemType; } }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } }
 	}
 
 	/// <summary>
@@ -42,9 +50,11 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 	/// </summary>
 	public class RowFooterInfo {
 		ArrayList cells = new ArrayList();
-		public RowFooterInfo(TreeListNode node) { Node = node; }
-		public TreeListNode Node { get; private set; }
-		public Rectangle Bounds { get; set; }
+		public RowFooterInfo(TreeListNode node) { this.node = node; }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
 		public ArrayList Cells { get { return cells; } }
 	}
 
@@ -58,31 +68,45 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		IndicatorInfo indicatorInfo = new IndicatorInfo();
 		public RowInfo(TreeListNode node, int visibleIndex) {
 			this.node = node;
-			VisibleIndex = visibleIndex;
+			this.visibleIndex = visibleIndex;
 			SelectImageIndex = StateImageIndex = -1;
 		}
 		public TreeListNode Node { get { return node; } }
-		public int VisibleIndex { get; private set; }
-		public Rectangle Bounds { get; set; }
-		public Rectangle DataBounds { get; set; }
+		int visibleIndex;
+		public int VisibleIndex { get { return visibleIndex; } }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
+		Rectangle dataBounds;
+		public Rectangle DataBounds { get { return dataBounds; } set { dataBounds = value; } }
 		public IndicatorInfo IndicatorInfo { get { return indicatorInfo; } }
 		public ArrayList Cells { get { return cells; } }
 		/// <summary>
 		/// A RowIndentItem for each indent cell, from the left.
 		/// </summary>
 		public ArrayList Indents { get { return indents; } }
-		public Rectangle IndentBounds { get; set; }
-		public Rectangle ButtonBounds { get; set; }
-		public Rectangle SelectImageBounds { get; set; }
-		public Rectangle StateImageBounds { get; set; }
-		public int SelectImageIndex { get; set; }
-		public int StateImageIndex { get; set; }
-		public Rectangle PreviewBounds { get; set; }
-		public string PreviewText { get; set; }
+		Rectangle indentBounds;
+		public Rectangle IndentBounds { get { return indentBounds; } set { indentBounds = value; } }
+		Rectangle buttonBounds;
+		public Rectangle ButtonBounds { get { return buttonBounds; } set { buttonBounds = value; } }
+		Rectangle selectImageBounds;
+		public Rectangle SelectImageBounds { get { return selectImageBounds; } set { selectImageBounds = value; } }
+		Rectangle stateImageBounds;
+		public Rectangle StateImageBounds { get { return stateImageBounds; } set { stateImageBounds = value; } }
+		int selectImageIndex;
+		public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; } }
+		int stateImageIndex;
+		public int StateImageIndex { get { return stateImageIndex; } set { stateImageIndex = value; } }
+		Rectangle previewBounds;
+		public Rectangle PreviewBounds { get { return previewBounds; } set { previewBounds = value; } }
+		string previewText;
+		public string PreviewText { get { return previewText; } set { previewText = value; } }
 		public ArrayList RowFooters { get { return rowFooters; } }
-		public bool Focused { get; set; }
-		public bool Selected { get; set; }
-		public AppearanceObject PaintAppearance { get; set; }
+		bool focused;
+		public bool Focused { get { return focused; } set { focused = value; } }
+		bool selected;
+		public bool Selected { get { return selected; } set { selected = value; } }
+		AppearanceObject paintAppearance;
+		public AppearanceObject PaintAppearance { get { return paintAppearance; } set { paintAppearance = value; } }
 		/// <summary>
 		/// The row with its group footers.
 		/// </summary>
@@ -113,10 +137,14 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		}
 		public RowInfo RowInfo { get { return rowInfo; } }
 		public ColumnInfo ColumnInfo { get { return columnInfo; } }
-		public Rectangle Bounds { get; set; }
-		public Rectangle CellValueRect { get; set; }
-		public RepositoryItem Item { get; set; }
-		public AppearanceObject PaintAppearance { get; set; }
+		Rectangle bounds;
+		public Rectangle Bounds { get { return bounds; } set { bounds = value; } }
+		Rectangle cellValueRect;
+		public Rectangle CellValueRect { get { return cellValueRect; } set { cellValueRect = value; } }
+		RepositoryItem item;
+		public RepositoryItem Item { get { return item; } set { item = value; } }
+		AppearanceObject paintAppearance;
+		public AppearanceObject PaintAppearance { get { return paintAppearance; } set { paintAppearance = value; } }
 		public BaseEditViewInfo EditorViewInfo { get { return editorViewInfo; } }
 		/// <summary>
 		/// The editor's view info gets the node's value as the GetNodeDisplayValue handlers give

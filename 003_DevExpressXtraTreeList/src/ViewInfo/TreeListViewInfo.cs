@@ -51,8 +51,10 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		TreeListViewInfo viewInfo;
 		ArrayList cells = new ArrayList();
 		public SummaryFooterInfo(TreeListViewInfo viewInfo) { this.viewInfo = viewInfo; }
-		public bool NeedsRecalcAll { get; set; }
-		public bool NeedsRecalcRects { get; set; }
+		bool needsRecalcAll;
+		public bool NeedsRecalcAll { get { return needsRecalcAll; } set { needsRecalcAll = value; } }
+		bool needsRecalcRects;
+		public bool NeedsRecalcRects { get { return needsRecalcRects; } set { needsRecalcRects = value; } }
 		public int CellHeight { get { return viewInfo.PaintAppearance.FooterPanel.GetFont().Height + 4; } }
 		public ArrayList Cells { get { return cells; } }
 		public void Calc() {
@@ -81,7 +83,8 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 	public class RowsInfo {
 		ArrayList rows = new ArrayList();
 		public ArrayList Rows { get { return rows; } }
-		public int IncreaseVisibleRows { get; set; }
+		int increaseVisibleRows;
+		public int IncreaseVisibleRows { get { return increaseVisibleRows; } set { increaseVisibleRows = value; } }
 		public RowInfo this[TreeListNode node] {
 			get {
 				foreach(RowInfo info in rows)
@@ -136,7 +139,8 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		/// <summary>
 		/// The column the mouse is over, drawn hot.
 		/// </summary>
-		public TreeListColumn MouseOverColumn { get; set; }
+		TreeListColumn mouseOverColumn;
+		public TreeListColumn MouseOverColumn { get { return mouseOverColumn; } set { mouseOverColumn = value; } }
 		public Brush LineBrush {
 			get {
 				if(!lineBrushValid) LineBrushChanged(treeList.TreeLineStyle, PaintAppearance.TreeLine);

@@ -35,7 +35,9 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 			PrintNode(node);
 			if(CanPushNode(node)) pushedNodes.Push(node);
 		}
-		public override void FinalizeOperation() { PrintRowFooters(null); }
+		public override void FinalizeOperation() {
+			PrintRowFooters(null);
+		}
 		protected virtual bool CanPushNode(TreeListNode node) { return node.HasChildren; }
 		/// <summary>
 		/// Closes the pushed nodes that are not parents of the next node (all of them at the end).
@@ -45,8 +47,7 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 				TreeListNode node = (TreeListNode)pushedNodes.Pop();
 				if(!treeList.OptionsView.ShowRowFooterSummary) continue;
 				int height = printer.PrintInfo.RowFooterHeight;
-				printer.DrawBand(Graph, top, height, printer.GetAppearance(AppearanceName.GroupFooter), (viewInfo.GetIndentCount(node) + 1) * treeList.TreeLevelWidth,
-					column => TreeList.GetSummaryText(column.RowFooterSummary, treeList.GetPrintSummaryValue(node.Nodes, column, column.RowFooterSummary, false)));
+				printer.DrawBand(Graph, top, height, printer.GetAppearance(AppearanceName.GroupFooter), (viewInfo.GetIndentCount(node) + 1) * treeList.TreeLevelWidth, node.Nodes, true);
 				top += TreeListPrinter.Doc(height);
 			}
 		}
