@@ -10,10 +10,11 @@ namespace DevExpress.Utils.Drawing {
 		Graphics graphics;
 		Hashtable solidBrushes = new Hashtable(), pens = new Hashtable();
 		ArrayList others = new ArrayList();
+		DevExpress.Utils.Paint.XPaint paint;
 		public GraphicsCache(Graphics graphics) { this.graphics = graphics; }
 		public GraphicsCache(System.Windows.Forms.PaintEventArgs e) : this(e.Graphics) { }
 		public Graphics Graphics { get { return graphics; } }
-		public DevExpress.Utils.Paint.XPaint Paint { get; set; }
+		public DevExpress.Utils.Paint.XPaint Paint { get { return paint; } set { paint = value; } }
 		public Brush GetSolidBrush(Color color) {
 			Brush brush = (Brush)solidBrushes[color];
 			if(brush == null) solidBrushes[color] = brush = new SolidBrush(color);

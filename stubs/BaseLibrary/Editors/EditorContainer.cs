@@ -134,15 +134,19 @@ namespace DevExpress.XtraEditors.Container {
 	}
 
 	public class UpdateEditorInfoArgs {
+		bool makeReadOnly;
+		Rectangle bounds;
+		AppearanceObject appearance;
+		object editValue;
 		public UpdateEditorInfoArgs(bool makeReadOnly, Rectangle bounds, AppearanceObject appearance, object editValue, UserLookAndFeel lookAndFeel, string errorIconText) {
-			MakeReadOnly = makeReadOnly;
-			Bounds = bounds;
-			Appearance = appearance;
-			EditValue = editValue;
+			this.makeReadOnly = makeReadOnly;
+			this.bounds = bounds;
+			this.appearance = appearance;
+			this.editValue = editValue;
 		}
-		public bool MakeReadOnly { get; private set; }
-		public Rectangle Bounds { get; private set; }
-		public AppearanceObject Appearance { get; private set; }
-		public object EditValue { get; private set; }
+		public bool MakeReadOnly { get { return makeReadOnly; } }
+		public Rectangle Bounds { get { return bounds; } }
+		public AppearanceObject Appearance { get { return appearance; } }
+		public object EditValue { get { return editValue; } }
 	}
 }

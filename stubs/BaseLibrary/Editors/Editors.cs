@@ -64,8 +64,8 @@ namespace DevExpress.XtraEditors {
 			textBox.BorderStyle = BorderStyle.None;
 			textBox.Dock = DockStyle.Fill;
 			textBox.TextChanged += new EventHandler(OnTextChanged);
-			textBox.KeyDown += delegate(object sender, KeyEventArgs e) { OnKeyDown(e); };
-			textBox.LostFocus += delegate(object sender, EventArgs e) { OnLostFocus(e); };
+			textBox.KeyDown += new KeyEventHandler(OnTextBoxKeyDown);
+			textBox.LostFocus += new EventHandler(OnTextBoxLostFocus);
 			Controls.Add(textBox);
 		}
 		public TextBox TextBox { get { return textBox; } }
@@ -99,6 +99,8 @@ namespace DevExpress.XtraEditors {
 				lockText = false;
 			}
 		}
+		void OnTextBoxKeyDown(object sender, KeyEventArgs e) { OnKeyDown(e); }
+		void OnTextBoxLostFocus(object sender, EventArgs e) { OnLostFocus(e); }
 		object ParseText(string text) {
 			if(valueType == null || valueType == typeof(string)) return text;
 			try {
@@ -167,8 +169,9 @@ namespace DevExpress.XtraEditors.Controls {
 
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 	public class ChangingEventArgs : System.ComponentModel.CancelEventArgs {
+		object newValue;
 		public ChangingEventArgs(object newValue) { NewValue = newValue; }
-		public object NewValue { get; set; }
+		public object NewValue { get { return newValue; } set { newValue = value; } }
 	}
 
 	public class EditorValueException : Exception {
@@ -177,27 +180,34 @@ namespace DevExpress.XtraEditors.Controls {
 
 	public delegate void InvalidValueExceptionEventHandler(object sender, InvalidValueExceptionEventArgs e);
 	public class InvalidValueExceptionEventArgs : EventArgs {
+		Exception exception;
+		string errorText;
+		object value;
+		ExceptionMode exceptionMode;
 		public InvalidValueExceptionEventArgs(Exception exception, string errorText, object value) {
-			Exception = exception;
+			this.exception = exception;
 			ErrorText = errorText;
-			Value = value;
+			this.value = value;
 			ExceptionMode = ExceptionMode.DisplayError;
 		}
-		public Exception Exception { get; private set; }
-		public string ErrorText { get; set; }
-		public object Value { get; private set; }
-		public ExceptionMode ExceptionMode { get; set; }
+		public Exception Exception { get { return exception; } }
+		public string ErrorText { get { return errorText; } set { errorText = value; } }
+		public object Value { get { return value; } }
+		public ExceptionMode ExceptionMode { get { return exceptionMode; } set { exceptionMode = value; } }
 	}
 
 	public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
 	public class BaseContainerValidateEditorEventArgs : EventArgs {
+		object value;
+		bool valid;
+		string errorText;
 		public BaseContainerValidateEditorEventArgs(object value) {
 			Value = value;
 			Valid = true;
 		}
-		public object Value { get; set; }
-		public bool Valid { get; set; }
-		public string ErrorText { get; set; }
+		public object Value { get { return value; } set { this.value = value; } }
+		public bool Valid { get { return valid; } set { valid = value; } }
+		public string ErrorText { get { return errorText; } set { errorText = value; } }
 	}
 }
 

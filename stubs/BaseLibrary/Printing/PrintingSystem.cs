@@ -82,11 +82,16 @@ namespace DevExpress.XtraPrinting {
 		static int[] SortByTop(Page area) {
 			int[] indexes = new int[area.Bricks.Count];
 			for(int n = 0; n < indexes.Length; n++) indexes[n] = n;
-			Array.Sort(indexes, delegate(int a, int b) {
-				int result = ((RectangleF)area.Bounds[a]).Top.CompareTo(((RectangleF)area.Bounds[b]).Top);
-				return result != 0 ? result : a.CompareTo(b);
-			});
+			Array.Sort(indexes, new TopComparer(area));
 			return indexes;
+		}
+		class TopComparer : IComparer {
+			Page area;
+			public TopComparer(Page area) { this.area = area; }
+			public int Compare(object a, object b) {
+				int result = ((RectangleF)area.Bounds[(int)a]).Top.CompareTo(((RectangleF)area.Bounds[(int)b]).Top);
+				return result != 0 ? result : ((int)a).CompareTo((int)b);
+			}
 		}
 		static float BandBottom(Page area, float top) {
 			float bottom = top;

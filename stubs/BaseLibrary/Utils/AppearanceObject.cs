@@ -32,13 +32,13 @@ namespace DevExpress.Utils {
 		TextOptions textOptions = new TextOptions();
 		int lockUpdate;
 		public event EventHandler Changed;
-		public AppearanceObject() { textOptions.Changed += delegate { OnChanged(); }; }
+		public AppearanceObject() { textOptions.Changed += new EventHandler(OnTextOptionsChanged); }
 		public AppearanceObject(string name) : this() { }
 		public AppearanceObject(AppearanceObject source) : this() { if(source != null) Assign(source); }
 		public Color BackColor { get { return backColor; } set { if(backColor == value) return; backColor = value; OnChanged(); } }
 		public Color ForeColor { get { return foreColor; } set { if(foreColor == value) return; foreColor = value; OnChanged(); } }
 		public Color BorderColor { get { return borderColor; } set { if(borderColor == value) return; borderColor = value; OnChanged(); } }
-		public Font Font { get { return font ?? System.Windows.Forms.Control.DefaultFont; } set { if(font == value) return; font = value; OnChanged(); } }
+		public Font Font { get { return font != null ? font : System.Windows.Forms.Control.DefaultFont; } set { if(font == value) return; font = value; OnChanged(); } }
 		public TextOptions TextOptions { get { return textOptions; } }
 		public HorzAlignment HAlignment { get { return textOptions.HAlignment; } }
 		public bool IsFontAssigned { get { return font != null; } }
@@ -47,6 +47,7 @@ namespace DevExpress.Utils {
 		protected virtual void OnChanged() {
 			if(lockUpdate == 0 && Changed != null) Changed(this, EventArgs.Empty);
 		}
+		void OnTextOptionsChanged(object sender, EventArgs e) { OnChanged(); }
 		public virtual void Assign(AppearanceObject source) {
 			BeginUpdate();
 			try {
@@ -68,7 +69,9 @@ namespace DevExpress.Utils {
 			EndUpdate();
 		}
 		public virtual object Clone() { return new AppearanceObject(this); }
-		public virtual void Dispose() { Changed = null; }
+		public virtual void Dispose() {
+			Changed = null;
+		}
 		public Font GetFont() { return Font; }
 		public Color GetForeColor() { return foreColor.IsEmpty ? SystemColors.ControlText : foreColor; }
 		public Color GetBackColor() { return backColor.IsEmpty ? SystemColors.Window : backColor; }
@@ -86,13 +89,13 @@ namespace DevExpress.Utils {
 			return format;
 		}
 		public SizeF CalcTextSize(Graphics g, string text, int width) {
-			return g.MeasureString(text ?? string.Empty, GetFont(), width <= 0 ? int.MaxValue : width, GetStringFormat());
+			return g.MeasureString(text != null ? text : string.Empty, GetFont(), width <= 0 ? int.MaxValue : width, GetStringFormat());
 		}
 		public void FillRectangle(GraphicsCache cache, Rectangle bounds) {
 			cache.FillRectangle(GetBackBrush(cache), bounds);
 		}
 		public void DrawString(GraphicsCache cache, string text, Rectangle bounds) {
-			cache.Graphics.DrawString(text ?? string.Empty, GetFont(), GetForeBrush(cache), bounds, GetStringFormat());
+			cache.Graphics.DrawString(text != null ? text : string.Empty, GetFont(), GetForeBrush(cache), bounds, GetStringFormat());
 		}
 	}
 }

@@ -10,12 +10,14 @@ namespace DevExpress.Utils {
 	}
 
 	public class AppearanceDefaultInfo {
+		string name;
+		AppearanceObject defaultAppearance;
 		public AppearanceDefaultInfo(string name, AppearanceObject defaultAppearance) {
-			Name = name;
-			DefaultAppearance = defaultAppearance;
+			this.name = name;
+			this.defaultAppearance = defaultAppearance;
 		}
-		public string Name { get; private set; }
-		public AppearanceObject DefaultAppearance { get; private set; }
+		public string Name { get { return name; } }
+		public AppearanceObject DefaultAppearance { get { return defaultAppearance; } }
 	}
 
 	public class BaseAppearanceCollection {

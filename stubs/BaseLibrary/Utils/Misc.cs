@@ -22,14 +22,16 @@ namespace DevExpress.Utils {
 
 	public delegate void LayoutUpgradeEventHandler(object sender, LayoutUpgradeEventArgs e);
 	public class LayoutUpgradeEventArgs : EventArgs {
-		public LayoutUpgradeEventArgs(string previousVersion) { PreviousVersion = previousVersion; }
-		public string PreviousVersion { get; private set; }
+		string previousVersion;
+		public LayoutUpgradeEventArgs(string previousVersion) { this.previousVersion = previousVersion; }
+		public string PreviousVersion { get { return previousVersion; } }
 	}
 
 	public delegate void LayoutAllowEventHandler(object sender, LayoutAllowEventArgs e);
 	public class LayoutAllowEventArgs : LayoutUpgradeEventArgs {
+		bool allow;
 		public LayoutAllowEventArgs(string previousVersion) : base(previousVersion) { Allow = true; }
-		public bool Allow { get; set; }
+		public bool Allow { get { return allow; } set { allow = value; } }
 	}
 }
 

@@ -12,12 +12,14 @@ namespace DevExpress.Utils {
 	}
 
 	public class ToolTipControlInfo {
+		object obj;
+		string text;
 		public ToolTipControlInfo(object obj, string text) {
-			Object = obj;
-			Text = text;
+			this.obj = obj;
+			this.text = text;
 		}
-		public object Object { get; private set; }
-		public string Text { get; private set; }
+		public object Object { get { return obj; } }
+		public string Text { get { return text; } }
 	}
 
 	public class ToolTipController {

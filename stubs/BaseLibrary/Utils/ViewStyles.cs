@@ -8,14 +8,16 @@ using System.Drawing;
 
 namespace DevExpress.Utils {
 	public class StyleDefaults {
+		string name;
+		Color backColor, foreColor;
 		public StyleDefaults(string name, Color backColor, Color foreColor) {
-			Name = name;
-			BackColor = backColor;
-			ForeColor = foreColor;
+			this.name = name;
+			this.backColor = backColor;
+			this.foreColor = foreColor;
 		}
-		public string Name { get; private set; }
-		public Color BackColor { get; private set; }
-		public Color ForeColor { get; private set; }
+		public string Name { get { return name; } }
+		public Color BackColor { get { return backColor; } }
+		public Color ForeColor { get { return foreColor; } }
 	}
 
 	public class ViewStyle {
@@ -25,7 +27,10 @@ namespace DevExpress.Utils {
 		public ViewStyle() : this(new AppearanceObject()) { }
 		protected ViewStyle(AppearanceObject appearance) {
 			this.appearance = appearance;
-			appearance.Changed += delegate { if(Changed != null) Changed(this, EventArgs.Empty); };
+			appearance.Changed += new EventHandler(OnAppearanceChanged);
+		}
+		void OnAppearanceChanged(object sender, EventArgs e) {
+			if(Changed != null) Changed(this, EventArgs.Empty);
 		}
 		public Color BackColor { get { return appearance.BackColor; } set { appearance.BackColor = value; } }
 		public Color ForeColor { get { return appearance.ForeColor; } set { appearance.ForeColor = value; } }
@@ -40,12 +45,14 @@ namespace DevExpress.Utils {
 
 	public delegate void CheckIsNeedSerializeStyleEventHandler(object sender, CheckIsNeedSerializeStyleEventArgs e);
 	public class CheckIsNeedSerializeStyleEventArgs : EventArgs {
+		ViewStyle style;
+		bool needSerialize;
 		public CheckIsNeedSerializeStyleEventArgs(ViewStyle style) {
-			Style = style;
+			this.style = style;
 			NeedSerialize = true;
 		}
-		public ViewStyle Style { get; private set; }
-		public bool NeedSerialize { get; set; }
+		public ViewStyle Style { get { return style; } }
+		public bool NeedSerialize { get { return needSerialize; } set { needSerialize = value; } }
 	}
 
 	public class ViewStyleHashtable {

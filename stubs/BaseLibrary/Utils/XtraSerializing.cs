@@ -15,20 +15,23 @@ namespace DevExpress.Utils.Serializing {
 	}
 
 	public class XtraItemEventArgs : EventArgs {
-		public XtraItemEventArgs(XtraPropertyInfo item) { Item = item; }
-		public XtraPropertyInfo Item { get; private set; }
+		XtraPropertyInfo item;
+		public XtraItemEventArgs(XtraPropertyInfo item) { this.item = item; }
+		public XtraPropertyInfo Item { get { return item; } }
 	}
 }
 
 namespace DevExpress.Utils.Serializing.Helpers {
 	public class XtraPropertyInfo {
 		XtraPropertyInfoCollection childProperties = new XtraPropertyInfoCollection();
+		string name;
+		object value;
 		public XtraPropertyInfo(string name, object value) {
-			Name = name;
+			this.name = name;
 			Value = value;
 		}
-		public string Name { get; private set; }
-		public object Value { get; set; }
+		public string Name { get { return name; } }
+		public object Value { get { return value; } set { this.value = value; } }
 		public XtraPropertyInfoCollection ChildProperties { get { return childProperties; } }
 	}
 
