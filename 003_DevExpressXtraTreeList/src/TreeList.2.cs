@@ -207,7 +207,7 @@ public partial class TreeList : EditorContainer, IPrintable, IXtraSerializable, 
 		}
 	}
 	TreeListHandler handler = null;
-	protected TreeListHandler Handler { get { return handler; } }
+	protected internal TreeListHandler Handler { get { return handler; } }
 	int focusedRowIndex = -1;
 	protected internal virtual int FocusedRowIndex { 
 		get { return focusedRowIndex; }

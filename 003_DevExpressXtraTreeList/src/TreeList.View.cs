@@ -70,6 +70,14 @@ namespace DevExpress.XtraTreeList {
 			base.OnMouseUp(e);
 			Handler.OnMouseUp(GetMouseUpEventArgs(e));
 		}
+		protected override void OnDragOver(DragEventArgs e) {
+			base.OnDragOver(e);
+			Handler.OnDragOver(e);
+		}
+		protected override void OnDragDrop(DragEventArgs e) {
+			base.OnDragDrop(e);
+			Handler.OnDragDrop(e);
+		}
 		protected override void OnMouseEnter(EventArgs e) {
 			base.OnMouseEnter(e);
 			mouseIn = true;

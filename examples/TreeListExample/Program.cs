@@ -22,6 +22,7 @@ namespace TreeListExample {
 			treeList.DataSource = CreateUnits();
 			treeList.Columns["Budget"].SummaryFooter = SummaryItemType.Sum;
 			treeList.OptionsView.ShowSummaryFooter = true;
+			treeList.OptionsBehavior.DragNodes = true;
 			Application.Run(form);
 		}
 		static DataTable CreateUnits() {

@@ -23,6 +23,17 @@ namespace XtraTreeList.Tests {
 				OnMouseUp(e);
 			}
 			public void Key(Keys key) { OnKeyDown(new KeyEventArgs(key)); }
+			public void Drag(Point from, Point to) {
+				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+				OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+			}
+			public void Drop(TreeListNode node, Point point) {
+				Point screen = PointToScreen(point);
+				DragEventArgs e = new DragEventArgs(new DataObject(node), 0, screen.X, screen.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.None);
+				OnDragOver(e);
+				OnDragDrop(e);
+			}
 		}
 		static Point Center(Rectangle bounds) { return new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2); }
 		static RowInfo Row(TreeList treeList, int index) {
@@ -67,6 +78,33 @@ namespace XtraTreeList.Tests {
 				treeList.Click(Center(treeList.ViewInfo.ColumnsInfo[treeList.Columns["Name"]].Bounds));
 				Assert.Equal(SortOrder.Ascending, treeList.Columns["Name"].SortOrder);
 				Assert.Equal("Asia(China(Beijing) Japan) Atlantis Europe(France)", Trees.Text(treeList.Nodes));
+			}
+		}
+
+		[Fact]
+		public void ARowDroppedOnAnotherMovesUnderIt() {
+			DataTable table = Trees.Regions();
+			using(InputTreeList treeList = new InputTreeList(table)) {
+				string dragged = null;
+				treeList.OptionsBehavior.DragNodes = true;
+				treeList.AfterDragNode += delegate(object sender, NodeEventArgs e) { dragged = (string)e.Node["Name"]; };
+				treeList.Drop(treeList.Nodes[1], Center(Row(treeList, 0).Bounds));
+				Assert.Equal("Asia(China(Beijing) Japan Europe(France)) Atlantis", Trees.Text(treeList.Nodes));
+				Assert.Equal("Europe", dragged);
+				Assert.Equal(1, table.Rows[4]["ParentID"]);
+			}
+		}
+
+		[Fact]
+		public void ANodeThatBeforeDragNodeRefusesIsNotDragged() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				string asked = null;
+				treeList.OptionsBehavior.DragNodes = true;
+				treeList.BeforeDragNode += delegate(object sender, BeforeDragNodeEventArgs e) { asked = (string)e.Node["Name"]; e.CanDrag = false; };
+				Point point = Center(Row(treeList, 1).Bounds);
+				treeList.Drag(point, new Point(point.X, point.Y - 20));
+				Assert.Equal("Europe", asked);
+				Assert.Equal("Asia(China(Beijing) Japan) Europe(France) Atlantis", Trees.Text(treeList.Nodes));
 			}
 		}
 

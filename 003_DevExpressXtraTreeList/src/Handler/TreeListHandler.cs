@@ -22,6 +22,8 @@ namespace DevExpress.XtraTreeList.Handler {
 		Point downPoint, dragPoint;
 		int sizingStart;
 		bool sizingRow, columnDragging, showEditorOnMouseUp;
+		TreeListNode pressedNode, dragNode, dropNode;
+		int dropStart, dragImageIndex = -1;
 		public TreeListHandler(TreeList treeList) { this.treeList = treeList; }
 		public TreeListState State { get { return state; } }
 		public virtual void SetControlState(TreeListState value) {
@@ -155,6 +157,7 @@ namespace DevExpress.XtraTreeList.Handler {
 			if(treeList.FocusedNode != ht.Node) return;
 			if(ht.Column != null && ht.Column.OptionsColumn.AllowFocus) treeList.FocusedCellIndex = ht.Column.VisibleIndex;
 			if(e.Button != MouseButtons.Left) return;
+			if(treeList.OptionsBehavior.DragNodes) pressedNode = ht.Node;
 			if(ht.HitInfoType == HitInfoType.StateImage) treeList.RaiseStateImageClick(new NodeClickEventArgs(ht.Node, e.Location));
 			if(ht.HitInfoType == HitInfoType.SelectImage) treeList.RaiseSelectImageClick(new NodeClickEventArgs(ht.Node, e.Location));
 			if(e.Clicks > 1 && treeList.OptionsBehavior.AllowExpandOnDblClick && ht.Node.HasChildren) {
@@ -205,6 +208,8 @@ namespace DevExpress.XtraTreeList.Handler {
 				dragPoint = e.Location;
 				return;
 			}
+			if(pressedNode != null && (e.Button & MouseButtons.Left) != 0 && (Math.Abs(e.X - downPoint.X) > SystemInformation.DragSize.Width / 2 || Math.Abs(e.Y - downPoint.Y) > SystemInformation.DragSize.Height / 2))
+				DragNode();
 			TreeListHitTest ht = GetHitTest(e.Location);
 			treeList.Cursor = ht.HitInfoType == HitInfoType.ColumnEdge ? Cursors.VSplit : ht.HitInfoType == HitInfoType.RowIndicatorEdge ? Cursors.HSplit : Cursors.Default;
 			SetMouseOverColumn(ht.HitInfoType == HitInfoType.Column || ht.HitInfoType == HitInfoType.ColumnEdge ? ht.Column : null);
@@ -247,6 +252,7 @@ namespace DevExpress.XtraTreeList.Handler {
 		void DoMouseUp(MouseEventArgs e) {
 			bool dragging = columnDragging;
 			columnDragging = false;
+			pressedNode = null;
 			TreeListHitTest ht = GetHitTest(dragging ? dragPoint : e.Location);
 			if(treeList.SizedColumn != null || sizingRow) {
 				treeList.SizedColumn = null;
@@ -300,6 +306,70 @@ namespace DevExpress.XtraTreeList.Handler {
 			finally {
 				treeList.EndSort();
 			}
+		}
+		#endregion
+		#region Node dragging
+		internal TreeListNode DropNode { get { return dropNode; } }
+		internal int DragImageIndex { get { return dragImageIndex; } }
+		/// <summary>
+		/// The pressed node is dragged unless BeforeDragNode refuses it; the drag loop eats the mouse
+		/// up of a drop, and a drag that ends without a drop raises DragCancelNode.
+		/// </summary>
+		void DragNode() {
+			TreeListNode node = pressedNode;
+			pressedNode = null;
+			if(!treeList.InternalGetCanDragNode(node)) return;
+			treeList.HideEditor();
+			showEditorOnMouseUp = false;
+			SetControlState(TreeListState.Regular);
+			dragNode = node;
+			treeList.DoDragDrop(node, DragDropEffects.Move | DragDropEffects.Copy);
+			SetDragArrow(null, -1);
+			if(dragNode != null) treeList.RaiseDragCancelNode();
+			dragNode = null;
+		}
+		TreeListNode GetDropNode(Point pt) {
+			TreeListHitTest ht = GetHitTest(pt);
+			return IsRowHit(ht.HitInfoType) ? ht.Node : null;
+		}
+		/// <summary>
+		/// A node moves under the row, or with CanCloneNodesOnDrop and Ctrl is copied there; never
+		/// into itself or its own children.
+		/// </summary>
+		DragDropEffects GetDropEffect(DragEventArgs e, TreeListNode target) {
+			TreeListNode node = e.Data.GetData(typeof(TreeListNode)) as TreeListNode;
+			if(node == null || target == null || target == node || target.HasAsParent(node)) return DragDropEffects.None;
+			return treeList.OptionsBehavior.CanCloneNodesOnDrop && (Control.ModifierKeys & Keys.Control) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
+		}
+		/// <summary>
+		/// The arrow marks the row under the mouse; with ExpandNodeOnDrag a collapsed row held there
+		/// for DragExpandDelay milliseconds expands.
+		/// </summary>
+		public virtual void OnDragOver(DragEventArgs e) {
+			Point pt = treeList.PointToClient(new Point(e.X, e.Y));
+			TreeListNode target = GetDropNode(pt);
+			e.Effect = GetDropEffect(e, target);
+			if(target != dropNode) dropStart = Environment.TickCount;
+			else if(target != null && target.HasChildren && !target.Expanded && treeList.OptionsBehavior.ExpandNodeOnDrag && Environment.TickCount - dropStart >= treeList.DragExpandDelay) target.Expanded = true;
+			CalcNodeDragImageIndexEventArgs args = new CalcNodeDragImageIndexEventArgs(target, pt, e.Effect == DragDropEffects.None ? -1 : e.Effect == DragDropEffects.Copy ? 1 : 0);
+			if(target != null) treeList.RaiseCalcNodeDragImageIndex(args);
+			SetDragArrow(target, args.ImageIndex);
+		}
+		public virtual void OnDragDrop(DragEventArgs e) {
+			TreeListNode target = GetDropNode(treeList.PointToClient(new Point(e.X, e.Y))), node = e.Data.GetData(typeof(TreeListNode)) as TreeListNode;
+			DragDropEffects effect = GetDropEffect(e, target);
+			SetDragArrow(null, -1);
+			if(effect == DragDropEffects.Copy) node = treeList.CopyNode(node, target, true, true);
+			else if(effect != DragDropEffects.Move || !treeList.MoveNode(node, target, true)) node = null;
+			if(node == null) return;
+			dragNode = null;
+			treeList.RaiseAfterDragNode(node);
+		}
+		void SetDragArrow(TreeListNode node, int imageIndex) {
+			if(node == dropNode && imageIndex == dragImageIndex) return;
+			dropNode = node;
+			dragImageIndex = imageIndex;
+			treeList.InvalidateDragArrow();
 		}
 		#endregion
 		#region Keyboard

@@ -28,6 +28,26 @@ namespace DevExpress.XtraTreeList.Painter {
 	public class TreeListPainter : IDisposable {
 		ImageList nodeDragImages = new ImageList();
 		Hashtable editPainters = new Hashtable();
+		public TreeListPainter() {
+			nodeDragImages.ColorDepth = ColorDepth.Depth32Bit;
+			nodeDragImages.Images.Add(CreateNodeDragImage(false));
+			nodeDragImages.Images.Add(CreateNodeDragImage(true));
+		}
+		/// <summary>
+		/// Placeholder arrows that point at the row a dragged node drops under: a move, and a copy
+		/// with a plus beside the arrow.
+		/// </summary>
+		static Bitmap CreateNodeDragImage(bool copy) {
+			Bitmap image = new Bitmap(16, 16);
+			using(Graphics g = Graphics.FromImage(image)) {
+				g.FillPolygon(Brushes.Black, new Point[] { new Point(0, 7), new Point(7, 7), new Point(7, 3), new Point(14, 9), new Point(7, 15), new Point(7, 11), new Point(0, 11) });
+				if(copy) {
+					g.FillRectangle(Brushes.Black, 0, 2, 5, 1);
+					g.FillRectangle(Brushes.Black, 2, 0, 1, 5);
+				}
+			}
+			return image;
+		}
 		public PaintLink PaintLink { get; set; }
 		public ImageList NodeDragImages { get { return nodeDragImages; } }
 		TreeList TreeList { get { return PaintLink.TreeList; } }
@@ -42,6 +62,8 @@ namespace DevExpress.XtraTreeList.Painter {
 				DrawRow(cache, ri);
 				bottom = ri.Bounds.Top + ri.TotalHeight;
 			}
+			RowInfo dropRow = vi.RowsInfo[TreeList.Handler.DropNode];
+			if(dropRow != null) DrawImage(cache, nodeDragImages, TreeList.Handler.DragImageIndex, new Rectangle(vi.ViewRects.Rows.Left + vi.ViewRects.IndicatorWidth, dropRow.Bounds.Top, nodeDragImages.ImageSize.Width, dropRow.DataBounds.Height));
 			DrawEmptyArea(cache, Rectangle.FromLTRB(rows.Left, Math.Min(bottom, rows.Bottom), rows.Right, rows.Bottom));
 			if(vi.ViewRects.ColumnPanel.Height > 0) DrawColumnPanel(cache);
 			if(vi.ViewRects.Footer.Height > 0) DrawFooter(cache);
