@@ -104,7 +104,9 @@ namespace DevExpress.XtraTreeList {
 		/// Shows the customization form with the hidden columns, where the saved bounds or the
 		/// parent's bottom-right corner place it.
 		/// </summary>
-		public void ShowCustomization() { ShowCustomization(TreeListCustomizationForm.DefaultFormLocation); }
+		public void ShowCustomization() {
+			ShowCustomization(TreeListCustomizationForm.DefaultFormLocation);
+		}
 		public void ShowCustomization(Point location) {
 			if(customizationForm == null) {
 				customizationForm = CreateCustomizationForm();

@@ -491,10 +491,14 @@ namespace DevExpress.XtraTreeList.Handler {
 	}
 
 	public class TreeListHitTest {
-		public HitInfoType HitInfoType { get; set; }
-		public TreeListNode Node { get; set; }
-		public TreeListColumn Column { get; set; }
-		public Point MousePoint { get; set; }
+		HitInfoType hitInfoType;
+		public HitInfoType HitInfoType { get { return hitInfoType; } set { hitInfoType = value; } }
+		TreeListNode node;
+		public TreeListNode Node { get { return node; } set { node = value; } }
+		TreeListColumn column;
+		public TreeListColumn Column { get { return column; } set { column = value; } }
+		Point mousePoint;
+		public Point MousePoint { get { return mousePoint; } set { mousePoint = value; } }
 	}
 }
 

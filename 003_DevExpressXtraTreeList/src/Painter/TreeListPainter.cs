@@ -48,7 +48,8 @@ namespace DevExpress.XtraTreeList.Painter {
 			}
 			return image;
 		}
-		public PaintLink PaintLink { get; set; }
+		PaintLink paintLink;
+		public PaintLink PaintLink { get { return paintLink; } set { paintLink = value; } }
 		public ImageList NodeDragImages { get { return nodeDragImages; } }
 		TreeList TreeList { get { return PaintLink.TreeList; } }
 		TreeListViewInfo ViewInfo { get { return TreeList.ViewInfo; } }
