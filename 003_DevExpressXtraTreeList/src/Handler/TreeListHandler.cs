@@ -333,6 +333,7 @@ namespace DevExpress.XtraTreeList.Handler {
 			dragNode = node;
 			treeList.DoDragDrop(node, DragDropEffects.Move | DragDropEffects.Copy);
 			SetDragArrow(null, -1);
+			treeList.Invalidate();
 			if(dragNode != null) treeList.RaiseDragCancelNode();
 			dragNode = null;
 		}
