@@ -306,9 +306,8 @@ namespace DevExpress.XtraTreeList.Handler {
 			}
 			treeList.BeginSort();
 			try {
-				if((modifiers & Keys.Shift) == 0)
-					foreach(TreeListColumn col in treeList.Columns)
-						if(col != column) col.SortOrder = SortOrder.None;
+				foreach(TreeListColumn col in treeList.Columns)
+					if(col != column) col.SortOrder = SortOrder.None;
 				column.SortOrder = order;
 			}
 			finally {
