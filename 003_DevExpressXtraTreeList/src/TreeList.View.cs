@@ -78,6 +78,10 @@ namespace DevExpress.XtraTreeList {
 			base.OnDragDrop(e);
 			Handler.OnDragDrop(e);
 		}
+		protected override void OnDragLeave(EventArgs e) {
+			base.OnDragLeave(e);
+			Handler.OnDragLeave(e);
+		}
 		protected override void OnMouseEnter(EventArgs e) {
 			base.OnMouseEnter(e);
 			mouseIn = true;

@@ -424,8 +424,8 @@ namespace DevExpress.XtraTreeList {
 		private void CheckFocusedNode(TreeListNode node) { 
 			NullTopVisibleNode();
 			if(this.FocusedNode == node) {
-				SetFocusedRowIndexCore(GetVisibleIndexByNode(node));
 				ExpandToRoot(node);
+				SetFocusedRowIndexCore(GetVisibleIndexByNode(node));
 			}
 		}
 		internal void SynchronizeNodesID(int indexFrom, int step) {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
+using DevExpress.XtraTreeList.ViewInfo;
 using Xunit;
 
 namespace XtraTreeList.Tests {
@@ -131,6 +132,24 @@ namespace XtraTreeList.Tests {
 				treeList.MoveFirst();
 				Assert.Equal(0, treeList.TopVisibleNodeIndex);
 				Assert.Equal(3, changes);
+			}
+		}
+
+		[Fact]
+		public void WithThePreviewTheLastRowsCanBeScrolledIntoView() {
+			using(TreeList treeList = new TreeList()) {
+				treeList.Size = new System.Drawing.Size(200, 160);
+				treeList.Columns.Add().FieldName = "Name";
+				for(int n = 0; n < 40; n++) treeList.AppendNode(new object[] { "N" + n }, null);
+				treeList.OptionsView.ShowPreview = true;
+				treeList.TopVisibleNodeIndex = 100;
+				treeList.ViewInfo.CalcViewInfo();
+				RowsInfo rows = treeList.ViewInfo.RowsInfo;
+				RowInfo last = (RowInfo)rows.Rows[rows.Rows.Count - 1];
+				Assert.Same(treeList.Nodes[39], last.Node);
+				Assert.True(last.Bounds.Bottom <= treeList.ViewInfo.ViewRects.Rows.Bottom);
+				Assert.Equal(rows.Rows.Count, treeList.ViewInfo.VisibleRowCount);
+				Assert.Equal(40 * last.Bounds.Height, treeList.ViewInfo.ViewRects.RowsTotalHeight);
 			}
 		}
 

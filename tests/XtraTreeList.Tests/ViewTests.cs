@@ -34,11 +34,15 @@ namespace XtraTreeList.Tests {
 				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
 			}
 			public void Drop(TreeListNode node, Point point) {
+				OnDragDrop(DragNodeOver(node, point));
+			}
+			public DragEventArgs DragNodeOver(TreeListNode node, Point point) {
 				Point screen = PointToScreen(point);
 				DragEventArgs e = new DragEventArgs(new DataObject(node), 0, screen.X, screen.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.None);
 				OnDragOver(e);
-				OnDragDrop(e);
+				return e;
 			}
+			public void DragAway() { OnDragLeave(System.EventArgs.Empty); }
 		}
 		static Point Center(Rectangle bounds) { return new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2); }
 		static RowInfo Row(TreeList treeList, int index) {
@@ -124,6 +128,32 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void TheFocusedRowDroppedOntoAClosedRowKeepsTheFocusAsItShows() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.OptionsBehavior.DragNodes = true;
+				treeList.FocusedNode = treeList.Nodes[1];
+				treeList.Drop(treeList.Nodes[1], Center(Row(treeList, 0).Bounds));
+				Assert.Equal(3, treeList.FocusedRowIndex);
+				treeList.Key(Keys.Up);
+				Assert.Equal("Japan", treeList.FocusedNode["Name"]);
+				Assert.False(Row(treeList, 3).Focused);
+			}
+		}
+
+		[Fact]
+		public void ARowOfAnotherTreeListIsNotDroppedAndALeftTreeListDropsItsArrow() {
+			using(InputTreeList source = new InputTreeList(Trees.Regions()))
+			using(InputTreeList target = new InputTreeList(Trees.Regions())) {
+				source.OptionsBehavior.DragNodes = true;
+				target.OptionsBehavior.DragNodes = true;
+				Assert.Equal(DragDropEffects.None, target.DragNodeOver(source.Nodes[1], Center(Row(target, 0).Bounds)).Effect);
+				Assert.Equal(DragDropEffects.Move, source.DragNodeOver(source.Nodes[1], Center(Row(source, 0).Bounds)).Effect);
+				source.DragAway();
+				Assert.Null(source.Handler.DropNode);
+			}
+		}
+
+		[Fact]
 		public void ANodeThatBeforeDragNodeRefusesIsNotDragged() {
 			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
 				string asked = null;
@@ -174,6 +204,16 @@ namespace XtraTreeList.Tests {
 				treeList.ActiveEditor.EditValue = "Nowhere";
 				treeList.HideEditor();
 				Assert.Equal("Europa", table.Rows[4]["Name"]);
+			}
+		}
+
+		[Fact]
+		public void TheIndicatorShowsThePencilOnlyWhileTheEditorIsOpen() {
+			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
+				treeList.Click(Center(Row(treeList, 1)[treeList.Columns["Name"]].Bounds));
+				Assert.Equal(1, Row(treeList, 1).IndicatorInfo.ImageIndex);
+				treeList.HideEditor();
+				Assert.Equal(0, Row(treeList, 1).IndicatorInfo.ImageIndex);
 			}
 		}
 

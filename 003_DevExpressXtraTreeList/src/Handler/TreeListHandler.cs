@@ -342,11 +342,11 @@ namespace DevExpress.XtraTreeList.Handler {
 		}
 		/// <summary>
 		/// A node moves under the row, or with CanCloneNodesOnDrop and Ctrl is copied there; never
-		/// into itself or its own children.
+		/// into itself or its own children, nor from another tree list.
 		/// </summary>
 		DragDropEffects GetDropEffect(DragEventArgs e, TreeListNode target) {
 			TreeListNode node = e.Data.GetData(typeof(TreeListNode)) as TreeListNode;
-			if(node == null || target == null || target == node || target.HasAsParent(node)) return DragDropEffects.None;
+			if(node == null || node.TreeList != treeList || target == null || target == node || target.HasAsParent(node)) return DragDropEffects.None;
 			return treeList.OptionsBehavior.CanCloneNodesOnDrop && (Control.ModifierKeys & Keys.Control) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
 		}
 		/// <summary>
@@ -372,6 +372,9 @@ namespace DevExpress.XtraTreeList.Handler {
 			if(node == null) return;
 			dragNode = null;
 			treeList.RaiseAfterDragNode(node);
+		}
+		public virtual void OnDragLeave(EventArgs e) {
+			SetDragArrow(null, -1);
 		}
 		void SetDragArrow(TreeListNode node, int imageIndex) {
 			if(node == dropNode && imageIndex == dragImageIndex) return;

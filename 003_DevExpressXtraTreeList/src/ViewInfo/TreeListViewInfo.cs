@@ -182,7 +182,11 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			}
 		}
 		public int RowHeight { get { return treeList.RowHeight == -1 ? RC.MinRowHeight : treeList.RowHeight; } }
-		public int VisibleRowCount { get { return viewRects.Rows.Height / RowHeight; } }
+		/// <summary>
+		/// The rows of the last page: from the last row up, each as tall as it is drawn, and rows
+		/// of RowHeight in the room left above the first.
+		/// </summary>
+		public int VisibleRowCount { get { return CalcFittingRowCount(treeList.GetNodeByVisibleIndex(treeList.RowCount - 1), viewRects.Rows.Height, true); } }
 		public int GetMinColumnPanelHeight() { return RC.ColumnPanelHeight; }
 		public int GetColumnPanelHeight() { return treeList.ColumnPanelRowHeight == -1 ? GetMinColumnPanelHeight() : treeList.ColumnPanelRowHeight; }
 		public int ColumnPanelHeight { get { return treeList.OptionsView.ShowColumns ? GetColumnPanelHeight() : 0; } }
@@ -200,11 +204,11 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			viewRects.ColumnPanel = new Rectangle(client.Left, client.Top, client.Width, ColumnPanelHeight);
 			viewRects.Footer = new Rectangle(client.Left, client.Bottom - FooterPanelHeight, client.Width, FooterPanelHeight);
 			viewRects.Rows = Rectangle.FromLTRB(client.Left, viewRects.ColumnPanel.Bottom, client.Right, Math.Max(viewRects.ColumnPanel.Bottom, viewRects.Footer.Top));
-			viewRects.RowsTotalHeight = treeList.VisibleNodesCount * RowHeight;
 			isValid = true;
 			gInfo.AddGraphics(null);
 			try {
 				CalcColumnsInfo();
+				viewRects.RowsTotalHeight = CalcRowsTotalHeight(treeList.Nodes);
 				BriefCalcRowsInfo();
 				summaryFooterInfo.Calc();
 			}
@@ -288,13 +292,17 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		/// The rows that fit into height from topNode down, each as tall as its node with its
 		/// preview and group footers, and rows of RowHeight below the last node; at least one.
 		/// </summary>
-		public int CalcVisibleNodeCount(TreeListNode topNode, int height) {
+		public int CalcVisibleNodeCount(TreeListNode topNode, int height) { return Math.Max(1, CalcFittingRowCount(topNode, height, false)); }
+		/// <summary>
+		/// The rows that fit into height from node down, or up, each as tall as it is drawn with its
+		/// preview and group footers, and rows of RowHeight in the room left past the last node.
+		/// </summary>
+		int CalcFittingRowCount(TreeListNode node, int height, bool up) {
 			int count = 0;
-			TreeListNode node = topNode;
 			gInfo.AddGraphics(null);
 			try {
-				for(; node != null; node = TreeListNodesIterator.GetNextVisible(node)) {
-					height -= CalcNodeHeight(node) + CalcPreviewHeight(node, Rectangle.Empty) + GetRowFooterNodes(node).Count * RC.GroupFooterHeight;
+				for(; node != null; node = up ? TreeListNodesIterator.GetPrevVisible(node) : TreeListNodesIterator.GetNextVisible(node)) {
+					height -= CalcRowTotalHeight(node);
 					if(height < 0) break;
 					count++;
 				}
@@ -303,7 +311,18 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 				gInfo.ReleaseGraphics();
 			}
 			if(node == null) count += Math.Max(0, height) / RowHeight;
-			return Math.Max(1, count);
+			return count;
+		}
+		int CalcRowTotalHeight(TreeListNode node) {
+			return CalcNodeHeight(node) + CalcPreviewHeight(node, Rectangle.Empty) + GetRowFooterNodes(node).Count * RC.GroupFooterHeight;
+		}
+		int CalcRowsTotalHeight(TreeListNodes nodes) {
+			int height = 0;
+			foreach(TreeListNode node in nodes) {
+				height += CalcRowTotalHeight(node);
+				if(node.HasChildren && node.Expanded) height += CalcRowsTotalHeight(node.Nodes);
+			}
+			return height;
 		}
 		/// <summary>
 		/// The row height, or for AutoNodeHeight the height word-wrapped cell texts need, as the
@@ -477,12 +496,12 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 			cell.EditorViewInfo.PaintAppearance = cell.PaintAppearance;
 		}
 		/// <summary>
-		/// The focused row shows an arrow (0), or a pencil (1) while it is edited or its data has
-		/// changed; other rows show none (-1).
+		/// The focused row shows an arrow (0), or a pencil (1) while an editor is open or its data
+		/// has changed; other rows show none (-1).
 		/// </summary>
 		public int GetRowIndicatorImageIndex(RowInfo rowInfo) {
 			if(rowInfo.Node != treeList.FocusedNode) return -1;
-			return treeList.State == TreeListState.Editing || treeList.IsFocusedNodeDataModified ? 1 : 0;
+			return treeList.ActiveEditor != null || treeList.IsFocusedNodeDataModified ? 1 : 0;
 		}
 		public virtual void Dispose() {
 			if(lineBrush != null) lineBrush.Dispose();
