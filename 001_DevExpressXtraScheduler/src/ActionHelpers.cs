@@ -71,12 +71,12 @@ namespace DevExpress.XtraScheduler {
 		}
 		#endregion
 		/// <summary>
-		/// How far the ruler's zone is ahead of the local one now; daylight saving time counts only
-		/// when the ruler adjusts for it.
+		/// How far the ruler's zone is ahead of the local clock now; the ruler's own daylight saving
+		/// time counts only when it adjusts for it, the local clock's always.
 		/// </summary>
 		protected internal TimeSpan GetTimeZoneOffset() {
 			DateTime now = DateTime.UtcNow;
-			return timeZone.GetUtcOffset(now, adjustForDaylightSavingTime) - SchedulerTimeZoneHelper.CurrentTimeZone.GetUtcOffset(now, adjustForDaylightSavingTime);
+			return timeZone.GetUtcOffset(now, adjustForDaylightSavingTime) - SchedulerTimeZoneHelper.CurrentTimeZone.GetUtcOffset(now, true);
 		}
 		/// <summary>
 		/// Only an exact one-hour scale gets the hour layout. Every other scale, finer or coarser,

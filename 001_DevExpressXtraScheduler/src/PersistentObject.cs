@@ -96,6 +96,8 @@ namespace DevExpress.XtraScheduler {
 			}
 			set {
 				CustomField field = FindField(name);
+				if(field != null && object.Equals(field.Value, value))
+					return;
 				if(field != null)
 					field.Value = value;
 				else

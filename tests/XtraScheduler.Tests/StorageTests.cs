@@ -149,6 +149,18 @@ namespace XtraScheduler.Tests {
 		}
 
 		[Fact]
+		public void ACustomFieldSetToTheValueItHasIsNoChange() {
+			DataTable table = AppointmentTable();
+			table.AcceptChanges();
+			SchedulerStorage storage = BoundStorage(table);
+			int changes = 0;
+			storage.AppointmentChanged += delegate { changes++; };
+			storage.Appointments[0].CustomFields["Room"] = "A";
+			Assert.Equal(0, changes);
+			Assert.Equal(DataRowState.Unchanged, table.Rows[0].RowState);
+		}
+
+		[Fact]
 		public void RecurringAppointmentIsReadBackFromItsTable() {
 			DataTable table = AppointmentTable();
 			SchedulerStorage storage = BoundStorage(table);
