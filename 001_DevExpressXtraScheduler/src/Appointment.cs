@@ -379,7 +379,8 @@ namespace DevExpress.XtraScheduler {
 		/// Pattern needs its default RecurrenceInfo to exist before the RecurrenceInfo element is
 		/// read into it. The whole load runs inside BeginUpdate, and EndUpdate(false) means loading
 		/// fires no content or type change notifications. If the root element has no attributes at
-		/// all, nothing is loaded.
+		/// all, nothing is loaded. The reminder is read last, so no setter recomputes its stored
+		/// alert time.
 		/// </summary>
 		public override void FromXml(string value) {
 				BeginUpdate();
@@ -411,6 +412,10 @@ namespace DevExpress.XtraScheduler {
 						reference.FromXml(node.OuterXml);
 					SetRecurrenceIndex(reference.RecurrenceIndex);
 					}
+				Location = helper.DeserializeString("Location", string.Empty);
+					StatusId = helper.DeserializeInt("Status", DefaultStatus);
+				Subject = helper.DeserializeString("Subject", string.Empty);
+				LoadCustomFieldsFromXml(helper);
 				XmlNode reminderNode = XmlDeserializeHelper.FindElementNode(appointment.ChildNodes, "Reminder");
 					if(reminderNode != null) {
 						// Setting HasReminder creates an empty Reminder that the XML is then read
@@ -418,10 +423,6 @@ namespace DevExpress.XtraScheduler {
 						HasReminder = true;
 					this.Reminder.FromXml(reminderNode.OuterXml);
 					}
-				Location = helper.DeserializeString("Location", string.Empty);
-					StatusId = helper.DeserializeInt("Status", DefaultStatus);
-				Subject = helper.DeserializeString("Subject", string.Empty);
-				LoadCustomFieldsFromXml(helper);
 				}
 				finally {
 					EndUpdate(false);

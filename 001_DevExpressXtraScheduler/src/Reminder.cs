@@ -132,9 +132,9 @@ namespace DevExpress.XtraScheduler {
 			Suspended = false;
 			if (remindAfter.Ticks < 0)
 				SchedulerUtils.RaiseArgumentException("remindAfter", remindAfter);
-			// Snooze counts from the current alert time, not from now, and clears Suspended so the
-			// engine can alert again.
-			SetAlertTime(this.alertTime + remindAfter);
+			// Snooze counts from now, not from the alert time that has passed, and clears Suspended
+			// so the engine can alert again.
+			SetAlertTime(this.Now + remindAfter);
 		}
 		public void Dismiss() {
 			Suspended = false;
@@ -180,10 +180,10 @@ namespace DevExpress.XtraScheduler {
 			if (doc.DocumentElement == null || doc.DocumentElement.Attributes.Count == 0)
 				return;
 			XmlDeserializeHelper xmlHelper = new XmlDeserializeHelper(doc.DocumentElement.Attributes);
-			// Alert time is set first; the TimeBeforeStart assignment below recomputes it from the
-			// clock whenever the lead differs.
-			SetAlertTime(xmlHelper.DeserializeDateTime(ReminderSR.AlertTime, DateTime.MinValue));
+			// The lead is set first: its assignment recomputes the alert time from the clock, and
+			// the stored alert time set after it is kept.
 			TimeBeforeStart = xmlHelper.DeserializeTimeSpan(ReminderSR.TimeBeforeStart, DateTimeHelper.FifteenMinutesSpan);
+			SetAlertTime(xmlHelper.DeserializeDateTime(ReminderSR.AlertTime, DateTime.MinValue));
 		}
 		#endregion
 	}

@@ -233,7 +233,7 @@ namespace DevExpress.XtraScheduler {
 			return interval.Start.Date;
 		}
 		protected override DateTime RoundToEnd(TimeInterval interval) {
-			return DateTimeHelper.Floor(interval.End, DateTimeHelper.DaySpan);
+			return DateTimeHelper.Floor(interval.End.AddTicks(DateTimeHelper.DaySpan.Ticks - 1), DateTimeHelper.DaySpan);
 		}
 	}
 	#endregion
@@ -263,9 +263,9 @@ namespace DevExpress.XtraScheduler {
 		protected override DateTime RoundToEnd(TimeInterval interval) {
 			DateTime start, end = interval.End;
 			start = DateTimeHelper.GetStartOfWeekUI(end.Date, FirstDayOfWeek, CompressWeekend);
-			// End is rounded down to the start of its own week. Only when Start and End share a
-			// week is it moved one week on, so that week is emitted.
-			if (DateTimeHelper.GetStartOfWeekUI(interval.Start.Date, FirstDayOfWeek, CompressWeekend) == start)
+			// End is rounded up to the start of the next week unless it falls exactly on a week
+			// start, so a partly covered last week is emitted too.
+			if (end != start)
 				start += DateTimeHelper.WeekSpan;
 			return start;
 		}
@@ -280,10 +280,10 @@ namespace DevExpress.XtraScheduler {
 		private DateTime RoundToEnd(TimeInterval interval) {
 			DateTime start = interval.End.Date;
 			start = new DateTime(start.Year, start.Month, 1);
-			// End is rounded up to the next month unless it falls on the 1st. A range that starts
-			// and ends on the same 1st still counts that month. Mar 15–Apr 10 gives Mar and Apr,
-			// and Mar 1–Apr 1 gives Mar only.
-			if (interval.End.Date != start || (interval.End.Date == start && interval.End.Date == interval.Start.Date))
+			// End is rounded up to the next month unless it falls at midnight on the 1st. A range
+			// that starts and ends on the same 1st still counts that month. Mar 15–Apr 10 gives Mar
+			// and Apr, and Mar 1–Apr 1 gives Mar only.
+			if (interval.End != start || (interval.End.Date == start && interval.End.Date == interval.Start.Date))
 				start = start.AddMonths(1);
 			return start;
 		}

@@ -103,6 +103,7 @@ namespace XtraScheduler.Tests {
 			pattern.HasReminder = true;
 			pattern.Reminder.TimeBeforeStart = TimeSpan.FromMinutes(30);
 			pattern.CustomFields["Room"] = "A1";
+			pattern.Reminder.Snooze(TimeSpan.FromMinutes(5));
 			Appointment read = new Appointment();
 			read.CustomFields["Room"] = null;
 			read.FromXml(pattern.ToXml());

@@ -66,6 +66,8 @@ namespace XtraScheduler.Tests {
 			Assert.Equal(Day(1, 0), days.Start);
 			days.Remove(new TimeInterval(Day(1, 0), Day(2, 0)));
 			Assert.Equal("[0302 00-0303 00]", Spans(days));
+			days.Add(new TimeInterval(Day(10, 10), Day(11, 14)));
+			Assert.Equal("[0302 00-0303 00][0310 00-0311 00][0311 00-0312 00]", Spans(days));
 
 			WeekIntervalCollection weeks = new WeekIntervalCollection();
 			weeks.FirstDayOfWeek = DayOfWeek.Sunday;
@@ -73,13 +75,15 @@ namespace XtraScheduler.Tests {
 			Assert.Equal(Day(3, 0), weeks.Start);
 			weeks.CompressWeekend = true;
 			weeks.SetContent(new TimeInterval(Day(6, 0), Day(20, 0)));
-			Assert.Equal("[0304 00-0311 00][0311 00-0318 00]", Spans(weeks));
+			Assert.Equal("[0304 00-0311 00][0311 00-0318 00][0318 00-0325 00]", Spans(weeks));
 
 			MonthIntervalCollection months = new MonthIntervalCollection();
 			months.Add(new TimeInterval(Day(15, 0), new DateTime(2024, 4, 10)));
 			Assert.Equal("[0301 00-0401 00][0401 00-0501 00]", Spans(months));
 			months.Remove(new TimeInterval(Day(1, 0), new DateTime(2024, 4, 1)));
 			Assert.Equal(new DateTime(2024, 4, 1), months.Start);
+			months.Add(new TimeInterval(new DateTime(2024, 4, 20), new DateTime(2024, 5, 1, 10, 0, 0)));
+			Assert.Equal(new DateTime(2024, 6, 1), months.End);
 		}
 
 		[Fact]

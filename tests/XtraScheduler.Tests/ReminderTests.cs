@@ -32,11 +32,14 @@ namespace XtraScheduler.Tests {
 			engine.Tick();
 			engine.Tick();
 			Assert.Equal(new object[] { reminder }, alerted.ToArray());
-			DateTime alertTime = reminder.AlertTime;
+			DateTime snoozedAt = DateTime.Now;
 			reminder.Snooze(TimeSpan.FromMinutes(2));
-			Assert.Equal(alertTime.AddMinutes(2), reminder.AlertTime);
+			Assert.InRange(reminder.AlertTime, snoozedAt.AddMinutes(2), DateTime.Now.AddMinutes(2));
 			Assert.Throws<ArgumentException>(() => reminder.Snooze(TimeSpan.FromMinutes(-1)));
+			engine.Tick();
+			Assert.Single(alerted);
 			handle = false;
+			reminder.Snooze(TimeSpan.Zero);
 			engine.Tick();
 			Assert.Equal(2, alerted.Count);
 			Assert.False(due.HasReminder);
@@ -80,8 +83,9 @@ namespace XtraScheduler.Tests {
 			Assert.Equal(1, alerts);
 			Assert.Equal(first.AddDays(3).AddMinutes(-15), pattern.Reminder.AlertTime);
 			pattern.Reminder.Snooze(TimeSpan.FromMinutes(5));
+			DateTime snoozed = pattern.Reminder.AlertTime;
 			storage.Appointments.Items.GetAppointments(first, first.AddDays(7));
-			Assert.Equal(first.AddDays(3).AddMinutes(-10), pattern.Reminder.AlertTime);
+			Assert.Equal(snoozed, pattern.Reminder.AlertTime);
 			pattern.Subject = "edited";
 			Assert.Equal(first.AddDays(2).AddMinutes(-15), pattern.Reminder.AlertTime);
 			engine.Dispose();
