@@ -17,7 +17,7 @@ namespace POS
             //下载商店信息
             string strSQL = "select * from t_Shop";
             // Each table is read through the local database only and then cached as XML under
-            // InitData; when the read fails the call returns null, so WriteXml throws.
+            // InitData; when the read fails its error is passed on and nothing more is written.
             DataSet mDS = GetLocalDataSet(strSQL);
             mDS.WriteXml(strDataPath + @"\InitData\t_Shop.xml");
 
@@ -55,8 +55,8 @@ namespace POS
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
-                // Callers get null after the error has been shown, not an exception.
-                return null;
+                // After the error has been shown it is passed on to the caller.
+                throw;
             }
             finally
             {
@@ -111,9 +111,7 @@ namespace POS
                         case "Real":
                             prams[i].ParameterName = Params[i][0];
                             prams[i].OleDbType = System.Data.OleDb.OleDbType.Double;
-                            // The Double parameter is filled from Convert.ToSingle, so the value
-                            // is converted to float first.
-                            prams[i].Value = Convert.ToSingle(Params[i][1]);
+                            prams[i].Value = Convert.ToDouble(Params[i][1]);
                             break;
                         case "SmallDateTime":
                             prams[i].ParameterName = Params[i][0];
@@ -273,8 +271,8 @@ namespace POS
             }
             finally
             {
-                // The connection is never closed here; only the transaction is disposed.
                 myTran.Dispose();
+                Con.Close();
             }
 
         }
@@ -351,19 +349,18 @@ namespace POS
             }
             else
             {
-                // The date is fetched three times, so a run across midnight can mix parts of two
-                // days.
-                strYear = GetPosDateTime().Year.ToString().Substring(2, 2);
-                strMonth = GetPosDateTime().Month.ToString();
+                // The date is fetched once, so year, month and day belong to the same day.
+                DateTime dtNow = GetPosDateTime();
+                strYear = dtNow.Year.ToString().Substring(2, 2);
+                strMonth = dtNow.Month.ToString();
                 if (strMonth.Length == 1)
                     strMonth = "0" + strMonth;
-                strDay = GetPosDateTime().Day.ToString();
+                strDay = dtNow.Day.ToString();
                 if (strDay.Length == 1)
                     strDay = "0" + strDay;
                 // Bill layout: shop 4 chars, till tag 2, bill type 2, yyMMdd, then a 6-digit
-                // serial. The serial is taken from chars 15 to 20, assuming one trailing char
-                // after it.
-                strSQL = "select Max(Left(Right(F_BillNum,7),6)) AS AID from t_Pos" +
+                // serial. The serial is taken from chars 15 to 20, the last six.
+                strSQL = "select Max(Right(F_BillNum,6)) AS AID from t_Pos" +
                     " where Mid(F_BillNum,9,2) = '" + strYear + "' and Mid(F_BillNum,11,2) = '" + strMonth +
                     "' and Mid(F_BillNum,13,2) = '" + strDay + "' and left(F_BillNum,4) = '" + EscapeSql(SysVar.sShopID) + "'" +
                     " and Mid(F_BillNum,5,2) = '" + EscapeSql(SysVar.sTag) + "'";
