@@ -17,6 +17,7 @@ namespace POS.Class
         public string GetConStr()
         {
             Service obj = GetObj(SysVar.sServer);
+            if (obj == null) return null;
             return obj.GetPath();
         }
 

@@ -20,10 +20,12 @@ namespace POS.Class
             System.Data.DataSet myDs = null;
             try
             {
-                OleDbConnection myCon = new OleDbConnection(strOleCon);
-                OleDbDataAdapter cmdUser = new OleDbDataAdapter(strSQL, myCon);
-                myDs = new DataSet();
-                cmdUser.Fill(myDs);
+                using (OleDbConnection myCon = new OleDbConnection(strOleCon))
+                using (OleDbDataAdapter cmdUser = new OleDbDataAdapter(strSQL, myCon))
+                {
+                    myDs = new DataSet();
+                    cmdUser.Fill(myDs);
+                }
             }
             catch (Exception ex)
             {
