@@ -179,6 +179,8 @@ namespace POS.Tests
             Assert.Equal(1.2m, sys.GetTiny(1.29m, 1, 1));
             Assert.Equal(1.3m, sys.GetTiny(1.21m, 1, 2));
             Assert.Equal(1.2m, sys.GetTiny(1.20m, 1, 2));
+            Assert.Equal(1.3m, sys.GetTiny(1.201m, 1, 2));
+            Assert.Equal(2m, sys.GetTiny(1.05m, 0, 2));
             Assert.Equal(3m, sys.GetTiny(2.5m, 0, 0));
             Assert.Equal(2m, sys.GetTiny(2.9m, 0, 1));
             Assert.Equal(3m, sys.GetTiny(2.1m, 0, 2));

@@ -229,7 +229,7 @@ namespace POS.Class
                 {
                     outnum = Convert.ToInt32(st1);
                 }
-                if (iFlag == 2 && sendvalue != "0")
+                if (iFlag == 2 && sc.Substring(iLength).Trim('0') != "")
                     outnum = Convert.ToInt32(st1) + 1;
                 else
                     if (iFlag != 0)
@@ -264,7 +264,7 @@ namespace POS.Class
 
                             outnum = Convert.ToDecimal(st1 + "." + sdigits);
                         }
-                        if (iFlag == 2 && sendvalue != "0")
+                        if (iFlag == 2 && sc.Substring(iLength).Trim('0') != "")
                             outnum = Convert.ToDecimal(st1 + "." + sdigits) + Convert.ToDecimal(sstep);
                         else
                             if (iFlag != 0)
