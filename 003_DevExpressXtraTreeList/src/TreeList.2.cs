@@ -592,7 +592,7 @@ public partial class TreeList : EditorContainer, IPrintable, IXtraSerializable, 
 		Rectangle layout;
 		// The editor is clipped to the rows area so it never covers headers or footers.
 		layout = Rectangle.Intersect(cell.CellValueRect, ViewInfo.ViewRects.Rows);
-		if(layout.Width <= 0 && layout.Height != viewInfo.RowHeight) return;
+		if(layout.Width <= 0 || layout.Height <= 0) return;
 		ViewInfo.UpdateRowCellPaintAppearance(cell);
 		var appearance = new DXAppearance.AppearanceObject();
 	    // Later appearances in the list have lower priority in the combination, so the cell's own

@@ -385,9 +385,9 @@ namespace DevExpress.XtraTreeList {
 		}
 
 		private void CheckCachedNodeRemoved(TreeListNode nodeRemoved, TreeListNode node) {
-			if(topVisibleNode == nodeRemoved) NullTopVisibleNode();
+			if(topVisibleNode != null && (topVisibleNode == nodeRemoved || topVisibleNode.HasAsParent(nodeRemoved))) NullTopVisibleNode();
 			if(this.FocusedNode == null) return;
-			if(this.FocusedNode == nodeRemoved) {
+			if(IsDeletingFocusedNode(nodeRemoved)) {
 				if(AllNodesCount > 0) SetFocusedRowIndexCore(-1);
 				this.FocusedNode = node;
 			}
@@ -404,7 +404,7 @@ namespace DevExpress.XtraTreeList {
 		}
 
 		private bool IsDeletingFocusedNode(TreeListNode nodeToRemove) {
-			return nodeToRemove == null;
+			return FocusedNode != null && (FocusedNode == nodeToRemove || FocusedNode.HasAsParent(nodeToRemove));
 		}
 
 		internal void CheckCurrencyManagerPosition(bool focused, int nodeID) {

@@ -103,5 +103,23 @@ namespace XtraTreeList.Tests {
 				Assert.Null(treeList.FocusedNode);
 			}
 		}
+
+		[Fact]
+		public void DeletingABranchMovesTheFocusAndTheTopRowOutOfIt() {
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.Size = new System.Drawing.Size(300, 60);
+				treeList.ExpandAll();
+				TreeListNode a = treeList.Nodes[0], b = treeList.Nodes[1];
+				treeList.FocusedNode = a.Nodes[1].Nodes[0];
+				treeList.DeleteNode(a.Nodes[1]);
+				Assert.Same(a.Nodes[0], treeList.FocusedNode);
+				treeList.FocusedNode = b;
+				treeList.TopVisibleNodeIndex = 1;
+				treeList.ViewInfo.CalcViewInfo();
+				treeList.DeleteNode(a);
+				Assert.Equal("B", Trees.Text(treeList.Nodes));
+				Assert.Same(b, treeList.FocusedNode);
+			}
+		}
 	}
 }

@@ -208,6 +208,21 @@ namespace XtraTreeList.Tests {
 		}
 
 		[Fact]
+		public void NoEditorOpensOnACellTheIndentLeavesNoRoomIn() {
+			using(TreeList treeList = Trees.Unbound()) {
+				treeList.Size = new Size(300, 200);
+				treeList.OptionsView.AutoWidth = false;
+				treeList.OptionsView.ShowHorzLines = false;
+				treeList.OptionsView.ShowVertLines = false;
+				treeList.Columns[0].Width = 20;
+				treeList.ExpandAll();
+				treeList.FocusedNode = treeList.Nodes[0].Nodes[0];
+				treeList.ShowEditor();
+				Assert.Null(treeList.ActiveEditor);
+			}
+		}
+
+		[Fact]
 		public void TheIndicatorShowsThePencilOnlyWhileTheEditorIsOpen() {
 			using(InputTreeList treeList = new InputTreeList(Trees.Regions())) {
 				treeList.Click(Center(Row(treeList, 1)[treeList.Columns["Name"]].Bounds));

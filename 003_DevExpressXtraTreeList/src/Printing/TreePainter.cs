@@ -206,7 +206,7 @@ namespace DevExpress.XtraTreeList.Printing {
 	}
 	public class TextBrick : PrintBrick {
 		string text;
-		Brush borderBrush;
+		protected Brush borderBrush;
 		
 		public TextBrick(AppearanceObject appearance, string text, Brush borderBrush) : base(appearance) {
 			this.text = text;
@@ -234,15 +234,15 @@ namespace DevExpress.XtraTreeList.Printing {
 
 		protected virtual void DrawBorder(RectangleF r) {
 			if (drawHorz) {
-				Cache.Graphics.FillRectangle(Brushes.Black, new RectangleF(r.Left, r.Top, r.Width, TreePainter.One));
+				Cache.Graphics.FillRectangle(borderBrush, new RectangleF(r.Left, r.Top, r.Width, TreePainter.One));
 				// The bottom and right lines start at r.Bottom and r.Right, so they fall just
 				// outside the rectangle and a neighbouring brick's top or left line can cover
 				// them.
-				Cache.Graphics.FillRectangle(Brushes.Black, new RectangleF(r.Left, r.Bottom, r.Width, TreePainter.One));
+				Cache.Graphics.FillRectangle(borderBrush, new RectangleF(r.Left, r.Bottom, r.Width, TreePainter.One));
 			}
 			if (drawVert) {
-				Cache.Graphics.FillRectangle(Brushes.Black, new RectangleF(r.Left, r.Top, TreePainter.One, r.Height));
-				Cache.Graphics.FillRectangle(Brushes.Black, new RectangleF(r.Right, r.Top, TreePainter.One, r.Height));
+				Cache.Graphics.FillRectangle(borderBrush, new RectangleF(r.Left, r.Top, TreePainter.One, r.Height));
+				Cache.Graphics.FillRectangle(borderBrush, new RectangleF(r.Right, r.Top, TreePainter.One, r.Height));
 			}
 		}
 	}
