@@ -85,7 +85,7 @@ namespace DevExpress.XtraScheduler {
 		protected virtual bool CompressWeekEndInternal { get { return true; } }
 		protected virtual int WeekCountInternal { get { return 1; } }
 		#endregion
-		#region Apperance
+		#region Appearance
 		[Description("Provides access to the properties that control the appearance of the s elements."),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public new WeekViewAppearance Appearance { get { return (WeekViewAppearance)base.Appearance; } }

@@ -4,7 +4,7 @@ namespace DevExpress.XtraScheduler.Native {
 	/// stored data.
 	/// </summary>
 	public sealed class ReminderSR {
-		#region i18n
+		#region XmlNames
 		public const string XmlElementName = "Reminder";
 		public const string AlertTime = "AlertTime";
 		public const string TimeBeforeStart = "TimeBeforeStart";

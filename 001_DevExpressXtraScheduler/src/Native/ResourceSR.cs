@@ -4,7 +4,7 @@ namespace DevExpress.XtraScheduler.Native {
 	/// stored format.
 	/// </summary>
 	public sealed class ResourceSR {
-		#region i18n
+		#region XmlNames
 		public const string XmlElementName = "Resource";
 		public const string Caption = "Caption";
 		public const string Color = "Color";
