@@ -31,7 +31,7 @@ namespace DevExpress.XtraScheduler {
 			get {
 				if(appearance == null) {
 					appearance = CreateAppearance();
-					appearance.Changed += delegate { LayoutChanged(); };
+					appearance.Changed += new EventHandler(OnAppearanceChanged);
 				}
 				return appearance;
 			}
@@ -119,6 +119,9 @@ namespace DevExpress.XtraScheduler {
 		}
 		protected internal abstract ScrollBarBase CreateDateTimeScrollBar();
 		protected virtual void OnVisibleIntervalsChanged(object sender, EventArgs e) {
+		}
+		void OnAppearanceChanged(object sender, EventArgs e) {
+			LayoutChanged();
 		}
 	}
 	#endregion

@@ -29,11 +29,11 @@ namespace SchedulerExample {
 			scheduler.EndInit();
 			switchButton.Dock = DockStyle.Top;
 			switchButton.Text = "Week view";
-			switchButton.Click += delegate { SwitchView(); };
+			switchButton.Click += new EventHandler(SwitchView);
 			Controls.Add(scheduler);
 			Controls.Add(switchButton);
 		}
-		void SwitchView() {
+		void SwitchView(object sender, EventArgs e) {
 			bool month = scheduler.ActiveViewType == SchedulerViewType.Month;
 			scheduler.ActiveViewType = month ? SchedulerViewType.Week : SchedulerViewType.Month;
 			switchButton.Text = month ? "Month view" : "Week view";
