@@ -103,9 +103,7 @@ namespace DevExpress.XtraScheduler {
 			return result;
 		}
 		internal void UpdateAlertTime() {
-			DateTime now = this.Now;
-			DateTime result = CalcNextAlertTime(now);
-			SetAlertTime(result);
+			SetAlertTime(CalcNextAlertTime(this.Now));
 		}
 		internal void SetAlertTime(DateTime time) {
 			if (this.alertTime != time) {

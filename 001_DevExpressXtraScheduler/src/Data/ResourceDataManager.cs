@@ -34,7 +34,7 @@ namespace DevExpress.XtraScheduler.Data {
 		protected override void LoadCollectionItems(PersistentObjectCollection target) {
 			int count = RowCount;
 			for(int i = 0; i < count; ++i) {
-				Resource res = ((Resource)LoadObject(i));
+				Resource res = (Resource)LoadObject(i);
 				if (res != null)
 					target.Add(res);
 			}			

@@ -25,8 +25,7 @@ namespace DevExpress.XtraScheduler.Native {
 			remove { this.onReminderAlert -= value; } 
 		}
 		protected void RaiseReminderAlert(ReminderEventArgs e) {
-			int count = e.AlertNotifications.Count;
-			if (count <= 0)
+			if (e.AlertNotifications.Count <= 0)
 				return;
 			if (this.onReminderAlert != null)
 				this.onReminderAlert(this, e);
