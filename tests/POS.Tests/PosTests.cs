@@ -213,7 +213,7 @@ namespace POS.Tests
             Assert.Equal(0, tree.Nodes[0].Nodes[0].ImageIndex);
 
             DataView view = new DataView(table, "PID = '0'", "ID desc", DataViewRowState.CurrentRows);
-            Base.TreeClass.BuidTree(tree, view, "ID", "Name");
+            Base.TreeClass.BuildTree(tree, view, "ID", "Name");
             Assert.Equal(new[] { "鞋类", "服装" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Empty(tree.Nodes[0].Nodes);
         }

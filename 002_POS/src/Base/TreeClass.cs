@@ -92,7 +92,7 @@ namespace Base
         /// <param name="dw">数据源视图</param>
         /// <param name="keyField">主键Field</param>
         /// <param name="dispField">显示Field</param>
-        public static void BuidTree(TreeView treeView, DataView dw, string keyField, string dispField)
+        public static void BuildTree(TreeView treeView, DataView dw, string keyField, string dispField)
         {
             // Builds a flat, one-level list from the view in its current sort and filter order.
             TreeNode tn;
