@@ -95,7 +95,6 @@ namespace Base
         public static void BuildTree(TreeView treeView, DataView dw, string keyField, string dispField)
         {
             // Builds a flat, one-level list from the view in its current sort and filter order.
-            TreeNode tn;
             int cnt = dw.Count;
             try
             {
@@ -106,7 +105,7 @@ namespace Base
                 {
                     key = Convert.ToString(dw[i][keyField]);
                     disp = Convert.ToString(dw[i][dispField]);
-                    tn = treeView.Nodes.Add(key, disp);
+                    treeView.Nodes.Add(key, disp);
                 }
             }
             finally
