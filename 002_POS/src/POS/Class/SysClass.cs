@@ -192,24 +192,24 @@ namespace POS.Class
         public decimal GetTiny(decimal value, int iLength, int iFlag)
         {
             string svalue, sdigits, st1, sc, sendvalue, sstep;
-            int iPostion, i, isubstringlen;
+            int iPosition, i, isubstringlen;
             decimal outnum = 0;
             //负数按其绝对值取舍，保留负号
             if (value < 0)
                 return -GetTiny(-value, iLength, iFlag);
             svalue = value.ToString();
 
-            iPostion = svalue.IndexOf(".");
+            iPosition = svalue.IndexOf(".");
 
             // Whole numbers are returned as they are.
-            if ((iPostion == -1))
+            if (iPosition == -1)
             {
                 outnum = value;
                 return outnum;
             }
 
-            st1 = svalue.Substring(0, iPostion);
-            sc = svalue.Substring(iPostion + 1);
+            st1 = svalue.Substring(0, iPosition);
+            sc = svalue.Substring(iPosition + 1);
             sendvalue = "";
 
             //取保留位数之后的第一位
