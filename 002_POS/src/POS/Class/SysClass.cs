@@ -286,19 +286,19 @@ namespace POS.Class
         public string[] GetNewData(System.DateTime dtStart)
         {
             string[] strAry;
-            string strManage = "";
+            string strMessage = "";
             strAry = new string[2];
 
             try
             {
                 Base myBase = new Base();
                 System.Data.DataSet myDs = myBase.GetRemoteDsWithNoTip("exec sp_TestNewData '" + dtStart.ToString() +
-                    "','" + PosData.EscapeSql(SysVar.sShopID) + "'", SysVar.sRemotServer, SysVar.sRemotDB, ref strManage);
+                    "','" + PosData.EscapeSql(SysVar.sShopID) + "'", SysVar.sRemotServer, SysVar.sRemotDB, ref strMessage);
 
                 if (myDs == null)
                 {
 
-                    strAry[0] = strManage;
+                    strAry[0] = strMessage;
                     strAry[1] = "fail";
                     return strAry;
                 }
