@@ -18,9 +18,7 @@ namespace POS.Class
 		/// <returns></returns>
 		public DateTime GetDateTime()
 		{
-            // A new instance is created just to read the parameter; this one would serve the same.
-            POS.Class.SysClass mySysClass = new SysClass();
-			if(Convert.ToBoolean(mySysClass.GetBoolParm("F_ServerTime")))
+			if(Convert.ToBoolean(GetBoolParm("F_ServerTime")))
 			{
                 string strSQL = "";
                 if (SysVar.iConnect == 1)
