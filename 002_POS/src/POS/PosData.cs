@@ -314,7 +314,7 @@ namespace POS
             SysClass mySysClass = new SysClass();
             // When F_ServerTime is set, the database clock is used so every till stamps with the
             // same time.
-            if (Convert.ToBoolean(mySysClass.GetBoolParm("F_ServerTime")))
+            if (mySysClass.GetBoolParm("F_ServerTime"))
             {
                 string strSQL = "";
                 if (SysVar.iConnect == 1)

@@ -18,7 +18,7 @@ namespace POS.Class
 		/// <returns></returns>
 		public DateTime GetDateTime()
 		{
-			if(Convert.ToBoolean(GetBoolParm("F_ServerTime")))
+			if(GetBoolParm("F_ServerTime"))
 			{
                 string strSQL = "";
                 if (SysVar.iConnect == 1)
