@@ -40,13 +40,13 @@ namespace POS.Class
         /// 解压缩后的 Dataset 对象
         public static DataSet DecompressionDataSet(byte[] bytes)
         {
-            MemoryStream oDecompStram = new MemoryStream(bytes);
-            oDecompStram.Seek(0, SeekOrigin.Begin);
-            DeflateStream oDeflateStream = new DeflateStream(oDecompStram, CompressionMode.Decompress, true);
+            MemoryStream oDecompStream = new MemoryStream(bytes);
+            oDecompStream.Seek(0, SeekOrigin.Begin);
+            DeflateStream oDeflateStream = new DeflateStream(oDecompStream, CompressionMode.Decompress, true);
             DataSet dsResult=new DataSet();
             dsResult.RemotingFormat=SerializationFormat.Binary;
-            BinaryFormatter bfOhter = new BinaryFormatter();
-            dsResult = (DataSet)bfOhter.Deserialize(oDeflateStream);
+            BinaryFormatter bfOther = new BinaryFormatter();
+            dsResult = (DataSet)bfOther.Deserialize(oDeflateStream);
             return dsResult;
         }
 
