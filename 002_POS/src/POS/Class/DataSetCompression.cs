@@ -12,9 +12,11 @@ namespace POS.Class
         }
 
 
+        /// <summary>
         /// 压缩 Dataset 对象
-        /// Dataset 对象
-        /// 压缩后的byte[]
+        /// </summary>
+        /// <param name="dsOriginal">Dataset 对象</param>
+        /// <returns>压缩后的byte[]</returns>
         public static byte[] CompressionDataSet(DataSet dsOriginal)
         {
             dsOriginal.RemotingFormat = SerializationFormat.Binary;
@@ -35,9 +37,11 @@ namespace POS.Class
             return oCompStream.ToArray();
         }
 
+        /// <summary>
         /// 解压缩 byte[]
-        /// 压缩后的byte[]
-        /// 解压缩后的 Dataset 对象
+        /// </summary>
+        /// <param name="bytes">压缩后的byte[]</param>
+        /// <returns>解压缩后的 Dataset 对象</returns>
         public static DataSet DecompressionDataSet(byte[] bytes)
         {
             MemoryStream oDecompStream = new MemoryStream(bytes);

@@ -45,9 +45,11 @@ namespace POS.Class
             else
                 return 0;
         }
+        /// <summary>
         /// 执行数据库SQL查询语句,返回数据集
-        /// 要执行的sql查询语句
-        /// 结果数据集
+        /// </summary>
+        /// <param name="strSQL">要执行的sql查询语句</param>
+        /// <returns>结果数据集</returns>
         public DataSet GetDs(string strSQL,string sDB)
         {
             string strErr = "";
@@ -66,10 +68,12 @@ namespace POS.Class
             }
         }
 
+        /// <summary>
         /// 保存数据
-        /// 要保存的数据集
-        /// 要执行的sql语句
-        /// 执行的结果
+        /// </summary>
+        /// <param name="ds">要保存的数据集</param>
+        /// <param name="strSQL">要执行的sql语句</param>
+        /// <returns>执行的结果</returns>
         public int SaveData(DataSet ds, string strSQL,string sDB)
         {
             Service obj = GetObj(sServer);
@@ -82,10 +86,12 @@ namespace POS.Class
             else
                 return 0;
         }
+        /// <summary>
         /// 保存数据
-        /// 要保存的数据集
-        /// 要执行的sql语句
-        /// 执行的结果
+        /// </summary>
+        /// <param name="ds">要保存的数据集</param>
+        /// <param name="strSQL">要执行的sql语句</param>
+        /// <returns>执行的结果</returns>
         public int SaveMuteData(DataSet[] ds, string[] strSQL,string sDB)
         {
             Service obj = GetObj(sServer);
