@@ -65,7 +65,7 @@ namespace POS.Class
 
         public string PrintLine(string str)
         {
-            System.IntPtr h1 = CreateFile(prnPort,
+            System.IntPtr hPort = CreateFile(prnPort,
                 1073741824,
                 0,
                 0,
@@ -73,23 +73,23 @@ namespace POS.Class
                 0,
                 0);
 
-            if (h1.ToInt32() == -1)
+            if (hPort.ToInt32() == -1)
             { return "没有连接打印机或者打印机端口不是LPT1"; }
 
-            DCB p1 = new DCB();
-            p1.DCBlength = Marshal.SizeOf(p1);
-            GetCommState(h1.ToInt32(), ref p1);
-            p1.BaudRate = 2400;
-            p1.Parity = 0;
-            p1.ByteSize = 8;
-            p1.StopBits = 0;
-            SetCommState(h1.ToInt32(), ref p1);
+            DCB dcb = new DCB();
+            dcb.DCBlength = Marshal.SizeOf(dcb);
+            GetCommState(hPort.ToInt32(), ref dcb);
+            dcb.BaudRate = 2400;
+            dcb.Parity = 0;
+            dcb.ByteSize = 8;
+            dcb.StopBits = 0;
+            SetCommState(hPort.ToInt32(), ref dcb);
 
-            FileStream PrFile1 = new FileStream(h1, FileAccess.ReadWrite);
-            StreamWriter PrWr1 = new StreamWriter(PrFile1, Encoding.Default);
-            PrWr1.WriteLine(str);
-            PrWr1.Close();
-            PrFile1.Close();
+            FileStream PrFile = new FileStream(hPort, FileAccess.ReadWrite);
+            StreamWriter PrWr = new StreamWriter(PrFile, Encoding.Default);
+            PrWr.WriteLine(str);
+            PrWr.Close();
+            PrFile.Close();
             return "";
 
         }
