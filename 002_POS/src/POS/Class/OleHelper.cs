@@ -29,7 +29,7 @@ namespace POS.Class
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "错误");
+                MessageBox.Show(ex.Message, "错误");
             }
             // On error the data set may be empty or partly filled, never null once created.
             return myDs;

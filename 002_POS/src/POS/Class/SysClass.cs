@@ -332,7 +332,7 @@ namespace POS.Class
             IPHostEntry localhost = Dns.GetHostEntry(Dns.GetHostName());
             string[] mystring;
             mystring = new string[2];
-            mystring[0] = localhost.HostName.ToString();
+            mystring[0] = localhost.HostName;
             // The first address can be IPv6 or loopback, depending on the host's order.
             mystring[1] = localhost.AddressList[0].ToString();
             return mystring;
