@@ -12,9 +12,11 @@ namespace POS.Class
         }
 
 
+        /// <summary>
         /// 压缩 Dataset 对象
-        /// Dataset 对象
-        /// 压缩后的byte[]
+        /// </summary>
+        /// <param name="dsOriginal">Dataset 对象</param>
+        /// <returns>压缩后的byte[]</returns>
         public static byte[] CompressionDataSet(DataSet dsOriginal)
         {
             dsOriginal.RemotingFormat = SerializationFormat.Binary;
@@ -35,18 +37,20 @@ namespace POS.Class
             return oCompStream.ToArray();
         }
 
+        /// <summary>
         /// 解压缩 byte[]
-        /// 压缩后的byte[]
-        /// 解压缩后的 Dataset 对象
+        /// </summary>
+        /// <param name="bytes">压缩后的byte[]</param>
+        /// <returns>解压缩后的 Dataset 对象</returns>
         public static DataSet DecompressionDataSet(byte[] bytes)
         {
-            MemoryStream oDecompStram = new MemoryStream(bytes);
-            oDecompStram.Seek(0, SeekOrigin.Begin);
-            DeflateStream oDeflateStream = new DeflateStream(oDecompStram, CompressionMode.Decompress, true);
+            MemoryStream oDecompStream = new MemoryStream(bytes);
+            oDecompStream.Seek(0, SeekOrigin.Begin);
+            DeflateStream oDeflateStream = new DeflateStream(oDecompStream, CompressionMode.Decompress, true);
             DataSet dsResult=new DataSet();
             dsResult.RemotingFormat=SerializationFormat.Binary;
-            BinaryFormatter bfOhter = new BinaryFormatter();
-            dsResult = (DataSet)bfOhter.Deserialize(oDeflateStream);
+            BinaryFormatter bfOther = new BinaryFormatter();
+            dsResult = (DataSet)bfOther.Deserialize(oDeflateStream);
             return dsResult;
         }
 

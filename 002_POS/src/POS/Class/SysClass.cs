@@ -18,9 +18,7 @@ namespace POS.Class
 		/// <returns></returns>
 		public DateTime GetDateTime()
 		{
-            // A new instance is created just to read the parameter; this one would serve the same.
-            POS.Class.SysClass mySysClass = new SysClass();
-			if(Convert.ToBoolean(mySysClass.GetBoolParm("F_ServerTime")))
+			if(GetBoolParm("F_ServerTime"))
 			{
                 string strSQL = "";
                 if (SysVar.iConnect == 1)
@@ -192,24 +190,24 @@ namespace POS.Class
         public decimal GetTiny(decimal value, int iLength, int iFlag)
         {
             string svalue, sdigits, st1, sc, sendvalue, sstep;
-            int iPostion, i, isubstringlen;
+            int iPosition, i, isubstringlen;
             decimal outnum = 0;
             //负数按其绝对值取舍，保留负号
             if (value < 0)
                 return -GetTiny(-value, iLength, iFlag);
             svalue = value.ToString();
 
-            iPostion = svalue.IndexOf(".");
+            iPosition = svalue.IndexOf(".");
 
             // Whole numbers are returned as they are.
-            if ((iPostion == -1))
+            if (iPosition == -1)
             {
                 outnum = value;
                 return outnum;
             }
 
-            st1 = svalue.Substring(0, iPostion);
-            sc = svalue.Substring(iPostion + 1);
+            st1 = svalue.Substring(0, iPosition);
+            sc = svalue.Substring(iPosition + 1);
             sendvalue = "";
 
             //取保留位数之后的第一位
@@ -286,19 +284,19 @@ namespace POS.Class
         public string[] GetNewData(System.DateTime dtStart)
         {
             string[] strAry;
-            string strManage = "";
+            string strMessage = "";
             strAry = new string[2];
 
             try
             {
                 Base myBase = new Base();
                 System.Data.DataSet myDs = myBase.GetRemoteDsWithNoTip("exec sp_TestNewData '" + dtStart.ToString() +
-                    "','" + PosData.EscapeSql(SysVar.sShopID) + "'", SysVar.sRemotServer, SysVar.sRemotDB, ref strManage);
+                    "','" + PosData.EscapeSql(SysVar.sShopID) + "'", SysVar.sRemotServer, SysVar.sRemotDB, ref strMessage);
 
                 if (myDs == null)
                 {
 
-                    strAry[0] = strManage;
+                    strAry[0] = strMessage;
                     strAry[1] = "fail";
                     return strAry;
                 }
@@ -334,7 +332,7 @@ namespace POS.Class
             IPHostEntry localhost = Dns.GetHostEntry(Dns.GetHostName());
             string[] mystring;
             mystring = new string[2];
-            mystring[0] = localhost.HostName.ToString();
+            mystring[0] = localhost.HostName;
             // The first address can be IPv6 or loopback, depending on the host's order.
             mystring[1] = localhost.AddressList[0].ToString();
             return mystring;
