@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.HamdlersData;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;

@@ -8,6 +8,5 @@ namespace DevExpress.Utils.Venus { internal class NamespaceMarker { } }
 namespace DevExpress.Utils.Internal { internal class NamespaceMarker { } }
 namespace DevExpress.LookAndFeel.Helpers { internal class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.Registrator { internal class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.HamdlersData { internal class NamespaceMarker { } }
 namespace DevExpress.XtraPrinting.Drawing { internal class NamespaceMarker { } }
 namespace DevExpress.Data.Helpers { internal class NamespaceMarker { } }
