@@ -199,7 +199,7 @@ using DevExpress.Utils.Internal;
 		}
 		#endregion Column Indexes
 		#region These methods control column sizes
-		internal ArrayList CreateColumnWidthesList(int indexFrom) {
+		internal ArrayList CreateColumnWidthsList(int indexFrom) {
 			if(indexFrom >= VisibleColumns.Count) return null;
 			ArrayList al = new ArrayList();
 			for(int i = indexFrom; i < VisibleColumns.Count; i++) {
@@ -216,10 +216,10 @@ using DevExpress.Utils.Internal;
 			this.BeginUpdate();
 			lockScrollUpdate++;
 			try {
-				RestoreColumnsVisibleWidthes();
+				RestoreColumnsVisibleWidths();
 				if(!IsAutoWidth) return;
 
-				if(CheckMinColumnWidthes()) 
+				if(CheckMinColumnWidths()) 
 					return;
 				this.ViewInfo.CalcColumnTotalWidth();
 				int delta = this.ClientWidth - this.ViewInfo.ViewRects.ColumnTotalWidth;
@@ -236,7 +236,7 @@ using DevExpress.Utils.Internal;
 		/// shrunk to MinWidth and a horizontal scrollbar covers the overflow, and auto-fit is
 		/// skipped.
 		/// </summary>
-		private bool CheckMinColumnWidthes() {
+		private bool CheckMinColumnWidths() {
 			bool res = false;
 			int minRight = this.GetMinColumnsWidthRight(0, false);
 			int newClientWidth = this.ClientWidth - minRight - viewInfo.ViewRects.IndicatorWidth;
@@ -244,7 +244,7 @@ using DevExpress.Utils.Internal;
 				scrollInfo.HScroll.Visible = true;
 				scrollInfo.HScrollRange = minRight;
 				scrollInfo.HScroll.LargeChange = this.ClientWidth;
-				MinimizeVisibleWidthes();
+				MinimizeVisibleWidths();
 				res = true;
 			}
 			return res;
@@ -292,10 +292,10 @@ using DevExpress.Utils.Internal;
 			}
 		}
 		protected void ResizeColumns(int fromIndex, int byUnits) {
-			ArrayList al = CreateColumnWidthesList(fromIndex);
+			ArrayList al = CreateColumnWidthsList(fromIndex);
 			if(al == null) return;
 			ResizeColumns(fromIndex, byUnits, al);
-			RestoreColumnsVisibleWidthes(fromIndex, al);
+			RestoreColumnsVisibleWidths(fromIndex, al);
 		}
 		/// <summary>
 		/// Splits byUnits evenly over the non-fixed columns from fromIndex on; if all remaining
@@ -389,7 +389,7 @@ using DevExpress.Utils.Internal;
 					res++;
 			return res;
 		}
-		private void MinimizeVisibleWidthes() {
+		private void MinimizeVisibleWidths() {
 			for(int i = 0; i < VisibleColumns.Count; i++) {
 				DevExpress.XtraTreeList.Columns.TreeListColumn col = VisibleColumns[i];
 				if(col.OptionsColumn.FixedWidth)  continue;
@@ -439,12 +439,12 @@ using DevExpress.Utils.Internal;
 		/// Copies widths from the list back onto the visible columns starting at indexFrom; the
 		/// list order must match VisibleColumns.
 		/// </summary>
-		private void RestoreColumnsVisibleWidthes(int indexFrom, ArrayList al) {
+		private void RestoreColumnsVisibleWidths(int indexFrom, ArrayList al) {
 			foreach (ColumnWidthInfo ci in al)
 				VisibleColumns[indexFrom++].SetVisibleWidth(ci.Width);
 			ClearAutoHeights();
 		}
-		private void RestoreColumnsVisibleWidthes() {
+		private void RestoreColumnsVisibleWidths() {
 			for(int i = 0; i < VisibleColumns.Count; i++) {
 				DevExpress.XtraTreeList.Columns.TreeListColumn col = VisibleColumns[i];
 				col.SetVisibleWidth(col.Width);

@@ -275,7 +275,7 @@ namespace DevExpress.XtraTreeList {
 				// example, 2 hidden lines with a footer height of 40 and a row height of 20 gives
 				// 4 extra positions.
 				if(count > 0 && ((RowInfo)rowsInfo.Rows[count - 1]).VisibleIndex == RowCount - 1) {
-					int linesCount = rowsInfo.GetUnvisibleRowFooterLinesCount((RowInfo)rowsInfo.Rows[count - 1], ViewInfo.ViewRects.Rows.Bottom);
+					int linesCount = rowsInfo.GetInvisibleRowFooterLinesCount((RowInfo)rowsInfo.Rows[count - 1], ViewInfo.ViewRects.Rows.Bottom);
 					return linesCount * Convert.ToInt32(((float)ViewInfo.RC.GroupFooterHeight / (float)ViewInfo.RowHeight));
 				}
 				return 0;
@@ -419,12 +419,12 @@ namespace DevExpress.XtraTreeList {
 			Invalidate(updateRect);
 		}
 
-		void UpdateFocusedRowInfo(int oldfocusedRowIndex, int oldTopVisibleNodeIndex, int selectedCount) {
+		void UpdateFocusedRowInfo(int oldFocusedRowIndex, int oldTopVisibleNodeIndex, int selectedCount) {
 			if (IsLockUpdate) return;
 			// The row-by-row repaint below depends on the row infos being unchanged. When
 			// scrolling happened or the view was invalidated, a full repaint is already pending.
 			if (oldTopVisibleNodeIndex != TopVisibleNodeIndex || !ViewInfo.IsValid) return;
-			int prevIndex = oldfocusedRowIndex - TopVisibleNodeIndex;
+			int prevIndex = oldFocusedRowIndex - TopVisibleNodeIndex;
 			if (prevIndex < ViewInfo.RowsInfo.Rows.Count && prevIndex > -1) {
 				RowInfo prevRowInfo = (RowInfo)ViewInfo.RowsInfo.Rows[prevIndex];
 				if (FocusedRowIndex - TopVisibleNodeIndex > -1) {

@@ -96,7 +96,7 @@ namespace DevExpress.XtraTreeList.ViewInfo {
 		/// <summary>
 		/// The group footers of the row that reach below bottom.
 		/// </summary>
-		public int GetUnvisibleRowFooterLinesCount(RowInfo rowInfo, int bottom) {
+		public int GetInvisibleRowFooterLinesCount(RowInfo rowInfo, int bottom) {
 			int count = 0;
 			foreach(RowFooterInfo footer in rowInfo.RowFooters)
 				if(footer.Bounds.Bottom > bottom) count++;
