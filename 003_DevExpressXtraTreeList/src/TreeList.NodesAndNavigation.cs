@@ -277,23 +277,23 @@ namespace DevExpress.XtraTreeList {
 					// When both ends sit under the same root, the answer is the group rows before
 					// the end node minus the group rows before the start node.
 					if(rootFirst == rootLast) {
-						TreeListOperationGroupNodesCount op1 = new TreeListOperationGroupNodesCount();
-						GetTopParents(rootFirst, from, op1);
-						int count1 = op1.Count;
-						op1.Count = 0;
-						GetTopParents(rootLast, to, op1);
-						return op1.Count - count1;
+						TreeListOperationGroupNodesCount rootOp = new TreeListOperationGroupNodesCount();
+						GetTopParents(rootFirst, from, rootOp);
+						int countBeforeFrom = rootOp.Count;
+						rootOp.Count = 0;
+						GetTopParents(rootLast, to, rootOp);
+						return rootOp.Count - countBeforeFrom;
 					}
 					else if(current == rootFirst) {
-						TreeListOperationGroupNodesCount op1 = new TreeListOperationGroupNodesCount();
-						GetTopParents(current, from, op1);
-						int count1 = op1.Count;
+						TreeListOperationGroupNodesCount rootOp = new TreeListOperationGroupNodesCount();
+						GetTopParents(current, from, rootOp);
+						int countBeforeFrom = rootOp.Count;
 						// Seeds the count with the root itself when it is expanded, so the
 						// subtraction below leaves only the group rows from the start node to the
 						// end of this root.
-						op1.Count = current.Expanded ? 1: 0;
-						nodesIterator.DoLocalOperation(op1, current.Nodes);
-						op.Count += op1.Count - count1;
+						rootOp.Count = current.Expanded ? 1: 0;
+						nodesIterator.DoLocalOperation(rootOp, current.Nodes);
+						op.Count += rootOp.Count - countBeforeFrom;
 					}
 					if(current == rootLast) GetTopParents(current, to, op);
 					continue;

@@ -91,9 +91,9 @@ namespace DevExpress.XtraTreeList.Nodes.Operations {
 				else if (object.ReferenceEquals(visibleNodeTo.RootNode, visibleNodeTo))
 					ascending = false;
 				else {
-					int nPos = this.fTreeList.GetVisibleIndexByNode(visibleNodeFrom);
-					int index2 = this.fTreeList.GetVisibleIndexByNode(visibleNodeTo);
-					ascending = nPos < index2;
+					int indexFrom = this.fTreeList.GetVisibleIndexByNode(visibleNodeFrom);
+					int indexTo = this.fTreeList.GetVisibleIndexByNode(visibleNodeTo);
+					ascending = indexFrom < indexTo;
 				}
 			}
 			try {
