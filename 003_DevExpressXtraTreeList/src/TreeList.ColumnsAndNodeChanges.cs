@@ -68,8 +68,7 @@ using DevExpress.Utils.Internal;
 		}
 
 		protected virtual object XtraCreateColumnsItem(XtraItemEventArgs e) {
-			DevExpress.XtraTreeList.Columns.TreeListColumn col = this.Columns.Add();
-			return col;
+			return this.Columns.Add();
 		}
 
 		/// <summary>

@@ -720,8 +720,7 @@ namespace DevExpress.XtraTreeList {
 
 		public TreeListNode GetNodeByVisibleIndex(int index) { 
 			int i = 0;
-			TreeListNode node = LocateNode(Nodes, ref i, index);
-			return node;
+			return LocateNode(Nodes, ref i, index);
 		}
 		#endregion
 

@@ -666,7 +666,7 @@ namespace DevExpress.XtraTreeList {
 			// A cell being edited is drawn by the editor control, so that control is refreshed and
 			// the grid does not repaint under it.
 			if(node == FocusedNode && column == FocusedColumn && ActiveEditor != null) {  				
-				((Control)ActiveEditor).Refresh();
+				ActiveEditor.Refresh();
 				return;
 			}
 			RowInfo ri = ViewInfo.RowsInfo[node];
@@ -739,7 +739,7 @@ namespace DevExpress.XtraTreeList {
 					if (CanFocusNode(oldNode, node)) {
 						Position = node.Id;
 						FocusedNode = node;
-						if((object)oldNode != FocusedNode) {
+						if(oldNode != FocusedNode) {
 							Selection.InternalRemove(oldNode);
 							Selection.Add(FocusedNode);
 						}

@@ -50,7 +50,7 @@ namespace DevExpress.XtraTreeList.Printing {
 		/// </summary>
 		internal void InitFromPrintSettings() {
 			this.SetPrintAppearanceDirty();
-			using(Graphics g = ((Control)this.TreeList).CreateGraphics()) {
+			using(Graphics g = this.TreeList.CreateGraphics()) {
 				this.ColumnPanelHeight = GetMinHeight(g, PrintAppearance.HeaderPanel) + 6;
 				this.RowHeight = GetMinHeight(g, PrintAppearance.Row) + 4 + ViewInfo.CellInfo.CellTextIndent;
 				if(!TreeList.OptionsPrint.AutoRowHeight) {
@@ -70,8 +70,7 @@ namespace DevExpress.XtraTreeList.Printing {
 			if(appearance == null) return 0;
 			// Measures "Wg" to get the height of a full line, including an ascender and a
 			// descender.
-			int height = Convert.ToInt32(appearance.CalcTextSize(g, "Wg", 0).Height);
-			return height;
+			return Convert.ToInt32(appearance.CalcTextSize(g, "Wg", 0).Height);
 		}
 
 		public void SetPrintAppearanceDirty() {
