@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.HamdlersData;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Data;
@@ -276,7 +275,7 @@ namespace DevExpress.XtraTreeList {
 				// example, 2 hidden lines with a footer height of 40 and a row height of 20 gives
 				// 4 extra positions.
 				if(count > 0 && ((RowInfo)rowsInfo.Rows[count - 1]).VisibleIndex == RowCount - 1) {
-					int linesCount = rowsInfo.GetUnvisibleRowFooterLinesCount((RowInfo)rowsInfo.Rows[count - 1], ViewInfo.ViewRects.Rows.Bottom);
+					int linesCount = rowsInfo.GetInvisibleRowFooterLinesCount((RowInfo)rowsInfo.Rows[count - 1], ViewInfo.ViewRects.Rows.Bottom);
 					return linesCount * Convert.ToInt32(((float)ViewInfo.RC.GroupFooterHeight / (float)ViewInfo.RowHeight));
 				}
 				return 0;
@@ -420,12 +419,12 @@ namespace DevExpress.XtraTreeList {
 			Invalidate(updateRect);
 		}
 
-		void UpdateFocusedRowInfo(int oldfocusedRowIndex, int oldTopVisibleNodeIndex, int selectedCount) {
+		void UpdateFocusedRowInfo(int oldFocusedRowIndex, int oldTopVisibleNodeIndex, int selectedCount) {
 			if (IsLockUpdate) return;
 			// The row-by-row repaint below depends on the row infos being unchanged. When
 			// scrolling happened or the view was invalidated, a full repaint is already pending.
 			if (oldTopVisibleNodeIndex != TopVisibleNodeIndex || !ViewInfo.IsValid) return;
-			int prevIndex = oldfocusedRowIndex - TopVisibleNodeIndex;
+			int prevIndex = oldFocusedRowIndex - TopVisibleNodeIndex;
 			if (prevIndex < ViewInfo.RowsInfo.Rows.Count && prevIndex > -1) {
 				RowInfo prevRowInfo = (RowInfo)ViewInfo.RowsInfo.Rows[prevIndex];
 				if (FocusedRowIndex - TopVisibleNodeIndex > -1) {
@@ -667,7 +666,7 @@ namespace DevExpress.XtraTreeList {
 			// A cell being edited is drawn by the editor control, so that control is refreshed and
 			// the grid does not repaint under it.
 			if(node == FocusedNode && column == FocusedColumn && ActiveEditor != null) {  				
-				((Control)ActiveEditor).Refresh();
+				ActiveEditor.Refresh();
 				return;
 			}
 			RowInfo ri = ViewInfo.RowsInfo[node];
@@ -740,7 +739,7 @@ namespace DevExpress.XtraTreeList {
 					if (CanFocusNode(oldNode, node)) {
 						Position = node.Id;
 						FocusedNode = node;
-						if((object)oldNode != FocusedNode) {
+						if(oldNode != FocusedNode) {
 							Selection.InternalRemove(oldNode);
 							Selection.Add(FocusedNode);
 						}
